@@ -43,4 +43,9 @@ public static class AndroidUtils
     public static string licenseKey = "YOUR_GOOGLE_PLAY_LICENSE_KEY";
 
      public static bool fromBoot = true;
+
+    public static void logEvent(string key1, string value1, string key2, string value2)
+    {
+        Debug.Log("logEvent " + key1 + "=" + value1 + " " + key2 + "=" + value2);
+    }
 }

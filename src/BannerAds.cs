@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using Supersonic;
 
 /// <summary>
 /// Shows or removes banners depending on config, the no-ads purchase, and a FrontEnd cooldown

@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Prime31;
 using IAP = Supersonic.IAPManager;
+using IAPManager = Supersonic.IAPManager;
 using SocialGamingManager = Supersonic.SocialGamingManager;
 
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Loads the store table (coins, tokens, special items, bundles) and answers per-category lookups.

@@ -1,5 +1,5 @@
 using UnityEngine;
-
+using FAA = Supersonic.FlurryWindowsBlackJackAnalytics;
 using Facebook.Unity;
 using System;
 using System.Collections.Generic;

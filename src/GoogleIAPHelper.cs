@@ -1,4 +1,5 @@
 using UnityEngine;
+using IAP = Supersonic.IAPManager;
 
 public class GoogleIAPHelper : MonoBehaviour
 {

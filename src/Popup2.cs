@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using SocialGamingManager = Supersonic.SocialGamingManager;
 
 public class Popup2 : MonoBehaviour {
 

@@ -148,6 +148,8 @@ namespace UnityEngine
 			get { return _parent == null ? localRotation : _parent.rotation * localRotation; }
 			set { localRotation = value; }
 		}
+		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int i) { return children[i]; }
 		public void Rotate(float x, float y, float z) { localRotation = localRotation * Quaternion.Euler(x, y, z); }

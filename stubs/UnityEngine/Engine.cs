@@ -30,6 +30,12 @@ namespace UnityEngine
 			if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
 			Player.objects.Remove(go);
 		}
+		public static T[] FindObjectsOfType<T>() where T : Component
+		{
+			var found = new List<T>();
+			foreach (GameObject go in Player.objects) foreach (Component c in go.components) if (c is T t) found.Add(t);
+			return found.ToArray();
+		}
 		public static void DontDestroyOnLoad(Object o)
 		{
 			GameObject go = o as GameObject ?? ((Component)o).gameObject;
@@ -55,7 +61,11 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-		public void SetActive(bool value) { active = value; }
+		public void SetActive(bool value)
+		{
+			active = value;
+			if (value) foreach (Component c in components.ToArray()) Player.Wake(c);
+		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type)
@@ -101,6 +111,7 @@ namespace UnityEngine
 						if (other != null && made.ContainsKey(other)) v = made[other];
 						f.SetValue(pair.Value, v);
 					}
+				if (pair.Value is MonoBehaviour mb) mb.started = mb.awoken = false;
 			}
 			foreach (Component c in go.components) if (!(c is Transform)) Player.Added(c);
 			return go;
@@ -174,7 +185,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		internal bool started;
+		internal bool started, awoken;
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
@@ -278,8 +289,15 @@ namespace UnityEngine
 
 		internal static void Added(Component c)
 		{
-			if (!(c is MonoBehaviour b)) return;
-			behaviours.Add(b);
+			if (c is MonoBehaviour b) behaviours.Add(b);
+			Wake(c);
+		}
+
+		/// <summary>Awake runs once, when the component's object is first active.</summary>
+		internal static void Wake(Component c)
+		{
+			if (!(c is MonoBehaviour b) || b.awoken || !b.gameObject.activeInHierarchy) return;
+			b.awoken = true;
 			Call(b, "Awake");
 		}
 

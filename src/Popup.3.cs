@@ -1,9 +1,6 @@
 using UnityEngine;
 using Newtonsoft.Json;
-using Wyvern;
 using Supersonic;
-using Applovin;
-using Tapjoy;
 
 
 public partial class Popup : MonoBehaviour
@@ -98,6 +95,7 @@ public enum popupid
 
 	public enum popupstatus
 	{
+		NONE,
 		PRESTART,
 		START,
 		WAITING_FOR_INPUT,

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using P31RestKit;
 using Newtonsoft.Json;
 
 public partial class Popup : MonoBehaviour {
@@ -288,16 +287,6 @@ public partial class Popup : MonoBehaviour {
 	/// </summary>
 	public const int POP_UP_BUTTON_Y									= 140;
 
-	/// <summary>
-	/// Phases of a pop-up's life: it appears, stays on screen, then leaves, with two steps for each
-	/// phase.
-	/// </summary>
-	public enum popupstatus 				{NONE, APPEAR, APPEAR2, STAY1, STAY2, LEAVE1, LEAVE2 };
-	/// <summary>
-	/// The order of these values fixes their integer values, so inserting or reordering entries
-	/// changes any number that was stored or compared as an int.
-	/// </summary>
-	public enum popupid 					{NONE, POPUP_MUSIC, POPUP_TILES, POPUP_INITIALONLY, POPUP_NAMECHANGEMODE, POPUP_ENLARGE, POPUP_RENAMETILE, POPUP_LANGUAGE, POPUP_ACHIEVEMENT, POPUP_NEWGROUP, POPUP_BEATENGROUP, POPUP_BEATENBONUS, POPUP_HELP, POPUP_STORESAUSAGES, POPUP_PUZZLEFAILED, POPUP_CARDSSACTUALLYADDED, POPUP_SPELLEDOUT, POPUP_VOLUME, POPUP_SAVEDROUND, POPUP_LOADEDROUND, POPUP_LOGIN_FAIL, POPUP_CANT_SHOW_ADVERT, POPUP_CANT_SHOW_SILENTGIFT, POPUP_CANT_SHOW_REWARDEDADVERT, POPUP_MANDATORY_UPDATE, POPUP_DISCONNECTED, POPUP_CANTDOTURN, POPUP_NOTSPELLEDOUT, POPUP_RULES, POPUP_REALLYNEWGROUP, POPUP_TREASUREBOX, POPUP_GIFTBOX, POPUP_QUEST, POPUP_ADVERTCLIENTISSUE, POPUP_INGAMEADVERTBUTTON, POPUP_MUTE, POPUP_NEXTLETTER, POPUP_REWARDEDADVERT, POPUP_REWARDEDADVERT_JUSTFINISHED, POPUP_STORE, POPUP_PUZZLECOUNT, POPUP_RETRY, POPUP_DEFAULT, POPUP_TROPHYCASE, POPUP_4CROSS, POPUP_5CROSS, POPUP_EARNStAR, POPUP_STATS, POPUP_PAUSEREVERSE, POPUP_PAUSEADVERT, POPUP_PAUSESETTINGS, POPUP_ACHIEVEMENTS, POPUP_BUYTROPHY, POPUP_TILESTYLE, POPUP_SETPATHDRAWING, POPUP_YESNO};
 	
 	private bool donetokens								= false;
 	
@@ -307,20 +296,6 @@ public partial class Popup : MonoBehaviour {
 
 	private int numPurchasesRestored 					= 0;
 
-	public struct achievement {
-		public NuiText name;
-		public NuiPicture icon;
-	}
-	
-	public struct TrophySet {
-		public NuiButton button;
-		public NuiText text;
-	}
-	
-	public struct volumeControls {
-		public NuiPicture[] boxButtons;
-	}
-	
 	private string[] restoreNameStringID				= new string[8];
 	
 	// Use this for initialization

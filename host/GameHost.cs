@@ -88,9 +88,13 @@ public static class GameHost
 		exampleObject.SetActive(true);
 	}
 
+	/// <summary>A sprite to clone, under its own layer object as in the scene.</summary>
 	static SuSprite Template(string name)
 	{
-		return new GameObject(name).AddComponent<SuSprite>();
+		GameObject layer = new GameObject(name + "Layer");
+		GameObject template = new GameObject(name);
+		template.transform.parent = layer.transform;
+		return template.AddComponent<SuSprite>();
 	}
 
 	static ObjectListAsset Clips(string[] names)

@@ -303,8 +303,8 @@ public class Grid : MonoBehaviour
 		{
 			UpdateMegaStreakSprites();
 			UpdatePowerupCardInfo();
-			// The no-moves check waits until the deal hold is over.
-			if (holdatstart == 0)	FrontEnd.comp.SeeIfNoMovesAvailable();
+			// The no-moves check waits until a puzzle is dealt and the deal hold is over.
+			if (holdatstart == 0 && Example.gameStatus == Example.PLAYING_GAME)	FrontEnd.comp.SeeIfNoMovesAvailable();
 			
 			ControlHudProgressBar();
 			// When the deal hold runs out, the top deck card is turned onto the discard pile to

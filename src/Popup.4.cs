@@ -900,7 +900,7 @@ public partial class Popup : MonoBehaviour
 
 		case popupid.MAIN_MENU_RETURN:
 			Msg(T("mainmenuMess"), T("mainmenureturnMess"));
-			Button(0, T("yesMess"));
+			Button(1, T("yesMess"));
 			Button(2, T("noMess"));
 			break;
 

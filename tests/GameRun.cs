@@ -16,11 +16,14 @@ public static class GameRun
 		return folder;
 	}
 
-	/// <summary>Carries out the commands and returns what they printed.</summary>
+	/// <summary>Carries out the commands and returns what they and the game printed meanwhile.</summary>
 	public static string Do(params string[] lines)
 	{
 		StringWriter output = new StringWriter();
-		foreach (string line in lines) GameHost.Execute(line, output);
+		TextWriter console = System.Console.Out;
+		System.Console.SetOut(output);
+		try { foreach (string line in lines) GameHost.Execute(line, output); }
+		finally { System.Console.SetOut(console); }
 		return output.ToString();
 	}
 

@@ -2,24 +2,45 @@
 // inspector would hold, runs frames of 1/30 s and carries out the typed commands.
 using System;
 using System.Globalization;
+using System.Linq;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 public static class GameHost
 {
 	public const float FrameTime = 1f / 30f;
-	static readonly string[] sfxClips = { "Piano", "PuzzleComplete2", "PuzzleFail", "fanfare3", "questprogress", "select", "selectletter", "whoosh", "xbutton" };
-	static readonly string[] musicTracks = { "Bavarian", "Bluegrass", "Bouncy Bongo", "Celtic", "Chinese", "Japanese", "Pirates", "Sauerkraut", "Wild West" };
+	static readonly string[] sfxClips = { "Piano", "PuzzleComplete2", "PuzzleFail", "fanfare3", "questprogress", "select", "selectletter", "whoosh", "xbutton", "zoom" };
+	static readonly string[] musicTracks = { "Bavarian", "Bluegrass", "Bouncy Bongo", "Celtic", "Chinese", "Japanese", "Pirates", "Sauerkraut", "TitleTrack", "Wild West" };
 
 	/// <summary>Starts a run: the settings, the Boot scene, and the Main scene that Boot loads.</summary>
 	public static void Start(string language, string saveFolder)
 	{
+		ResetStatics();
 		Application.systemLanguage = Enum.TryParse(language, true, out SystemLanguage l) ? l : SystemLanguage.English;
 		Application.persistentDataPath = saveFolder;
 		Player.Reset();
 		Player.RegisterScene("Boot", BuildBoot);
 		Player.RegisterScene("Main", BuildMain);
 		Player.LoadScene("Boot");
+	}
+
+	static Dictionary<FieldInfo, object> freshStatics;
+
+	/// <summary>A later run in the same process (tests) starts as a new process would: the static events and
+	/// callbacks and the plain static values (numbers, flags, strings) as first found.</summary>
+	static void ResetStatics()
+	{
+		if (freshStatics == null)
+		{
+			freshStatics = new Dictionary<FieldInfo, object>();
+			foreach (Type t in typeof(Example).Assembly.GetTypes().Concat(typeof(Player).Assembly.GetTypes()))
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+					if (!t.ContainsGenericParameters && !f.IsLiteral && !f.IsInitOnly && (typeof(Delegate).IsAssignableFrom(f.FieldType) || f.FieldType.IsValueType || f.FieldType == typeof(string)))
+						freshStatics[f] = f.GetValue(null);
+		}
+		foreach (KeyValuePair<FieldInfo, object> p in freshStatics) p.Key.SetValue(null, p.Value);
 	}
 
 	static void BuildBoot()

@@ -100,6 +100,11 @@ public class ServiceJobsTests
 		string google = GameRun.Do("tap googlesignin", "wait 0.2", "tap googleachievements");
 		Assert.Contains("Play Games: sign in", google);
 		Assert.Contains("Play Games: show achievements", google);
+
+		// the cross-promotion buttons lie below the screen, shown but out of sight
+		string promo = GameRun.Do("tap PromoWBWS", "tap likethistrythesebutton");
+		Assert.Contains("OpenURL: market://details?id=com.valterix.wbws", promo);
+		Assert.Contains("More games: shown", promo);
 	}
 
 	[Fact]

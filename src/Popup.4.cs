@@ -39,7 +39,6 @@ public partial class Popup : MonoBehaviour
 
 	private NuiControl[] movedControls;
 	private Vector2[] startPositions;
-	private bool advertrewarded = false;
 	private string purchasedstring = string.Empty;
 
 	/// <summary>
@@ -425,17 +424,13 @@ public partial class Popup : MonoBehaviour
 			break;
 
 		case popupid.SHOWING_ADVERT:
-			bool finished = Example.comp.showingFAAFullscreenCompletedFlag;
-			if (!advertrewarded && !finished)
+			// The advert reports its end through Example.onShowingFAAFullscreenCompleted; a watched
+			// one outside the coins store counts towards a token and today's allowance.
+			if (!Example.comp.showingFAAFullscreenCompletedFlag)
 				break;
-			// A finished advert counts towards a token; a rewarded one has been paid by
-			// OnRewardGiven and, outside the coins store, uses one of today's free tokens.
-			if (finished && Example.comp.showingFAAFullscreenSucess)
+			if (Example.comp.showingFAAFullscreenSucess && !Main.coinsstorerewardedad)
 				GivePlayerReward();
-			else if (advertrewarded && !Main.coinsstorerewardedad)
-				PlayerProgress.SetNumFreeTokensLeftForWatchingAdverts(System.Math.Max(0, PlayerProgress.GetNumFreeTokensFromWatchingAd() - 1));
 			Example.comp.showingFAAFullscreenCompletedFlag = false;
-			advertrewarded = false;
 			Main.coinsstorerewardedad = false;
 			while (popupMenuArrayIndex > 0 && popupMenuArray[popupMenuArrayIndex] == popupid.SHOWING_ADVERT)
 				popupMenuArrayIndex--;
@@ -453,7 +448,7 @@ public partial class Popup : MonoBehaviour
 
 	void OnAdvertRewarded()
 	{
-		advertrewarded = true;
+		Example.comp.onShowingFAAFullscreenCompleted(true, string.Empty);
 	}
 
 	void PayDailyGift()
@@ -673,11 +668,13 @@ public partial class Popup : MonoBehaviour
 		case popupid.NOT_ENOUGH_COINS:
 			Msg(T("notenoughcoinsMess"), PlayerProgress.Getgivenfreecoinsflag() == 0 ? T("giftcoinsMess", PlayerProgress.getGiftCoins()) : T("getmorecoinsMess"));
 			Button(0, T("okMess"));
+			Button(1, T("noMess"));
 			break;
 
 		case popupid.NOT_ENOUGH_TOKENS:
 			Msg(T("notenoughtokensMess"), T("getmoretokensMess"));
 			Button(0, T("okMess"));
+			Button(1, T("noMess"));
 			break;
 
 		case popupid.FIVE_MORE_CARDS:
@@ -955,7 +952,6 @@ public partial class Popup : MonoBehaviour
 
 		case popupid.SHOWING_ADVERT:
 			Msg(T("freetokensFlurryMess"), T("showingadvertMess"));
-			advertrewarded = false;
 			Example.comp.showingFAAFullscreenCompletedFlag = false;
 			FAARewards.onRewardGiven -= OnAdvertRewarded;
 			FAARewards.onRewardGiven += OnAdvertRewarded;

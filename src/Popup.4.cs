@@ -424,12 +424,12 @@ public partial class Popup : MonoBehaviour
 			break;
 
 		case popupid.SHOWING_ADVERT:
-			// The advert reports its end through Example.onShowingFAAFullscreenCompleted; a watched
-			// one outside the coins store counts towards a token and today's allowance.
+			// The advert reports its end through Example.onShowingFAAFullscreenCompleted; its tokens
+			// came with the reward (OnRewardGiven). Outside the coins store it uses one of today's.
 			if (!Example.comp.showingFAAFullscreenCompletedFlag)
 				break;
 			if (Example.comp.showingFAAFullscreenSucess && !Main.coinsstorerewardedad)
-				GivePlayerReward();
+				PlayerProgress.SetNumFreeTokensLeftForWatchingAdverts(System.Math.Max(0, PlayerProgress.GetNumFreeTokensFromWatchingAd() - 1));
 			Example.comp.showingFAAFullscreenCompletedFlag = false;
 			Main.coinsstorerewardedad = false;
 			while (popupMenuArrayIndex > 0 && popupMenuArray[popupMenuArrayIndex] == popupid.SHOWING_ADVERT)

@@ -11,7 +11,7 @@ public class PopupJobsTests
 	static int Today { get { DateTime d = DateTime.Now; return 365 * d.Year + d.DayOfYear; } }
 
 	/// <summary>GameRun.Start after clearing the statics an earlier run in this process left behind.</summary>
-	static string Start(string folder = null)
+	internal static string Start(string folder = null)
 	{
 		Example.gameStatus = Example.newGameStatus = Example.backStatus = Example.START_MENU;
 		Array.Clear(Popup.popupQueue);
@@ -19,7 +19,7 @@ public class PopupJobsTests
 	}
 
 	/// <summary>From the main menu into the first puzzle, past its first lesson.</summary>
-	static void Puzzle()
+	internal static void Puzzle()
 	{
 		Play("tap mainmenubutton", "wait 8");
 		for (int i = 0; i < 5 && GameRun.Screen().Contains("TouchArea tutorialtouch"); i++)
@@ -33,13 +33,13 @@ public class PopupJobsTests
 		Play("tap pauseButton", "wait 0.5", "tap popupbutton#4", "wait 0.5", "tap popupbutton#1", "wait 3");
 	}
 
-	static void Play(params string[] lines)
+	internal static void Play(params string[] lines)
 	{
 		string r = GameRun.Do(lines);
 		if (r.Contains("refused")) Assert.Fail(r + GameRun.Screen());
 	}
 
-	static string Text(string key, object value = null)
+	internal static string Text(string key, object value = null)
 	{
 		string s = Supersonic.TextHandler.GetString(key);
 		return value == null ? s : s.Replace("#", value.ToString());
@@ -87,6 +87,7 @@ public class PopupJobsTests
 		string log = GameRun.Do("tap popupbackbutton", "wait 0.5", "tap storeboxButton0", "wait 0.5");
 		Supersonic.IAPManager.testPaid = false;
 		Assert.Equal(50 + ex.GetCoinsForItemNumber(top), PlayerProgress.GetCoins());
+		Assert.Equal(ex.GetCoinsForItemNumber(top), PlayerProgress.TotalCoinsPurchased);
 		Assert.Contains("FE_PURCHASE_MADE", log);
 		Assert.Contains(Text("purchasesuccessMess", ex.GetCoinsForItemNumber(top) + " " + Text("coinsMess")), GameRun.Screen());
 	}
@@ -99,7 +100,7 @@ public class PopupJobsTests
 		int tokens = PlayerProgress.GetTokens();
 		int left = PlayerProgress.GetNumFreeTokensFromWatchingAd();
 		Play("tap pauseButton", "wait 0.5", "tap popupbutton#1", "wait 0.5", "tap tokensButton", "wait 0.5", "tap watchadvertButton", "wait 1");
-		Assert.True(PlayerProgress.GetTokens() > tokens);
+		Assert.Equal(tokens + 1, PlayerProgress.GetTokens());
 		Assert.Equal(left - 1, PlayerProgress.GetNumFreeTokensFromWatchingAd());
 		Assert.Equal(Popup.popupid.STORE_TOKENS, Popup.comp.popupID);
 
@@ -137,6 +138,7 @@ public class PopupJobsTests
 		Assert.Equal(tokens + Supersonic.ConfigHandler.GetInt("day3tokenrewards"), PlayerProgress.GetTokens());
 		Play("tap popupbutton", "wait 0.5");
 		Assert.False(Popup.comp.doingPopup);
+		Assert.Equal(coins + Supersonic.ConfigHandler.GetInt("day3coinsrewards"), PlayerProgress.GetCoins());
 	}
 
 	[Fact]
@@ -220,12 +222,12 @@ public class PopupJobsTests
 	public void StatsPageFilledWhenItOpens()
 	{
 		Start();
+		PlayerProgress.UpdateStatusOfThisPuzzle(0, 15, 2);
 		Puzzle();
 		Play("tap pauseButton", "wait 0.5", "tap popupbutton#2", "wait 0.5", "tap popupbutton#4", "wait 0.5");
 		string stats = GameRun.Screen();
-		Assert.Contains(Text("statsMess"), stats);
-		Assert.DoesNotContain("Text stats0 at (-378,-70) text \"\"", stats);
-		Assert.Contains("Text data0", stats);
+		Assert.Contains("data0 at (378,78) text \"1\"", stats);
+		Assert.Contains("text \"" + Text("PCstatuslevel1Mess") + "\"", stats);
 	}
 
 	[Fact]

@@ -10,11 +10,8 @@ public class PopupJobsTests
 {
 	static int Today { get { DateTime d = DateTime.Now; return 365 * d.Year + d.DayOfYear; } }
 
-	/// <summary>GameRun.Start after clearing the statics an earlier run in this process left behind.</summary>
 	internal static string Start(string folder = null)
 	{
-		Example.gameStatus = Example.newGameStatus = Example.backStatus = Example.START_MENU;
-		Array.Clear(Popup.popupQueue);
 		return GameRun.Start(folder);
 	}
 

@@ -606,6 +606,7 @@ public class FrontEnd : MonoBehaviour
 						if ((ttime > 0.75f) && (this.cardtakeofftimer[j] < 0.75f))
 						{
 							PlayerProgress.IncreaseCoins(1);
+							Quests.comp.EventHappened(Quests.questType.EARNXCOINS);
 							Tutorials.comp.GenerateACoin(80, -400, 0);
 						}
                         // This is the shared flight timing for every move case. The timer runs

@@ -402,6 +402,9 @@ public class Grid : MonoBehaviour
 		}
 		if (puzzlecompletecontrol > 0f)
 		{
+			// The won or failed popup follows the end sequence after 3 s.
+			if (puzzlecompletecontrol < 3f && puzzlecompletecontrol + Time.deltaTime >= 3f)
+				Popup.comp.QueueAPopup(puzzlesolved ? Popup.popupid.THEMED_SECTION_BEATEN : Popup.popupid.THEMED_SECTION_FAILED);
 			puzzlecompletecontrol += Time.deltaTime;
 		}
 		else
@@ -1677,7 +1680,7 @@ public class Grid : MonoBehaviour
 						{
 						if (PlayerProgress.GetStatusOfThisPuzzle(Grid.comp.validGrids[0]) == 0)
 						{
-							huxun = 1;
+							huxun = 0;
 							costint = 0;
 						}
 						else
@@ -2731,6 +2734,7 @@ public class Grid : MonoBehaviour
 				if (cost <= PlayerProgress.GetTokens())
 				{
 					PlayerProgress.SetTokens(PlayerProgress.GetTokens() - cost);
+					Quests.comp.EventHappened(Quests.questType.OPENTOKENS);
 					
 					PlayerProgress.OpenMiniPuzzle(num);
 					

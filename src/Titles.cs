@@ -553,10 +553,10 @@ public class Titles : MonoBehaviour
 
   public void SolvePuzzle()
   {
-    // solvedsequencestarted is not set here, so it only blocks repeats when something else sets
-    // it.
     if (Grid.comp.solvedsequencestarted)
       return;
+    Grid.comp.solvedsequencestarted = Grid.comp.puzzlesolved = true;
+    Grid.comp.puzzlecompletecontrol = Time.deltaTime;
 
     Music.instance.MuteMainMusic();
 
@@ -575,7 +575,17 @@ public class Titles : MonoBehaviour
     }
     else Sfx.instance.PlayWithPitchAndVolume("PuzzleFail", 1.0f, 1.0f);
 
+    Popup.comp.oldpuzzlestate = PlayerProgress.GetStatusOfThisPuzzle((int)Grid.comp.gridY * 25 + (int)Grid.comp.gridX);
     PlayerProgress.UpdateIndividualPuzzle((int)Grid.comp.gridX, (int)Grid.comp.gridY, 2);
+    Achievements.comp.seeIfAchievementOnPuzzleCompleted();
+    if (Popup.comp.oldpuzzlestate >= 2)
+      Quests.comp.EventHappened(Quests.questType.REPLAYSECTION);
+    else
+    {
+      Quests.comp.EventHappened(Quests.questType.COMPLETETHEMEDSECTION);
+      // Difficulty 0-2 is easy, medium, hard; anything above reads as super hard.
+      Quests.comp.EventHappened(Quests.questType.COMPLETEEASYSECTION + System.Math.Min(TextDataCreator.comp.getDifficulty(Grid.comp.validGrids[0]), 3));
+    }
   }
 
   public void dismissPuzzleSelectBox()

@@ -1,0 +1,117 @@
+using Xunit;
+
+/// <summary>
+/// The play jobs (menu, map, puzzle, objectives, won or stuck, quests, achievements, saving, rating,
+/// lessons) driven through the host as a player would.
+/// </summary>
+[Collection("game")]
+public class PlayJobsTests
+{
+	// the first puzzle, dealt the same each time (fixed seed): the pile shows the Hearts 10, the deck's
+	// next card is the Clubs 4, and the free Diamonds 5 (card 34) sits at (-27,-90)
+	static readonly string[] FirstPuzzle = { "tap mainmenubutton", "wait 8" };
+	// from the menu to the map, then puzzle (13,1) opened by a tap and started with the title box's Play
+	static readonly string[] NextPuzzle = { "tap mainmenubutton", "wait 6", "touch 50 224", "wait 3", "touch -220 -330", "wait 4" };
+	const int first = 37;
+
+	// a run that ended in a puzzle leaves the static game statuses behind; a new start is at the menu
+	static string Start(string folder = null)
+	{
+		Example.gameStatus = Example.newGameStatus = Example.backStatus = Example.START_MENU;
+		return GameRun.Start(folder);
+	}
+
+	static void Play(params string[] lines)
+	{
+		string output = GameRun.Do(lines);
+		foreach (string line in output.Split('\n'))
+			Assert.False(line.StartsWith("refused"), line);
+	}
+
+	static void NoLessons()
+	{
+		for (int i = 0; i < Tutorials.lessonStatus.Length; i++) Tutorials.lessonStatus[i] = 1;
+	}
+
+	static void Beat(int puzzle)
+	{
+		PlayerProgress.UpdateIndividualPuzzle(puzzle % 25, puzzle / 25, 2);
+	}
+
+	// every board card gone but the given one
+	static void ClearBoardBut(int card)
+	{
+		for (int i = 0; i < 104; i++)
+			if (FrontEnd.comp.cardposindeck[i] != card) FrontEnd.comp.tilelayoutinfo[i].onoroff = 0;
+	}
+
+	[Fact]
+	public void FirstPlayGivesATokenAndDealsTheFirstPuzzle()
+	{
+		Start();
+		Assert.Equal(0, PlayerProgress.GetTokens());
+		System.IO.File.WriteAllText("/tmp/pl/dump1.txt", GameRun.Screen());
+		Assert.Contains("mainmenulabel at (0,-278) text \"Play\"", GameRun.Screen());
+
+		Play(FirstPuzzle);
+
+		Assert.Equal(1, PlayerProgress.GetTokens());
+		string screen = GameRun.Screen();
+		Assert.Contains("tokensText at (-440,394) text \"1\"", screen);
+		Assert.Contains("text \"Score 3000 points\"", screen);
+		Assert.Contains("image CardsB Hearts 10.png", screen);
+		Assert.Equal(1, PlayerProgress.GetStatusOfThisPuzzle(first));
+	}
+
+	// (BannerAds throws 20 s into a run with two sections started, so runs that start one stay short)
+	[Fact]
+	public void MapShowsIconsAndATapOpensTheTitleBoxThatStartsAPuzzle()
+	{
+		Start();
+		NoLessons();
+		Beat(first);
+		Play("tap mainmenubutton", "wait 5");
+		string screen = GameRun.Screen();
+		Assert.Contains("text \"Touch the map to choose a puzzle\"", screen);
+		Assert.Equal(400, System.Text.RegularExpressions.Regex.Matches(screen, @"Sprite \d+,\d+ at").Count);
+		Assert.Contains("Sprite 13,1 at (41.7, 266.9, 100.0) image Map_Easy_op.png", screen);
+		Assert.Contains("Sprite 14,1 at (82.8, 266.9, 100.0) image Map_Easy_lbright.png", screen);
+
+		// a tap zooms in and opens the title box; a drag pans the zoomed map; X closes the box
+		Play("touch 50 224", "wait 3");
+		screen = GameRun.Screen();
+		Assert.Contains("titleboxTitle at (-220,-184) text \"New puzzle\"", screen);
+		Assert.Contains("titleboxnametext at (-220,280) text \"Easy\"", screen);
+		Assert.Contains("titleboxrule1 at (-220,-24) text \"Score 5050 points\"", screen);
+		float panned = Grid.comp.mapzoomModeXoffsetAim;
+		Play("drag 200 200 260 200");
+		Assert.Equal(panned + 60, Grid.comp.mapzoomModeXoffsetAim, 1);
+		Play("touch 40 221", "wait 6");
+		Assert.DoesNotContain("titleboxTitle", GameRun.Screen());
+
+		// zoomed out again: a tap and Play start the new puzzle, free
+		Play("touch 50 224", "wait 3", "touch -220 -330", "wait 4");
+		Assert.Contains("progressText at (440,394) text \"0/5050\"", GameRun.Screen());
+		Assert.Equal(1, PlayerProgress.GetStatusOfThisPuzzle(38));
+	}
+
+	[Theory]
+	[InlineData(1)]
+	[InlineData(0)]
+	public void ContinuingAPuzzlePaysATokenOrAsksForTokens(int tokens)
+	{
+		Start();
+		NoLessons();
+		Beat(first);
+		PlayerProgress.UpdateStatusOfThisPuzzle(13, 1, 1);
+		PlayerProgress.SetTokens(tokens);
+		Play("tap mainmenubutton", "wait 5", "touch 50 224", "wait 3");
+		Assert.Contains("text \"Continue puzzle\"", GameRun.Screen());
+		Assert.Contains("titleboxCost at (-220,-224) text \"Cost: 1 token\"", GameRun.Screen());
+
+		Play("touch -220 -330", "wait 3");
+		Assert.Equal(0, PlayerProgress.GetTokens());
+		if (tokens == 1) Assert.Contains("progressText at (440,394) text \"0/5050\"", GameRun.Screen());
+		else Assert.Contains("text \"Not enough tokens!\"", GameRun.Screen());
+	}
+}

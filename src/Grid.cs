@@ -402,9 +402,12 @@ public class Grid : MonoBehaviour
 		}
 		if (puzzlecompletecontrol > 0f)
 		{
-			// The won or failed popup follows the end sequence after 3 s.
+			// The won or failed popup follows the end sequence after 3 s; achievements queue behind it.
 			if (puzzlecompletecontrol < 3f && puzzlecompletecontrol + Time.deltaTime >= 3f)
+			{
 				Popup.comp.QueueAPopup(puzzlesolved ? Popup.popupid.THEMED_SECTION_BEATEN : Popup.popupid.THEMED_SECTION_FAILED);
+				if (puzzlesolved) Achievements.comp.seeIfAchievementOnPuzzleCompleted();
+			}
 			puzzlecompletecontrol += Time.deltaTime;
 		}
 		else

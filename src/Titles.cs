@@ -577,7 +577,6 @@ public class Titles : MonoBehaviour
 
     Popup.comp.oldpuzzlestate = PlayerProgress.GetStatusOfThisPuzzle((int)Grid.comp.gridY * 25 + (int)Grid.comp.gridX);
     PlayerProgress.UpdateIndividualPuzzle((int)Grid.comp.gridX, (int)Grid.comp.gridY, 2);
-    Achievements.comp.seeIfAchievementOnPuzzleCompleted();
     if (Popup.comp.oldpuzzlestate >= 2)
       Quests.comp.EventHappened(Quests.questType.REPLAYSECTION);
     else

@@ -114,4 +114,66 @@ public class PlayJobsTests
 		if (tokens == 1) Assert.Contains("progressText at (440,394) text \"0/5050\"", GameRun.Screen());
 		else Assert.Contains("text \"Not enough tokens!\"", GameRun.Screen());
 	}
+
+	[Fact]
+	public void CardsPlayOnThePileOneRankAwayAndTheDeckTurns()
+	{
+		Start();
+		NoLessons();
+		Play(FirstPuzzle);
+		string screen = GameRun.Screen();
+		Assert.Contains("Sprite 71 at (79.6, -400.0, 51.0) image CardsB Hearts 10.png", screen);
+		Assert.Contains("cardsleftsprite1 at (-92,-318) picture 5 Hud_Number_5.png", screen);
+		Assert.Contains("cardsleftsprite2 at (-68,-318) picture 1 Hud_Number_1.png", screen);
+
+		// the Diamonds Q is no neighbour of the Hearts 10: it flashes red and stays
+		Play("touch -155.8 -90", "wait 0.2");
+		Assert.True(FrontEnd.comp.tilelayoutinfo[49].colorprogramactive);
+		Assert.Contains("Sprite 49 at (-155.8, -90.0, 87.3) image CardsB Diamonds Q.png", GameRun.Screen());
+
+		// the deck turns the Clubs 4; then 5, 4, 5 go on the pile and uncover card 10
+		Play("touch -80 -400", "wait 2");
+		screen = GameRun.Screen();
+		Assert.Contains("Sprite 7 at (82.0, -400.0, 51.0) image CardsB Clubs 4.png", screen);
+		Assert.Contains("cardsleftsprite2 at (-68,-318) picture 0 Hud_Number_0.png", screen);
+		Assert.Contains("streakText at (0,-290) text \"Streak 0\"", screen);
+		Play("touch -27 -90", "wait 1", "touch 166.2 -90", "wait 1", "touch 37.5 -90", "wait 2");
+		screen = GameRun.Screen();
+		System.IO.File.WriteAllText("/tmp/pl/dump4.txt", screen);
+		Assert.Contains("streakText at (0,-290) text \"Streak 3\"", screen);
+		Assert.Contains("coinsText at (-600,394) text \"53\"", screen);
+		Assert.Contains("progressText at (440,394) text \"840/3000\"", screen);
+		Assert.Matches("Sprite 10 at \\(3.5, -36.6, [0-9.]+\\) image CardsB [A-Z]", screen);
+
+		// a deck tap ends the streak
+		Play("touch -80 -400", "wait 2");
+		Assert.Contains("streakText at (0,-290) text \"Streak 0\"", GameRun.Screen());
+	}
+
+	[Fact]
+	public void ClearingTheBoardSavesThePuzzleAndShowsTheBeatenAndRewardPopups()
+	{
+		Start();
+		NoLessons();
+		Play(FirstPuzzle);
+		Play("touch -80 -400", "wait 2");
+		ClearBoardBut(34);
+		int coins = PlayerProgress.GetCoins();
+		Play("touch -27 -90", "wait 5");
+		Assert.Equal(2, PlayerProgress.GetStatusOfThisPuzzle(first));
+		Assert.Equal(1, Popup.comp.oldpuzzlestate);
+		string screen = GameRun.Screen();
+		System.IO.File.WriteAllText("/tmp/pl/dump6.txt", screen);
+		Assert.Contains("text \"Section complete!\"", screen);
+
+		Play("tap popupbutton", "wait 1");
+		screen = GameRun.Screen();
+		System.IO.File.WriteAllText("/tmp/pl/dump6b.txt", screen);
+		int reward = TextDataCreator.comp.getSectionReward(first);
+		Assert.Contains("You earned " + reward + " coins!", screen);
+		Play("tap popupbutton", "wait 3");
+		Assert.Equal(coins + 1 + reward, PlayerProgress.GetCoins());
+		Assert.Contains("text \"Touch the map to choose a puzzle\"", GameRun.Screen());
+		Assert.Contains("Map_Easy_op.png", GameRun.Screen());
+	}
 }

@@ -209,7 +209,8 @@ public class Info : MonoBehaviour
 
 	/// <summary>
 	/// Shows rule n (0 or 1) of the selected puzzle in rulesText, empty when the puzzle has no such
-	/// rule. A rule sets the objective bar Grid draws: its type becomes currentrulesetonHUD and its
+	/// rule. Rule 0 is the puzzle's run rule when it has one besides its score, so the HUD bar follows
+	/// it while the score has its own text and tick. A rule sets the objective bar Grid draws: its type becomes currentrulesetonHUD and its
 	/// value hudprogresstarget. The score target is the value of the puzzle's score rule, 0 when
 	/// it has none.
 	/// </summary>
@@ -218,7 +219,8 @@ public class Info : MonoBehaviour
 		int p = Grid.comp.validGrids[0];
 		int type = TextDataCreator.comp.GetRuleSet1Type(p);
 		int value = TextDataCreator.comp.GetRuleSet1Value(p);
-		if (n == 1)
+		bool runfirst = type == 1 && TextDataCreator.comp.GetRuleSet2Type(p) != 0;
+		if ((n == 1) != runfirst)
 		{
 			type = TextDataCreator.comp.GetRuleSet2Type(p);
 			value = TextDataCreator.comp.GetRuleSet2Value(p);

@@ -176,4 +176,49 @@ public class PlayJobsTests
 		Assert.Contains("text \"Touch the map to choose a puzzle\"", GameRun.Screen());
 		Assert.Contains("Map_Easy_op.png", GameRun.Screen());
 	}
+
+	[Fact]
+	public void NoMovesLeftOffersFiveMoreCardsAndGivingUpLeavesForTheMap()
+	{
+		Start();
+		NoLessons();
+		Play(FirstPuzzle);
+		// the last deck card to turn, and only the Diamonds Q left on the board
+		FrontEnd.comp.numcardsvisibleindeck = 1;
+		ClearBoardBut(49);
+		Play("touch -80 -400", "wait 2");
+		string screen = GameRun.Screen();
+		Assert.Contains("text \"No more moves!\"", screen);
+		Assert.Contains("text \"Give up\"", screen);
+
+		Play("tap popupbutton#3", "wait 3");
+		Assert.Contains("text \"Touch the map to choose a puzzle\"", GameRun.Screen());
+		Assert.Equal(1, PlayerProgress.GetStatusOfThisPuzzle(first));
+	}
+
+	[Fact]
+	public void TheObjectiveShowsAsTextAndAProgressBar()
+	{
+		Start();
+		NoLessons();
+		Beat(first);
+		PlayerProgress.OpenMiniPuzzle(39);
+		Play("tap mainmenubutton", "wait 5", "touch 99.4 224", "wait 3");
+		string screen = GameRun.Screen();
+		Assert.Contains("titleboxrule1 at (-220,-24) text \"Play 5 number cards in a row\"", screen);
+		Assert.Contains("titleboxrule2 at (-220,-68) text \"Score 5100 points\"", screen);
+		Assert.Contains("titleboxrule3 at (-220,-112) text \"Remove all the cards\"", screen);
+
+		Play("touch -220 -330", "wait 4");
+		screen = GameRun.Screen();
+		Assert.Contains("rulesText at (0,444) text \"Play 5 number cards in a row\"", screen);
+		Assert.Contains("HudProgress at (-294,389)", screen);
+		// the Hearts 10 on the pile's Diamonds J: one number card of five
+		Play("touch -121.8 -115.9", "wait 2");
+		screen = GameRun.Screen();
+		System.IO.File.WriteAllText("/tmp/pl/dump5c.txt", screen);
+		Assert.Equal(1, Info.comp.nofacecardsinarow);
+		Assert.DoesNotContain("HudProgress at (-294,389)", screen);
+		Assert.DoesNotContain("Picture HudTick", screen);
+	}
 }

@@ -183,10 +183,10 @@ public class PlayJobsTests
 		Start();
 		NoLessons();
 		Play(FirstPuzzle);
-		// the last deck card to turn, and only the Diamonds Q left on the board
-		FrontEnd.comp.numcardsvisibleindeck = 1;
-		ClearBoardBut(49);
-		Play("touch -80 -400", "wait 2");
+		// only the Diamonds 4 left on the board; the deck is turned to its end (a Jack)
+		ClearBoardBut(32);
+		for (int i = 0; i < 60 && !Grid.comp.showingfivemore; i++) Play("touch -80 -400", "wait 0.3");
+		Play("wait 1");
 		string screen = GameRun.Screen();
 		Assert.Contains("text \"No more moves!\"", screen);
 		Assert.Contains("text \"Give up\"", screen);

@@ -1,3 +1,4 @@
+using System.Reflection;
 using Xunit;
 
 /// <summary>
@@ -9,15 +10,19 @@ public class PlayJobsTests
 {
 	// the first puzzle, dealt the same each time (fixed seed): the pile shows the Hearts 10, the deck's
 	// next card is the Clubs 4, and the free Diamonds 5 (card 34) sits at (-27,-90)
-	static readonly string[] FirstPuzzle = { "tap mainmenubutton", "wait 8" };
+	static readonly string[] FirstPuzzle = { "tap mainmenubutton", "wait 5" };
 	// from the menu to the map, then puzzle (13,1) opened by a tap and started with the title box's Play
 	static readonly string[] NextPuzzle = { "tap mainmenubutton", "wait 6", "touch 50 224", "wait 3", "touch -220 -330", "wait 4" };
 	const int first = 37;
 
-	// a run that ended in a puzzle leaves the static game statuses behind; a new start is at the menu
+	// runs in one process: a run that ended in a puzzle leaves the static game statuses behind, and
+	// each run adds its rate-prompt handlers to the static events; a new start is at the menu
 	static string Start(string folder = null)
 	{
 		Example.gameStatus = Example.newGameStatus = Example.backStatus = Example.START_MENU;
+		foreach (System.Type type in new[] { typeof(RateThisApp), typeof(Prime31.EtceteraAndroidManager) })
+			foreach (FieldInfo field in type.GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+				if (typeof(System.Delegate).IsAssignableFrom(field.FieldType)) field.SetValue(null, null);
 		return GameRun.Start(folder);
 	}
 
@@ -50,7 +55,6 @@ public class PlayJobsTests
 	{
 		Start();
 		Assert.Equal(0, PlayerProgress.GetTokens());
-		System.IO.File.WriteAllText("/tmp/pl/dump1.txt", GameRun.Screen());
 		Assert.Contains("mainmenulabel at (0,-278) text \"Play\"", GameRun.Screen());
 
 		Play(FirstPuzzle);
@@ -70,7 +74,7 @@ public class PlayJobsTests
 		Start();
 		NoLessons();
 		Beat(first);
-		Play("tap mainmenubutton", "wait 5");
+		Play("tap mainmenubutton", "wait 4");
 		string screen = GameRun.Screen();
 		Assert.Contains("text \"Touch the map to choose a puzzle\"", screen);
 		Assert.Equal(400, System.Text.RegularExpressions.Regex.Matches(screen, @"Sprite \d+,\d+ at").Count);
@@ -139,7 +143,6 @@ public class PlayJobsTests
 		Assert.Contains("streakText at (0,-290) text \"Streak 0\"", screen);
 		Play("touch -27 -90", "wait 1", "touch 166.2 -90", "wait 1", "touch 37.5 -90", "wait 2");
 		screen = GameRun.Screen();
-		System.IO.File.WriteAllText("/tmp/pl/dump4.txt", screen);
 		Assert.Contains("streakText at (0,-290) text \"Streak 3\"", screen);
 		Assert.Contains("coinsText at (-600,394) text \"53\"", screen);
 		Assert.Contains("progressText at (440,394) text \"840/3000\"", screen);
@@ -163,12 +166,10 @@ public class PlayJobsTests
 		Assert.Equal(2, PlayerProgress.GetStatusOfThisPuzzle(first));
 		Assert.Equal(1, Popup.comp.oldpuzzlestate);
 		string screen = GameRun.Screen();
-		System.IO.File.WriteAllText("/tmp/pl/dump6.txt", screen);
 		Assert.Contains("text \"Section complete!\"", screen);
 
 		Play("tap popupbutton", "wait 1");
 		screen = GameRun.Screen();
-		System.IO.File.WriteAllText("/tmp/pl/dump6b.txt", screen);
 		int reward = TextDataCreator.comp.getSectionReward(first);
 		Assert.Contains("You earned " + reward + " coins!", screen);
 		Play("tap popupbutton", "wait 3");
@@ -216,9 +217,115 @@ public class PlayJobsTests
 		// the Hearts 10 on the pile's Diamonds J: one number card of five
 		Play("touch -121.8 -115.9", "wait 2");
 		screen = GameRun.Screen();
-		System.IO.File.WriteAllText("/tmp/pl/dump5c.txt", screen);
 		Assert.Equal(1, Info.comp.nofacecardsinarow);
 		Assert.DoesNotContain("HudProgress at (-294,389)", screen);
 		Assert.DoesNotContain("Picture HudTick", screen);
+	}
+
+	[Fact]
+	public void PowerUpUsesAdvanceTheQuestsWithABannerThenTheBeatenPopup()
+	{
+		Start();
+		NoLessons();
+		// two sections done elsewhere (quests start after two), the first quest group beaten: the
+		// second group asks for 2 power-up cards
+		Beat(12);
+		Beat(36);
+		for (int q = 0; q < 3; q++) PlayerProgress.SetHasBeatenQuest(q, 65535);
+		PlayerProgress.Setnumundocards(2);
+		PlayerProgress.Setundocardavailable();
+		Play(FirstPuzzle);
+
+		Play("touch -80 -400", "wait 1", "touch -27 -90", "wait 1.5", "tap undobutton", "wait 0.7", "tap popupbutton", "wait 0.7");
+		Assert.Equal(1, PlayerProgress.GetHasPlayerBeatenQuests(4));
+		Assert.Contains("questprogresstext1 at (0,450) text \"Use 2 power-up cards (1/2)\"", GameRun.Screen());
+
+		Play("wait 1", "touch -27 -90", "wait 1.5", "tap undobutton", "wait 0.7", "tap popupbutton", "wait 1.5");
+		Assert.Equal(65535, PlayerProgress.GetHasPlayerBeatenQuests(4));
+		Assert.Contains("text \"Quest complete!\"", GameRun.Screen());
+	}
+
+	[Fact]
+	public void AStreakOfTenIsAnAchievementReportedOnReturnToTheMap()
+	{
+		Start();
+		NoLessons();
+		Play(FirstPuzzle);
+		Play("touch -80 -400", "wait 2");
+		Info.comp.streaklength = 9;
+		Play("touch -27 -90", "wait 2");
+		string screen = GameRun.Screen();
+		Assert.Contains("popupTitle at (0,310) text \"Achievement won!\"", screen);
+		Assert.Contains("text \"Big Streak: Make a streak of 10 cards\"", screen);
+		Assert.Equal(1, PlayerProgress.GetAchievementWon(2));
+
+		// the board cleared, the won popups, then the map: the percentages go to the game services
+		Play("tap popupxbutton", "wait 1");
+		ClearBoardBut(58);
+		Play("touch 166.2 -90", "wait 5", "tap popupbutton", "wait 1");
+		string output = GameRun.Do("tap popupbutton", "wait 3");
+		Assert.Contains("Achievement: GOOGLE_ACHIEVEMENT_ID_2 100%", output);
+		Assert.Contains("Achievement: GOOGLE_ACHIEVEMENT_ID_0 100%", output);
+		Assert.Contains("text \"Up and Running: Complete 1 section\"", GameRun.Screen());
+	}
+
+	[Fact]
+	public void ASecondRunWithTheSameSaveFindsEverythingAndKeepsItsGroup()
+	{
+		string folder = Start();
+		NoLessons();
+		Play(FirstPuzzle);
+		Play("touch -80 -400", "wait 2", "touch -27 -90", "wait 2", "quit");
+		int group = PlayerProgress.GetAorB();
+
+		Start(folder);
+		Assert.Equal(group, PlayerProgress.GetAorB());
+		Assert.Equal(group == 0 ? 20 : 40, Supersonic.ConfigHandler.GetInt("day1coinsrewards"));
+		int extra = 0;
+		for (int i = 0; i < Exchange.comp.HowManyCoinsItems(); i++) extra += Exchange.comp.GetExtraFreeForCoinsPackNumber(i);
+		Assert.Equal(group == 0 ? 2950 : 5900, extra);
+		Assert.Equal(1, PlayerProgress.GetStatusOfThisPuzzle(first));
+		Assert.Equal(1, PlayerProgress.GetTokens());
+		Assert.Contains("coinsText at (-600,694) text \"51\"", GameRun.Screen());
+	}
+
+	[Fact]
+	public void AfterThreeSectionsTheRatePromptGivesTwentyTokensOnce()
+	{
+		Start();
+		NoLessons();
+		Beat(12);
+		Beat(36);
+		PlayerProgress.ratethisapptimer = 0;
+		Play(FirstPuzzle);
+		Play("touch -80 -400", "wait 1");
+		ClearBoardBut(34);
+		// the third section won: back on the map the rate prompt opens
+		Play("touch -27 -90", "wait 4", "tap popupbutton", "wait 0.5");
+		string output = GameRun.Do("tap popupbutton", "wait 2");
+		Assert.Contains("Dialog: ", output);
+		int tokens = PlayerProgress.GetTokens();
+		Play("alert OK!");
+		Assert.Equal(tokens + 20, PlayerProgress.GetTokens());
+		Assert.True(PlayerProgress.GetNoMoreRateThisApp());
+	}
+
+	[Fact]
+	public void LessonsShowAtTheirMomentsWithScoreTextsAndCoins()
+	{
+		Start();
+		Play(FirstPuzzle);
+		string screen = GameRun.Screen();
+		Assert.Contains("tutorialText at (0,30) text \"Touch a face-up card one higher or lower than the card on the pile to play it.\"", screen);
+		Assert.True(Grid.comp.gridtouch.disabled);
+
+		Play("tap tutorialtouch", "wait 1", "touch -80 -400", "wait 1", "touch -27 -90", "wait 0.3");
+		screen = GameRun.Screen();
+		Assert.Contains("scoretext0", screen);
+		Play("wait 5");
+		Assert.Contains("tutorialText at (0,30) text \"Meet the objective shown at the top and clear the board to beat the section.\"", GameRun.Screen());
+		Play("tap tutorialtouch", "wait 1");
+		Assert.DoesNotContain("tutorialText", GameRun.Screen());
+		Assert.Equal(1, Tutorials.lessonStatus[(int)Tutorials.tutorialid.PLAY_A_CARD]);
 	}
 }

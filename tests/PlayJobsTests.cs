@@ -11,8 +11,6 @@ public class PlayJobsTests
 	// the first puzzle, dealt the same each time (fixed seed): the pile shows the Hearts 10, the deck's
 	// next card is the Clubs 4, and the free Diamonds 5 (card 34) sits at (-27,-90)
 	static readonly string[] FirstPuzzle = { "tap mainmenubutton", "wait 5" };
-	// from the menu to the map, then puzzle (13,1) opened by a tap and started with the title box's Play
-	static readonly string[] NextPuzzle = { "tap mainmenubutton", "wait 6", "touch 50 224", "wait 3", "touch -220 -330", "wait 4" };
 	const int first = 37;
 
 	// runs in one process: a run that ended in a puzzle leaves the static game statuses behind, and
@@ -82,7 +80,7 @@ public class PlayJobsTests
 		Assert.Contains("Sprite 14,1 at (82.8, 266.9, 100.0) image Map_Easy_lbright.png", screen);
 
 		// a tap zooms in and opens the title box; a drag pans the zoomed map; X closes the box
-		Play("touch 50 224", "wait 3");
+		Play("touch 50 224", "wait 2");
 		screen = GameRun.Screen();
 		Assert.Contains("titleboxTitle at (-220,-184) text \"New puzzle\"", screen);
 		Assert.Contains("titleboxnametext at (-220,280) text \"Easy\"", screen);
@@ -90,11 +88,11 @@ public class PlayJobsTests
 		float panned = Grid.comp.mapzoomModeXoffsetAim;
 		Play("drag 200 200 260 200");
 		Assert.Equal(panned + 60, Grid.comp.mapzoomModeXoffsetAim, 1);
-		Play("touch 40 221", "wait 6");
+		Play("touch 40 221", "wait 5.5");
 		Assert.DoesNotContain("titleboxTitle", GameRun.Screen());
 
 		// zoomed out again: a tap and Play start the new puzzle, free
-		Play("touch 50 224", "wait 3", "touch -220 -330", "wait 4");
+		Play("touch 50 224", "wait 2", "touch -220 -330", "wait 2");
 		Assert.Contains("progressText at (440,394) text \"0/5050\"", GameRun.Screen());
 		Assert.Equal(1, PlayerProgress.GetStatusOfThisPuzzle(38));
 	}

@@ -317,9 +317,10 @@ public class PlayJobsTests
 		Assert.Contains("tutorialText at (0,30) text \"Touch a face-up card one higher or lower than the card on the pile to play it.\"", screen);
 		Assert.True(Grid.comp.gridtouch.disabled);
 
-		Play("tap tutorialtouch", "wait 1", "touch -80 -400", "wait 1", "touch -27 -90", "wait 0.3");
+		Play("tap tutorialtouch", "wait 1", "touch -80 -400", "wait 1", "touch -27 -90", "wait 0.6");
 		screen = GameRun.Screen();
 		Assert.Contains("scoretext0", screen);
+		Assert.Contains("Picture coin0", screen);
 		Play("wait 5");
 		Assert.Contains("tutorialText at (0,30) text \"Meet the objective shown at the top and clear the board to beat the section.\"", GameRun.Screen());
 		Play("tap tutorialtouch", "wait 1");

@@ -209,10 +209,10 @@ public class Info : MonoBehaviour
 
 	/// <summary>
 	/// Shows rule n (0 or 1) of the selected puzzle in rulesText, empty when the puzzle has no such
-	/// rule. Rule 0 is the puzzle's run rule when it has one besides its score, so the HUD bar follows
-	/// it while the score has its own text and tick. A rule sets the objective bar Grid draws: its type becomes currentrulesetonHUD and its
-	/// value hudprogresstarget. The score target is the value of the puzzle's score rule, 0 when
-	/// it has none.
+	/// rule. Rule 0 is the puzzle's run rule when it has one besides its score, so the HUD bar
+	/// follows it while the score has its own text and tick. A rule sets the objective bar Grid
+	/// draws: its type becomes currentrulesetonHUD and its value hudprogresstarget. The score
+	/// target is the value of the puzzle's score rule, 0 when it has none.
 	/// </summary>
 	public void UpdateRulesText(int n)
 	{

@@ -29,7 +29,7 @@ public static class GameHost
 	static Dictionary<FieldInfo, object> freshStatics;
 
 	/// <summary>A later run in the same process (tests) starts as a new process would: the static events and
-	/// callbacks and the plain static values (numbers, flags, strings) as first found.</summary>
+	/// callbacks and the plain static values (numbers, flags, strings and arrays of them) as first found.</summary>
 	static void ResetStatics()
 	{
 		if (freshStatics == null)
@@ -37,11 +37,15 @@ public static class GameHost
 			freshStatics = new Dictionary<FieldInfo, object>();
 			foreach (Type t in typeof(Example).Assembly.GetTypes().Concat(typeof(Player).Assembly.GetTypes()))
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-					if (!t.ContainsGenericParameters && !f.IsLiteral && !f.IsInitOnly && (typeof(Delegate).IsAssignableFrom(f.FieldType) || f.FieldType.IsValueType || f.FieldType == typeof(string)))
-						freshStatics[f] = f.GetValue(null);
+					if (!t.ContainsGenericParameters && !f.IsLiteral && !f.IsInitOnly && (typeof(Delegate).IsAssignableFrom(f.FieldType) || Plain(f.FieldType) || (f.FieldType.IsArray && Plain(f.FieldType.GetElementType()))))
+						freshStatics[f] = f.FieldType.IsArray && f.GetValue(null) != null ? ((Array)f.GetValue(null)).Clone() : f.GetValue(null);
 		}
-		foreach (KeyValuePair<FieldInfo, object> p in freshStatics) p.Key.SetValue(null, p.Value);
+		foreach (KeyValuePair<FieldInfo, object> p in freshStatics)
+			if (p.Value is Array a && p.Key.GetValue(null) is Array now && now.Length == a.Length) Array.Copy(a, now, a.Length);
+			else p.Key.SetValue(null, p.Value is Array b ? b.Clone() : p.Value);
 	}
+
+	static bool Plain(Type type) { return type.IsValueType || type == typeof(string); }
 
 	static void BuildBoot()
 	{

@@ -11,7 +11,6 @@ public static class GameRun
 	{
 		folder = folder ?? Path.Combine(Path.GetTempPath(), "game-" + System.Guid.NewGuid());
 		Supersonic.IAPManager.testPaid = false;
-		System.Array.Clear(Popup.popupQueue);
 		GameHost.Start(language, folder);
 		GameHost.Run(2f);
 		return folder;

@@ -95,7 +95,11 @@ public static class GameHost
 		main.AddComponent<Twitter>();
 		main.AddComponent<AddGoogleItems>();
 		main.AddComponent<AddAmazonItems>();
-		main.AddComponent<BannerAds>().android = new BannerAds.Settings { FB_placement_id = "FB_PLACEMENT_ID" };
+		// BannerAds reads its settings in Awake, so they are set while its object is still inactive.
+		GameObject banners = new GameObject("BannerAds");
+		banners.SetActive(false);
+		banners.AddComponent<BannerAds>().android = new BannerAds.Settings { FB_placement_id = "FB_PLACEMENT_ID" };
+		banners.SetActive(true);
 
 		// Example is added last, so its Start runs after the others'; Awake needs the cameras and renderers.
 		GameObject exampleObject = new GameObject("Example");

@@ -2017,18 +2017,16 @@ public class Popup2 : MonoBehaviour {
 			}
 			break;
 
-		// This case makes no coin check. It returns to the map and lowers the saved good-card
-		// likelihood.
+		// This case makes no coin check. It starts the failed end sequence, after which Grid
+		// queues the section failed popup, and lowers the saved good-card likelihood.
 		case Popup.popupid.FIVE_MORE_CARDS:
 			Info.comp.tophudonoffaim=1.0f;
 			Sfx.instance.StopSFXs();
 			Music.instance.SetVolume();
-			Grid.comp.puzzlecompletecontrol = 0.0f;
 			Popup.comp.restartTimerFlag=true;
 			Popup.comp.popupStatus = Popup.popupstatus.DISMISS_POPUP;
-			// Leave for the map only after the dismiss has been requested, so the popup closes
-			// first.
-			Popup.comp.backToMapModeFlag=true;
+			Grid.comp.solvedsequencestarted=true;
+			Grid.comp.puzzlecompletecontrol=Time.deltaTime;
 			
 			PlayerProgress.DecreaseSavedGoodCardLiklihood();
 			break;

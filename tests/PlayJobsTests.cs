@@ -177,7 +177,7 @@ public class PlayJobsTests
 	}
 
 	[Fact]
-	public void NoMovesLeftOffersFiveMoreCardsAndGivingUpLeavesForTheMap()
+	public void NoMovesLeftOffersFiveMoreCardsAndGivingUpFailsTheSection()
 	{
 		Start();
 		NoLessons();
@@ -190,7 +190,10 @@ public class PlayJobsTests
 		Assert.Contains("text \"No more moves!\"", screen);
 		Assert.Contains("text \"Give up\"", screen);
 
-		Play("tap popupbutton#3", "wait 3");
+		Play("tap popupbutton#3", "wait 4");
+		Assert.Equal(Popup.popupid.THEMED_SECTION_FAILED, Popup.comp.popupID);
+		Assert.Contains("failedabandonbutton", GameRun.Screen());
+		Play("tap failedabandonbutton", "wait 3");
 		Assert.Contains("text \"Touch the map to choose a puzzle\"", GameRun.Screen());
 		Assert.Equal(1, PlayerProgress.GetStatusOfThisPuzzle(first));
 	}

@@ -159,8 +159,8 @@ public class NuiRoot : NuiControl
 		return true;
 	}
 
-	/// <summary>Starts a touch at a screen point; the top-most shown touchable control under it takes it
-	/// (touch areas lie behind drawn controls). False if none, or if that one is disabled or locked.</summary>
+	/// <summary>Starts a touch at a screen point; the top-most shown touchable control under it that is neither
+	/// disabled nor locked takes it (touch areas lie behind drawn controls). False if none.</summary>
 	public static bool TouchDown(float x, float y)
 	{
 		Vector2 p = new Vector2(x, y);
@@ -169,10 +169,10 @@ public class NuiRoot : NuiControl
 		foreach (var pair in Shown())
 		{
 			NuiControl c = pair.Value;
-			if (!c.touchable || !c.Contains(p)) continue;
+			if (!c.touchable || c.disabled || c.locked || !c.Contains(p)) continue;
 			if (best == null || Above(c, best)) best = c;
 		}
-		if (best == null || best.disabled || best.locked) return false;
+		if (best == null) return false;
 		captured = best;
 		best.Touch(0, p, TouchBox.ToTouch(p));
 		return true;

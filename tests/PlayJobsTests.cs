@@ -91,8 +91,10 @@ public class PlayJobsTests
 		Play("touch 40 221", "wait 5.5");
 		Assert.DoesNotContain("titleboxTitle", GameRun.Screen());
 
-		// zoomed out again: a tap and Play start the new puzzle, free
-		Play("touch 50 224", "wait 2", "touch -220 -330", "wait 2");
+		// zoomed out again: a tap and Play start the new puzzle, free, with its region's music
+		string played = GameRun.Do("touch 50 224", "wait 2", "touch -220 -330", "wait 2");
+		Assert.DoesNotContain("refused", played);
+		Assert.Contains("Play: Japanese", played);
 		Assert.Contains("progressText at (440,394) text \"0/5050\"", GameRun.Screen());
 		Assert.Equal(1, PlayerProgress.GetStatusOfThisPuzzle(38));
 	}

@@ -1,4 +1,3 @@
-using System.Reflection;
 using Xunit;
 
 /// <summary>
@@ -13,14 +12,8 @@ public class PlayJobsTests
 	static readonly string[] FirstPuzzle = { "tap mainmenubutton", "wait 5" };
 	const int first = 37;
 
-	// runs in one process: a run that ended in a puzzle leaves the static game statuses behind, and
-	// each run adds its rate-prompt handlers to the static events; a new start is at the menu
 	static string Start(string folder = null)
 	{
-		Example.gameStatus = Example.newGameStatus = Example.backStatus = Example.START_MENU;
-		foreach (System.Type type in new[] { typeof(RateThisApp), typeof(Prime31.EtceteraAndroidManager) })
-			foreach (FieldInfo field in type.GetFields(BindingFlags.NonPublic | BindingFlags.Static))
-				if (typeof(System.Delegate).IsAssignableFrom(field.FieldType)) field.SetValue(null, null);
 		return GameRun.Start(folder);
 	}
 

@@ -97,7 +97,7 @@ public class PopupJobsTests
 		int tokens = PlayerProgress.GetTokens();
 		int left = PlayerProgress.GetNumFreeTokensFromWatchingAd();
 		Play("tap pauseButton", "wait 0.5", "tap popupbutton#1", "wait 0.5", "tap tokensButton", "wait 0.5", "tap watchadvertButton", "wait 1");
-		Assert.True(PlayerProgress.GetTokens() > tokens);
+		Assert.Equal(tokens + FAARewards.numRewards, PlayerProgress.GetTokens());
 		Assert.Equal(left - 1, PlayerProgress.GetNumFreeTokensFromWatchingAd());
 		Assert.Equal(Popup.popupid.STORE_TOKENS, Popup.comp.popupID);
 

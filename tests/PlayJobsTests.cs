@@ -12,10 +12,6 @@ public class PlayJobsTests
 	static readonly string[] FirstPuzzle = { "tap mainmenubutton", "wait 5" };
 	const int first = 37;
 
-	static string Start(string folder = null)
-	{
-		return GameRun.Start(folder);
-	}
 
 	static void Play(params string[] lines)
 	{
@@ -44,7 +40,7 @@ public class PlayJobsTests
 	[Fact]
 	public void FirstPlayGivesATokenAndDealsTheFirstPuzzle()
 	{
-		Start();
+		GameRun.Start();
 		Assert.Equal(0, PlayerProgress.GetTokens());
 		Assert.Contains("mainmenulabel at (0,-278) text \"Play\"", GameRun.Screen());
 
@@ -62,7 +58,7 @@ public class PlayJobsTests
 	[Fact]
 	public void MapShowsIconsAndATapOpensTheTitleBoxThatStartsAPuzzle()
 	{
-		Start();
+		GameRun.Start();
 		NoLessons();
 		Beat(first);
 		Play("tap mainmenubutton", "wait 4");
@@ -97,7 +93,7 @@ public class PlayJobsTests
 	[InlineData(0)]
 	public void ContinuingAPuzzlePaysATokenOrAsksForTokens(int tokens)
 	{
-		Start();
+		GameRun.Start();
 		NoLessons();
 		Beat(first);
 		PlayerProgress.UpdateStatusOfThisPuzzle(13, 1, 1);
@@ -115,7 +111,7 @@ public class PlayJobsTests
 	[Fact]
 	public void CardsPlayOnThePileOneRankAwayAndTheDeckTurns()
 	{
-		Start();
+		GameRun.Start();
 		NoLessons();
 		Play(FirstPuzzle);
 		string screen = GameRun.Screen();
@@ -149,7 +145,7 @@ public class PlayJobsTests
 	[Fact]
 	public void ClearingTheBoardSavesThePuzzleAndShowsTheBeatenAndRewardPopups()
 	{
-		Start();
+		GameRun.Start();
 		NoLessons();
 		Play(FirstPuzzle);
 		Play("touch -80 -400", "wait 2");
@@ -174,7 +170,7 @@ public class PlayJobsTests
 	[Fact]
 	public void NoMovesLeftOffersFiveMoreCardsAndGivingUpFailsTheSection()
 	{
-		Start();
+		GameRun.Start();
 		NoLessons();
 		Play(FirstPuzzle);
 		// only the Diamonds 4 left on the board; the deck is turned to its end (a Jack)
@@ -196,7 +192,7 @@ public class PlayJobsTests
 	[Fact]
 	public void TheObjectiveShowsAsTextAndAProgressBar()
 	{
-		Start();
+		GameRun.Start();
 		NoLessons();
 		Beat(first);
 		PlayerProgress.OpenMiniPuzzle(39);
@@ -221,7 +217,7 @@ public class PlayJobsTests
 	[Fact]
 	public void PowerUpUsesAdvanceTheQuestsWithABannerThenTheBeatenPopup()
 	{
-		Start();
+		GameRun.Start();
 		NoLessons();
 		// two sections done elsewhere (quests start after two), the first quest group beaten: the
 		// second group asks for 2 power-up cards
@@ -244,7 +240,7 @@ public class PlayJobsTests
 	[Fact]
 	public void AStreakOfTenIsAnAchievementReportedOnReturnToTheMap()
 	{
-		Start();
+		GameRun.Start();
 		NoLessons();
 		Play(FirstPuzzle);
 		Play("touch -80 -400", "wait 2");
@@ -268,13 +264,13 @@ public class PlayJobsTests
 	[Fact]
 	public void ASecondRunWithTheSameSaveFindsEverythingAndKeepsItsGroup()
 	{
-		string folder = Start();
+		string folder = GameRun.Start();
 		NoLessons();
 		Play(FirstPuzzle);
 		Play("touch -80 -400", "wait 2", "touch -27 -90", "wait 2", "quit");
 		int group = PlayerProgress.GetAorB();
 
-		Start(folder);
+		GameRun.Start(folder);
 		Assert.Equal(group, PlayerProgress.GetAorB());
 		Assert.Equal(group == 0 ? 20 : 40, Supersonic.ConfigHandler.GetInt("day1coinsrewards"));
 		int extra = 0;
@@ -288,7 +284,7 @@ public class PlayJobsTests
 	[Fact]
 	public void AfterThreeSectionsTheRatePromptGivesTwentyTokensOnce()
 	{
-		Start();
+		GameRun.Start();
 		NoLessons();
 		Beat(12);
 		Beat(36);
@@ -309,7 +305,7 @@ public class PlayJobsTests
 	[Fact]
 	public void LessonsShowAtTheirMomentsWithScoreTextsAndCoins()
 	{
-		Start();
+		GameRun.Start();
 		Play(FirstPuzzle);
 		string screen = GameRun.Screen();
 		Assert.Contains("tutorialText at (0,30) text \"Touch a face-up card one higher or lower than the card on the pile to play it.\"", screen);

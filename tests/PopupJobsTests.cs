@@ -10,10 +10,6 @@ public class PopupJobsTests
 {
 	static int Today { get { DateTime d = DateTime.Now; return 365 * d.Year + d.DayOfYear; } }
 
-	internal static string Start(string folder = null)
-	{
-		return GameRun.Start(folder);
-	}
 
 	/// <summary>From the main menu into the first puzzle, past its first lesson.</summary>
 	internal static void Puzzle()
@@ -45,7 +41,7 @@ public class PopupJobsTests
 	[Fact]
 	public void PowerUpCardBoughtConfirmedAndUsed()
 	{
-		Start();
+		GameRun.Start();
 		PlayerProgress.Setshufflecardavailable();
 		Puzzle();
 		Play("tap shufflebutton", "wait 1");
@@ -66,7 +62,7 @@ public class PopupJobsTests
 	[Fact]
 	public void StoreShowsPacksAndBuys()
 	{
-		Start();
+		GameRun.Start();
 		Exchange ex = Exchange.comp;
 		int top = ex.HowManyCoinsItems() - 1;
 		Puzzle();
@@ -92,7 +88,7 @@ public class PopupJobsTests
 	[Fact]
 	public void RewardedAdvertGivesTokensWhileTheDaysAllowanceLasts()
 	{
-		string folder = Start();
+		string folder = GameRun.Start();
 		Puzzle();
 		int tokens = PlayerProgress.GetTokens();
 		int left = PlayerProgress.GetNumFreeTokensFromWatchingAd();
@@ -114,18 +110,18 @@ public class PopupJobsTests
 		PlayerProgress.SetNumFreeTokensLeftForWatchingAdverts(0);
 		PlayerProgress.SetLastPlayDate(Today - 1);
 		GameRun.Do("wait 0.1", "quit");
-		Start(folder);
+		GameRun.Start(folder);
 		Assert.Equal(Supersonic.ConfigHandler.GetInt("MaxWatchableAdvertsForFreeTokenPerDay"), PlayerProgress.GetNumFreeTokensFromWatchingAd());
 	}
 
 	[Fact]
 	public void DailyGiftOnTheFirstStartOfANewDay()
 	{
-		string folder = Start();
+		string folder = GameRun.Start();
 		PlayerProgress.SetLastPlayDate(Today - 1);
 		PlayerProgress.SetTodaysDayNum(2);
 		GameRun.Do("wait 0.1", "quit");
-		Start(folder);
+		GameRun.Start(folder);
 		Puzzle();
 		int coins = PlayerProgress.GetCoins(), tokens = PlayerProgress.GetTokens();
 		string gift = GameRun.Screen();
@@ -141,7 +137,7 @@ public class PopupJobsTests
 	[Fact]
 	public void SpecialOfferPromotedLeadsToTheStoreAndExpires()
 	{
-		Start();
+		GameRun.Start();
 		for (int i = 0; i < PlayerProgress.SpecialOffer1CompletedPuzzles; i++)
 			PlayerProgress.UpdateStatusOfThisPuzzle(i, 15, 2);
 		PlayerProgress.SetCoins(10);
@@ -159,7 +155,7 @@ public class PopupJobsTests
 	[Fact]
 	public void QuestsMenuListsAndSkipsAQuest()
 	{
-		Start();
+		GameRun.Start();
 		PlayerProgress.UpdateStatusOfThisPuzzle(0, 15, 2);
 		PlayerProgress.UpdateStatusOfThisPuzzle(1, 15, 2);
 		Puzzle();
@@ -179,7 +175,7 @@ public class PopupJobsTests
 	[Fact]
 	public void TrophiesBoughtUntilTheSetIsFull()
 	{
-		Start();
+		GameRun.Start();
 		Puzzle();
 		Play("tap pauseButton", "wait 0.5", "tap popupbutton#2", "wait 0.5", "tap popupbutton#2", "wait 0.5");
 		Assert.Equal(15, GameRun.Screen().Split("Button trophybutton").Length - 1);
@@ -200,7 +196,7 @@ public class PopupJobsTests
 	[Fact]
 	public void AchievementPopupAndItsTwoPages()
 	{
-		Start();
+		GameRun.Start();
 		Puzzle();
 		Achievements.comp.whichAchievement = 6;
 		PlayerProgress.SetAchievementWon(6);
@@ -218,7 +214,7 @@ public class PopupJobsTests
 	[Fact]
 	public void StatsPageFilledWhenItOpens()
 	{
-		Start();
+		GameRun.Start();
 		PlayerProgress.UpdateStatusOfThisPuzzle(0, 15, 2);
 		Puzzle();
 		Play("tap pauseButton", "wait 0.5", "tap popupbutton#2", "wait 0.5", "tap popupbutton#4", "wait 0.5");
@@ -230,7 +226,7 @@ public class PopupJobsTests
 	[Fact]
 	public void SettingsVolumesPagesAndCardStyles()
 	{
-		Start();
+		GameRun.Start();
 		Puzzle();
 		Play("tap pauseButton", "wait 0.5", "tap popupbutton#3", "wait 0.5", "tap slider#1", "tap popupbackbutton", "wait 0.5");
 		Assert.True(UnityEngine.PlayerPrefs.GetFloat("MusicVolume", 1f) < 1f);
@@ -247,7 +243,7 @@ public class PopupJobsTests
 	[Fact]
 	public void PauseMenuAndTheBackKey()
 	{
-		Start();
+		GameRun.Start();
 		Puzzle();
 		Play("key escape", "wait 0.5");
 		string pause = GameRun.Screen();

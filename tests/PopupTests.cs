@@ -13,7 +13,7 @@ public class PopupTests
 	[Fact]
 	public void PowerUpBuyWithTooFewCoins()
 	{
-		PopupJobsTests.Start();
+		GameRun.Start();
 		PlayerProgress.Setjokercardavailable();
 		PlayerProgress.SetCoins(0);
 		PopupJobsTests.Puzzle();
@@ -37,7 +37,7 @@ public class PopupTests
 	[Fact]
 	public void QuestSkipWithTooFewCoins()
 	{
-		PopupJobsTests.Start();
+		GameRun.Start();
 		PlayerProgress.UpdateStatusOfThisPuzzle(0, 15, 2);
 		PlayerProgress.UpdateStatusOfThisPuzzle(1, 15, 2);
 		PlayerProgress.SetCoins(PlayerProgress.getCostPerQuest() - 1);

@@ -80,6 +80,13 @@ public class PlayJobsTests
 		Play("touch 40 221", "wait 5.5");
 		Assert.DoesNotContain("titleboxTitle", GameRun.Screen());
 
+		// a puzzle on the left opens the box on the right, closed by its X where it is drawn
+		PlayerProgress.OpenMiniPuzzle(36);
+		Play("touch -49 224", "wait 2");
+		Assert.Contains("titleboxxButton at (480,284)", GameRun.Screen());
+		Play("touch 576 245", "wait 5.5");
+		Assert.DoesNotContain("titleboxTitle", GameRun.Screen());
+
 		// zoomed out again: a tap and Play start the new puzzle, free, with its region's music
 		string played = GameRun.Do("touch 50 224", "wait 2", "touch -220 -330", "wait 2");
 		Assert.DoesNotContain("refused", played);

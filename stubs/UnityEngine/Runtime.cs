@@ -140,7 +140,7 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float aspect = 640f / 960f;
+		public float aspect = 1280f / 960f;
 		public float orthographicSize = 480f;
 		public Rect rect = new Rect(0, 0, 1, 1);
 	}

@@ -191,6 +191,7 @@ public class PopupJobsTests
 		Assert.Contains("Picture popupspecialbackground", GameRun.Screen());
 		Play("tap popupbackbutton", "wait 0.5");
 		Assert.Equal(3, GameRun.Screen().Split("picture 2 ").Length - 1);
+		Assert.Contains("picture 2 Trophy_02ns.png", GameRun.Screen());
 	}
 
 	[Fact]

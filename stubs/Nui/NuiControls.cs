@@ -262,7 +262,7 @@ public class NuiMultiPicture : NuiControl
 
 	public static NuiMultiPicture Create(string name, NuiControlRenderer renderer, Vector2 position, string[] images, float depth)
 	{
-		return new NuiMultiPicture(name, position, depth) { images = images };
+		return new NuiMultiPicture(name, position, depth) { images = (string[])images.Clone() };
 	}
 
 	string image { get { return textureIndex >= 0 && textureIndex < images.Length ? images[textureIndex] : null; } }

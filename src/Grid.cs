@@ -303,8 +303,8 @@ public class Grid : MonoBehaviour
 		{
 			UpdateMegaStreakSprites();
 			UpdatePowerupCardInfo();
-			// The no-moves check waits until a puzzle is dealt and the deal hold is over.
-			if (holdatstart == 0 && Example.gameStatus == Example.PLAYING_GAME)	FrontEnd.comp.SeeIfNoMovesAvailable();
+			// The no-moves check waits until a puzzle is dealt and the deal hold is over, and not while a popup is up.
+			if (holdatstart == 0 && Example.gameStatus == Example.PLAYING_GAME && !Popup.comp.doingPopup)	FrontEnd.comp.SeeIfNoMovesAvailable();
 			
 			ControlHudProgressBar();
 			// When the deal hold runs out, the top deck card is turned onto the discard pile to
@@ -2874,6 +2874,7 @@ public class Grid : MonoBehaviour
 		Info.comp.nospadesinarow = 0;
 		Info.comp.facecardsinarow = 0;
 		Info.comp.nofacecardsinarow = 0;
+		Info.comp.updatestatstext();
 		}
 		
 		
@@ -3557,8 +3558,8 @@ public class Grid : MonoBehaviour
 		float xx2;
 		float yy2;
 		
-		xx2 = FrontEnd.comp.cardsprites[cardnum].transform.localPosition.x;
-		yy2 = FrontEnd.comp.cardsprites[cardnum].transform.localPosition.y;
+		xx2 = FrontEnd.comp.cardsprites[tile1highlighted].transform.localPosition.x;
+		yy2 = FrontEnd.comp.cardsprites[tile1highlighted].transform.localPosition.y;
 		
 		Tutorials.comp.GenerateAScoreText(xx2, yy2+50, (int)scorethisround);
 		

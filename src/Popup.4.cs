@@ -692,12 +692,14 @@ public partial class Popup : MonoBehaviour
 			NuiMultiPicture[] ticks = { puzzlefailedtickcross1, puzzlefailedtickcross2, puzzlefailedtickcross3 };
 			string[] goals = { Info.comp.rulesText.text, T("STscoreMess", Info.comp.pointstarget), T("STremoveallcardsMess") };
 			bool[] met = { !Grid.comp.HudTick.hidden, !Grid.comp.ScoreTick.hidden, won };
-			for (int k = 0; k < 3; k++)
+			// a puzzle whose only rule is its score shows the score line on the HUD: listed once
+			int skip = goals[0] == goals[1] ? 1 : 0;
+			for (int k = 0; k + skip < 3; k++)
 			{
-				Say(lines[k], goals[k]);
+				Say(lines[k], goals[k + skip]);
 				lines[k].localPosition = new Vector2(-60f, 250f - 60f * k);
 				ticks[k].hidden = false;
-				ticks[k].textureIndex = met[k] ? 0 : 1;
+				ticks[k].textureIndex = met[k + skip] ? 0 : 1;
 				ticks[k].localPositionY = 250f - 60f * k;
 			}
 			if (won)

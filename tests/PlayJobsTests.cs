@@ -137,14 +137,21 @@ public class PlayJobsTests
 		Assert.Contains("Sprite 7 at (82.0, -400.0, 51.0) image CardsB Clubs 4.png", screen);
 		Assert.Contains("cardsleftsprite2 at (-68,-318) picture 0 Hud_Number_0.png", screen);
 		Assert.Contains("streakText at (0,-290) text \"Streak 0\"", screen);
-		Play("touch -27 -90", "wait 1", "touch 166.2 -90", "wait 1", "touch 37.5 -90", "wait 2");
+		Play("touch -27 -90", "wait 1", "touch 166.2 -90", "wait 1", "touch 37.5 -90", "wait 0.1");
+		// the score rises over the card played, the second Diamonds 5
+		Assert.Matches("scoretext\\d at \\(37,", GameRun.Screen());
+		Play("wait 2");
 		screen = GameRun.Screen();
 		Assert.Contains("streakText at (0,-290) text \"Streak 3\"", screen);
 		Assert.Contains("coinsText at (-600,394) text \"53\"", screen);
 		Assert.Contains("progressText at (440,394) text \"840/3000\"", screen);
 		Assert.Matches("Sprite 10 at \\(3.5, -36.6, [0-9.]+\\) image CardsB [A-Z]", screen);
 
-		// a deck tap ends the streak
+		// a new deal (pause, Deal again) ends the streak, on the HUD at once; so does a deck tap
+		Play("tap pauseButton", "wait 1", "tap popupbutton#5", "wait 5");
+		Assert.Contains("streakText at (0,-290) text \"Streak 0\"", GameRun.Screen());
+		Play("touch -80 -400", "wait 1", "touch -27 -90", "wait 1");
+		Assert.Contains("streakText at (0,-290) text \"Streak 1\"", GameRun.Screen());
 		Play("touch -80 -400", "wait 2");
 		Assert.Contains("streakText at (0,-290) text \"Streak 0\"", GameRun.Screen());
 	}
@@ -163,6 +170,10 @@ public class PlayJobsTests
 		Assert.Equal(1, Popup.comp.oldpuzzlestate);
 		string screen = GameRun.Screen();
 		Assert.Contains("text \"Section complete!\"", screen);
+		// the puzzle's only rule, its score, is listed once, then clearing the board
+		Assert.Contains("popuptext3 at (-60,230) text \"Score 3000 points\"", screen);
+		Assert.Contains("popuptext4 at (-60,170) text \"Remove all the cards\"", screen);
+		Assert.DoesNotContain("popuptext5", screen);
 
 		Play("tap popupbutton", "wait 1");
 		screen = GameRun.Screen();
@@ -233,6 +244,8 @@ public class PlayJobsTests
 		for (int q = 0; q < 3; q++) PlayerProgress.SetHasBeatenQuest(q, 65535);
 		PlayerProgress.Setnumundocards(2);
 		PlayerProgress.Setundocardavailable();
+		PlayerProgress.Setnumfreemovecards(3);
+		PlayerProgress.Setfreemovecardavailable();
 		Play(FirstPuzzle);
 
 		Play("touch -80 -400", "wait 1", "touch -27 -90", "wait 1.5", "tap undobutton", "wait 0.7", "tap popupbutton", "wait 0.7");
@@ -242,6 +255,15 @@ public class PlayJobsTests
 		Play("wait 1", "touch -27 -90", "wait 1.5", "tap undobutton", "wait 0.7", "tap popupbutton", "wait 1.5");
 		Assert.Equal(65535, PlayerProgress.GetHasPlayerBeatenQuests(4));
 		Assert.Contains("text \"Quest complete!\"", GameRun.Screen());
+
+		// with the deck used up, a confirmed free move spends one card, on the card then touched
+		while (Popup.comp.doingPopup) Play("tap popupbutton", "wait 1");
+		while (FrontEnd.comp.numcardsvisibleindeck > 0) Play("touch -80 -400", "wait 0.3");
+		Play("wait 1", "tap freecardbutton", "wait 1");
+		Assert.Equal(3, PlayerProgress.Getnumfreemovecards());
+		Play("touch -27 -90", "wait 1");
+		Assert.Equal(2, PlayerProgress.Getnumfreemovecards());
+		Assert.Equal(0, FrontEnd.comp.tilelayoutinfo[34].onoroff);
 	}
 
 	[Fact]

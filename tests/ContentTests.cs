@@ -53,6 +53,10 @@ public class ContentTests
 		Assert.Equal(0, puzzles.GetRuleSet2Type(37));
 		Assert.Equal(5, puzzles.GetRuleSet2Type(5));
 		Assert.Equal(3, puzzles.GetRuleSet2Value(5));
+		// every rule is one the progress bar tracks: none, score or 2..18 but 13 (no mistakes)
+		for (int p = 0; p < 400; p++)
+			foreach (int rule in new[] { puzzles.GetRuleSet1Type(p), puzzles.GetRuleSet2Type(p) })
+				Assert.True(rule >= 0 && rule <= 18 && rule != 13, "puzzle " + p + " rule " + rule);
 		Assert.Equal(52, puzzles.Getinitialcardsindeck(37));
 		Assert.Equal(2, puzzles.getDifficulty(399));
 		Assert.Equal(30, puzzles.getQuestReward(0));

@@ -2938,7 +2938,11 @@ public class Grid : MonoBehaviour
 					int statustemp2 = statustemp;
 					// Opening a puzzle moves status 0 to 1 and status 2 to 3. Other values are
 					// kept.
-					if (statustemp == 2) statustemp2 = 3;
+					if (statustemp == 2)
+					{
+						statustemp2 = 3;
+						Example.comp.setUpFlurryAnalyticsEvent(Example.flurryEvent.FE_REPLAY_PUZZLE_START);
+					}
 					if (statustemp == 0) statustemp2 = 1;
 					PlayerProgress.UpdateStatusOfThisPuzzle((int)Grid.comp.gridX, (int)Grid.comp.gridY, statustemp2);		
 

@@ -229,6 +229,8 @@ public static class PlayerProgress
 		if (locks[p] == 0) return;
 		SetA("Locked", locks, p, 0);
 		LastSectionUnlocked = p;
+		if (Example.comp != null) // no Example when tests load
+			Example.comp.setUpFlurryAnalyticsEvent(Example.flurryEvent.FE_PUZZLE_SECTION_UNLOCKED);
 	}
 
 	public static void UpdateStatusOfThisPuzzle(int x, int y, int s) { SetA("Status", status, y * 25 + x, s); }

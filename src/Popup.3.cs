@@ -614,6 +614,13 @@ public enum popupid
 		// For flurry ads, the player would get a variable number of tokens (depending on the item configured on Flurry)
 		PlayerProgress.GiveTokens(FAARewards.numRewards);		
 		Example.comp.setUpFlurryAnalyticsEvent(Example.flurryEvent.FE_NEW_REWARDED_AD_WATCHED);
+		// the advert under the daily gift chest
+		if (Main.rewardscreenrewardedad)
+		{
+			Main.rewardscreenrewardedad = false;
+			Main.rewardscreenrewardedadTokensToGive = FAARewards.numRewards;
+			Example.comp.setUpFlurryAnalyticsEvent(Example.flurryEvent.FE_NEW_REWARDSCREENREWARDED_AD_WATCHED);
+		}
         
 	}
 

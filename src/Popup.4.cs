@@ -38,6 +38,8 @@ public partial class Popup : MonoBehaviour
 		{popupid.THEMED_SECTION_BEATEN, Example.flurryEvent.FE_SECTION_COMPLETE}, {popupid.THEMED_SECTION_FAILED, Example.flurryEvent.FE_SECTION_FAILED} };
 
 	private NuiControl[] movedControls;
+	private int shownDepth = -1;
+	private popupid shownPopup;
 	private Vector2[] startPositions;
 	private string purchasedstring = string.Empty;
 
@@ -68,6 +70,7 @@ public partial class Popup : MonoBehaviour
 			}
 			popupQueue[9] = popupid.NONE;
 			popupMenuArrayIndex = 0;
+			shownDepth = -1;
 			doingPopup = true;
 			popupStatus = popupstatus.START;
 		}
@@ -105,6 +108,7 @@ public partial class Popup : MonoBehaviour
 			restoreDisabledButtons();
 			FrontEnd.comp.fadebackground.hidden = true;
 			doingPopup = false;
+			shownDepth = -1;
 			popupStatus = popupstatus.START;
 			Example.comp.updateTimeFlag = restartTimerFlag;
 			restartTimerFlag = false;
@@ -274,6 +278,13 @@ public partial class Popup : MonoBehaviour
 			PlayerProgress.Setnumchangercards(PlayerProgress.Getnumchangercards() + ex.GetSuitChangerAmountForBundlesPackNumber(b));
 			PlayerProgress.Setnumjokercards(PlayerProgress.Getnumjokercards() + ex.GetJokerAmountForBundlesPackNumber(b));
 			PlayerProgress.Setnumeviljokercards(PlayerProgress.Getnumeviljokercards() + ex.GetAngryJokerAmountForBundlesPackNumber(b));
+			// each card given is made available and its button shown, as the deck's helper-card deal does
+			if (ex.GetUndosAmountForBundlesPackNumber(b) > 0) { PlayerProgress.Setundocardavailable(); Grid.comp.undobutton.hiddenRecursive = false; }
+			if (ex.GetShufflesAmountForBundlesPackNumber(b) > 0) { PlayerProgress.Setshufflecardavailable(); Grid.comp.shufflebutton.hiddenRecursive = false; }
+			if (ex.GetFreeMovesAmountForBundlesPackNumber(b) > 0) { PlayerProgress.Setfreemovecardavailable(); Grid.comp.freecardbutton.hiddenRecursive = false; }
+			if (ex.GetSuitChangerAmountForBundlesPackNumber(b) > 0) { PlayerProgress.Setchangercardavailable(); Grid.comp.changerbutton.hiddenRecursive = false; }
+			if (ex.GetJokerAmountForBundlesPackNumber(b) > 0) { PlayerProgress.Setjokercardavailable(); Grid.comp.jokerbutton.hiddenRecursive = false; }
+			if (ex.GetAngryJokerAmountForBundlesPackNumber(b) > 0) { PlayerProgress.Seteviljokercardavailable(); Grid.comp.eviljokerbutton.hiddenRecursive = false; }
 			tier = ex.GetIntegerPriceTierForBundlesPackNumber(b);
 			purchasedstring = BundleText(b);
 			Example.comp.setUpFlurryAnalyticsEvent(Example.flurryEvent.FE_BUNDLES_PURCHASED_ITEM0 + b);
@@ -346,8 +357,9 @@ public partial class Popup : MonoBehaviour
 	public void processstyle12ButtonPressed() { ChooseCardBack(11); }
 	public void processstyle13ButtonPressed() { ChooseCardBack(12); }
 	public void processstyle14ButtonPressed() { ChooseCardBack(13); }
-	public void processtylestyle1ButtonPressed() { ChooseCardFront(0); }
-	public void processtylestyle2ButtonPressed() { ChooseCardFront(1); }
+	// style 0 draws CardsB faces, style 1 CardsA: tilestyle1Button pictures CardsA, tilestyle2Button CardsB
+	public void processtylestyle1ButtonPressed() { ChooseCardFront(1); }
+	public void processtylestyle2ButtonPressed() { ChooseCardFront(0); }
 
 	NuiButton[] StyleButtons()
 	{
@@ -369,7 +381,7 @@ public partial class Popup : MonoBehaviour
 		Sfx.instance.Play("select");
 		PlayerProgress.SetTileStyle(style);
 		FrontEnd.comp.ChangeCardStyle(style);
-		fronttick.parent = style == 0 ? tilestyle1Button : tilestyle2Button;
+		fronttick.parent = style == 1 ? tilestyle1Button : tilestyle2Button;
 		fronttick.hidden = false;
 	}
 
@@ -572,8 +584,17 @@ public partial class Popup : MonoBehaviour
 		xButton.hidden = noXButton.Contains(popupID) || disableXButton;
 		backButton.hidden = popupMenuArrayIndex < 1 || disableBackButton || noXButton.Contains(popupID);
 		Example.flurryEvent shown;
-		if (shownEvents.TryGetValue(popupID, out shown))
+		// logged when a page is opened (a deeper menu, or another page in its place), not when it is
+		// returned to (back, an advert's end, a page button)
+		bool opened = popupMenuArrayIndex > shownDepth || (popupMenuArrayIndex == shownDepth && popupID != shownPopup);
+		shownDepth = popupMenuArrayIndex;
+		shownPopup = popupID;
+		if (opened && shownEvents.TryGetValue(popupID, out shown))
+		{
+			if (shown == Example.flurryEvent.FE_ACHIEVEMENT_COMPLETED)
+				PlayerProgress.LastAchievementWon = currentAchievement;
 			Example.comp.setUpFlurryAnalyticsEvent(shown);
+		}
 
 		int c;
 		switch (popupID)
@@ -864,7 +885,7 @@ public partial class Popup : MonoBehaviour
 				popupButton[i].localPosition = new Vector2(-280f + 280f * i, 250f);
 			tilestyle1Button.hiddenRecursive = false;
 			tilestyle2Button.hiddenRecursive = false;
-			fronttick.parent = PlayerProgress.GetTileStyle() == 0 ? tilestyle1Button : tilestyle2Button;
+			fronttick.parent = PlayerProgress.GetTileStyle() == 1 ? tilestyle1Button : tilestyle2Button;
 			fronttick.hidden = false;
 			achievementsMenuItemContainer.hidden = false;
 			NuiButton[] styles = StyleButtons();

@@ -578,7 +578,10 @@ public class Titles : MonoBehaviour
     Popup.comp.oldpuzzlestate = PlayerProgress.GetStatusOfThisPuzzle((int)Grid.comp.gridY * 25 + (int)Grid.comp.gridX);
     PlayerProgress.UpdateIndividualPuzzle((int)Grid.comp.gridX, (int)Grid.comp.gridY, 2);
     if (Popup.comp.oldpuzzlestate >= 2)
+    {
       Quests.comp.EventHappened(Quests.questType.REPLAYSECTION);
+      Example.comp.setUpFlurryAnalyticsEvent(Example.flurryEvent.FE_REPLAY_PUZZLE_WON);
+    }
     else
     {
       Quests.comp.EventHappened(Quests.questType.COMPLETETHEMEDSECTION);

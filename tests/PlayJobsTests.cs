@@ -20,7 +20,7 @@ public class PlayJobsTests
 			Assert.False(line.StartsWith("refused"), line);
 	}
 
-	static void NoLessons()
+	internal static void NoLessons()
 	{
 		for (int i = 0; i < Tutorials.lessonStatus.Length; i++) Tutorials.lessonStatus[i] = 1;
 	}
@@ -31,7 +31,7 @@ public class PlayJobsTests
 	}
 
 	// every board card gone but the given one
-	static void ClearBoardBut(int card)
+	internal static void ClearBoardBut(int card)
 	{
 		for (int i = 0; i < 104; i++)
 			if (FrontEnd.comp.cardposindeck[i] != card) FrontEnd.comp.tilelayoutinfo[i].onoroff = 0;
@@ -165,8 +165,9 @@ public class PlayJobsTests
 		Play("touch -80 -400", "wait 2");
 		ClearBoardBut(34);
 		int coins = PlayerProgress.GetCoins();
-		Play("touch -27 -90", "wait 5");
+		string won = GameRun.Do("touch -27 -90", "wait 5");
 		Assert.Equal(2, PlayerProgress.GetStatusOfThisPuzzle(first));
+		Assert.Matches("FE_PUZZLE_SECTION_UNLOCKED \\{[^}]*Section number=" + (first - 1) + ",", won);
 		Assert.Equal(1, Popup.comp.oldpuzzlestate);
 		string screen = GameRun.Screen();
 		Assert.Contains("text \"Section complete!\"", screen);
@@ -287,6 +288,7 @@ public class PlayJobsTests
 		string output = GameRun.Do("tap popupbutton", "wait 3");
 		Assert.Contains("Achievement: GOOGLE_ACHIEVEMENT_ID_2 100%", output);
 		Assert.Contains("Achievement: GOOGLE_ACHIEVEMENT_ID_0 100%", output);
+		Assert.Contains("Achievement just won=0,", output);
 		Assert.Contains("text \"Up and Running: Complete 1 section\"", GameRun.Screen());
 	}
 

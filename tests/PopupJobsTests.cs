@@ -83,6 +83,14 @@ public class PopupJobsTests
 		Assert.Equal(ex.GetCoinsForItemNumber(top), PlayerProgress.TotalCoinsPurchased);
 		Assert.Contains("FE_PURCHASE_MADE", log);
 		Assert.Contains(Text("purchasesuccessMess", ex.GetCoinsForItemNumber(top) + " " + Text("coinsMess")), GameRun.Screen());
+
+		// a paid bundle's power-up cards can be used in the next deal
+		Supersonic.IAPManager.testPaid = true;
+		Play("tap popupbackbutton", "wait 0.5", "tap popupbackbutton", "wait 0.5", "tap bundlesButton", "wait 0.5", "tap bundlestoreboxButton1", "wait 0.5");
+		Supersonic.IAPManager.testPaid = false;
+		Assert.Equal(6, PlayerProgress.Getnumundocards());
+		Play("tap popupxbutton", "wait 0.5", "tap pauseButton", "wait 0.5", "tap popupbutton#5", "wait 5");
+		Assert.Contains("Button undobutton", GameRun.Screen());
 	}
 
 	[Fact]
@@ -129,9 +137,12 @@ public class PopupJobsTests
 		Play("tap popupbutton", "wait 2");
 		Assert.Equal(coins + Supersonic.ConfigHandler.GetInt("day3coinsrewards"), PlayerProgress.GetCoins());
 		Assert.Equal(tokens + Supersonic.ConfigHandler.GetInt("day3tokenrewards"), PlayerProgress.GetTokens());
-		Play("tap popupbutton", "wait 0.5");
+		// the advert under the chest closes it and pays its bonus token
+		string watched = GameRun.Do("tap rewardwatchadvertButton", "wait 0.5");
 		Assert.False(Popup.comp.doingPopup);
 		Assert.Equal(coins + Supersonic.ConfigHandler.GetInt("day3coinsrewards"), PlayerProgress.GetCoins());
+		Assert.Contains("FE_NEW_REWARDSCREENREWARDED_AD_WATCHED", watched);
+		Assert.Contains("Tokens rewarded=1", watched);
 	}
 
 	[Fact]
@@ -234,11 +245,13 @@ public class PopupJobsTests
 
 		Play("tap popupbutton#8", "wait 0.5", "tap popupbutton#2", "wait 0.5");
 		Assert.Contains(Text("creditstextMess"), GameRun.Screen());
-		Play("tap popupbackbutton", "wait 0.5", "tap style5button", "tap tilestyle2Button", "wait 0.5");
+		// the button that pictures the CardsA king gives CardsA faces, and the tick sits on it
+		Play("tap popupbackbutton", "wait 0.5", "tap style5button", "tap tilestyle1Button", "wait 0.5");
 		Assert.Equal(4, PlayerProgress.Getvisualstyle());
-		Assert.Equal(1, PlayerProgress.GetTileStyle());
+		Assert.Equal(Popup.comp.tilestyle1Button, Popup.comp.fronttick.parent);
 		Play("tap popupxbutton", "wait 0.5");
 		Assert.Contains("CardsE Back", GameRun.Screen());
+		Assert.Contains("image CardsA Hearts 10.png", GameRun.Screen());
 	}
 
 	[Fact]

@@ -114,6 +114,22 @@ public class ServiceJobsTests
 		GameRun.Do("wait 1");
 		string log = GameRun.Do("tap fblogo");
 		Assert.Contains("Analytics: FE_FACEBOOK_LIKE {playerID=" + UnityEngine.SystemInfo.deviceUniqueIdentifier + ", AorB=" + PlayerProgress.GetAorB() + ", ABTestNumber=", log);
+
+		// a page logs its event when it is opened, not when it is returned to
+		PlayerProgress.SetTokens(5);
+		PlayJobsTests.NoLessons();
+		GameRun.Play("tap mainmenubutton", "wait 4");
+		log = GameRun.Do("tap pauseButton", "wait 0.5", "tap popupbutton#1", "wait 0.5", "tap tokensButton", "wait 0.5", "tap popupbackbutton", "wait 0.5", "tap popupxbutton", "wait 0.5");
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(log, "FE_STORE_MENU_CLICKED"));
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(log, "FE_TOKENS_MENU_CLICKED"));
+
+		// a replay of the beaten first puzzle, paid on the title box, then won
+		log = GameRun.Do("touch 0.6 224", "wait 2", "touch -220 -330", "wait 5");
+		Assert.Contains("Analytics: FE_REPLAY_PUZZLE_START", log);
+		GameRun.Play("touch -80 -400", "wait 2");
+		// the replay deals anew: the Hearts Q (card 74) at (37.5,-90) goes on the pile's Jack
+		PlayJobsTests.ClearBoardBut(74);
+		Assert.Contains("Analytics: FE_REPLAY_PUZZLE_WON", GameRun.Do("touch 37.5 -90", "wait 5"));
 	}
 
 	[Fact]

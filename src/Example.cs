@@ -1261,7 +1261,7 @@ public class Example : MonoBehaviour
 			FAAManager.system.LogEvent ("FE_QUEST_BEATEN", eventParams, false);
 			break;
 		case flurryEvent.FE_ACHIEVEMENT_COMPLETED:
-			eventParams.Add ("Achievement just won", (PlayerProgress.LastAchievementWon).ToString());
+			eventParams.Add ("Achievement just won", (Popup.comp.currentAchievement).ToString());
 			eventParams.Add ("Number", (PlayerProgress.getNumberOfAchievements ()).ToString());
 			FAAManager.system.LogEvent ("FE_ACHIEVEMENT_COMPLETED", eventParams, false);
 			break;

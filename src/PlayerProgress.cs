@@ -14,7 +14,6 @@ public static class PlayerProgress
 	public static int ratethisapptimer;
 	public static int salepromotiontimer;
 	public static int LastSectionUnlocked = -1;
-	public static int LastAchievementWon = -1;
 	public static int LastQuestBeaten = -1;
 
 	static int aorb;
@@ -362,7 +361,7 @@ public static class PlayerProgress
 	public static int GetNumberOfQuestsBeaten() { return Count(quests, 65535); }
 
 	public static int GetAchievementWon(int a) { return achievements[a]; }
-	public static void SetAchievementWon(int a) { SetA("Achievements", achievements, a, 1); LastAchievementWon = a; }
+	public static void SetAchievementWon(int a) { SetA("Achievements", achievements, a, 1); }
 	public static int getNumberOfAchievements() { return Count(achievements, 1); }
 
 	// days (365*year + day of year) and the daily reward

@@ -590,11 +590,7 @@ public partial class Popup : MonoBehaviour
 		shownDepth = popupMenuArrayIndex;
 		shownPopup = popupID;
 		if (opened && shownEvents.TryGetValue(popupID, out shown))
-		{
-			if (shown == Example.flurryEvent.FE_ACHIEVEMENT_COMPLETED)
-				PlayerProgress.LastAchievementWon = currentAchievement;
 			Example.comp.setUpFlurryAnalyticsEvent(shown);
-		}
 
 		int c;
 		switch (popupID)

@@ -278,6 +278,9 @@ public class Achievements : MonoBehaviour
 					}
 					j++;
 					break;
+				default:
+					j++;
+					break;
             }
         }
     }

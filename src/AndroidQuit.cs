@@ -129,8 +129,10 @@ public class AndroidQuit : MonoBehaviour
     /// </summary>
     void Quit()
     {
-        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-        bool success = jo.Call<bool>("moveTaskToBack", true);
+        using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+        {
+            bool success = jo.Call<bool>("moveTaskToBack", true);
+        }
     }
 }

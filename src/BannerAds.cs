@@ -126,6 +126,9 @@ public class BannerAds : MonoBehaviour
 
 		Common.FBAN.Instance.RemoveBanner (settings.FB_placement_id);
 		AMAManager.system.RemoveBanner();
+		bannersJustTurnedOn = justTurnedOn;
+		if (banneradsPossible && PlayerProgress.GetNoAdverts() == 0)
+			AMAManager.system.LoadBanner(AmazonAdLoaded);
 	}
 
 	private void AmazonAdLoaded(bool success)

@@ -114,10 +114,11 @@ public class Exchange : MonoBehaviour
 		string[] lines = Supersonic.TextUtils.Lines(file, lineFilter);
 
 
-		// Only the coin and special counters are reset here. numTokenItems and numBundleItems keep
-		// growing if setupExchange runs more than once.
+		// The counters are reset, so a second run of setupExchange counts the rows afresh.
 		numCoinItems = 0;
+		numTokenItems = 0;
 		numSpecialItems = 0;
+		numBundleItems = 0;
 
 		int itemNumber = 0;
 		foreach(string line in lines)

@@ -3371,9 +3371,9 @@ public class FrontEnd : MonoBehaviour
         {
             if (tilelayoutinfo[i].onoroff == 1)
             {
-                if (cardsprites[i].transform.localPosition.y < lowestcardypos)
+                if (cardsprites[cardposindeck[i]].transform.localPosition.y < lowestcardypos)
                 {
-                    lowestcardypos = cardsprites[i].transform.localPosition.y;
+                    lowestcardypos = cardsprites[cardposindeck[i]].transform.localPosition.y;
                 }
             }
         }

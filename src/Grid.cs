@@ -1221,8 +1221,9 @@ public class Grid : MonoBehaviour
 			{
 				int cardnum = FrontEnd.comp.cardposindeck[i];
 				
-				// Once the top deck card has been picked, no later slot can replace it.
-				if (tile1highlightedtemp == xp)// is this the top card in the deck?
+				// Once the top deck card has been picked, no later slot can replace it. With the deck
+				// empty xp is -1, the same as no pick yet, so nothing is skipped then.
+				if ((xp != -1) && (tile1highlightedtemp == xp))// is this the top card in the deck?
 				{
 					// leave it alone - player can't interact with it, they need to shuffle the deck first
 				}

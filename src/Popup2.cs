@@ -1513,7 +1513,7 @@ public class Popup2 : MonoBehaviour {
 			// Reached only when slots 0 to 9 all hold text. Slots 2 to 9 then shift down one place
 			// into 1 to 8, and the new string goes into slot 9. Slot 0 is never shifted, so the
 			// oldest entry stays there.
-			if(squeak==10)
+			if(stilllooking && squeak==10)
 			{
 				// The shift runs i from 1 to 8 and copies [i+1] into [i]. Example: with ten full
 				// slots, slot 1 takes slot 2's value and slot 8 takes slot 9's value.
@@ -1674,15 +1674,7 @@ public class Popup2 : MonoBehaviour {
 			numberOfAdverts=1;
 		}
 
-		// Both blocks test the same condition. When an ad is available, the menu index goes up by
-		// two and SHOWING_ADVERT is pushed twice. The second push also sets adprovider to 0.
-		if(numberOfAdverts==1)
-		{
-			Popup.comp.popupMenuArrayIndex += 1;
-			Popup.popupMenuArray[Popup.comp.popupMenuArrayIndex] = Popup.popupid.SHOWING_ADVERT;
-			Popup.comp.popupStatus = Popup.popupstatus.GOTO_MENU;
-		}
-
+		// When an ad is available, SHOWING_ADVERT is pushed once, with adprovider 0.
 		if(numberOfAdverts==1)
 		{
 			Popup.comp.adprovider = 0;

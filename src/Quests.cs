@@ -274,8 +274,11 @@ public class Quests  : MonoBehaviour
 	{
 		
 		int questgroupnum = findFirstNonCompleteQuestGroup();
-		// Unlike the other methods this does not check for group 19, which indexes entries 57 to
-		// 59.
+		if (questgroupnum == 19)
+		{
+			// special case for quietly dispensing more quests
+			return;
+		}
 		questType type = questdata[questgroupnum*3+slot].type;
 		if (type == questType.COMPLETETOPROW)
 		{
@@ -309,8 +312,8 @@ public class Quests  : MonoBehaviour
 
 	/// <summary>
 	/// Any unfinished current quest whose remaining requirement cannot be met is replaced in memory
-	/// by a single themed section quest; the table row stays unchanged, so it reverts when the
-	/// table is reloaded.
+	/// by a single themed section quest, with its saved progress reset to 0; the table row stays
+	/// unchanged, so it reverts when the table is reloaded.
 	/// </summary>
 	public void ensureCurrentQuestsAreBeatable()
 	{
@@ -341,6 +344,7 @@ public class Quests  : MonoBehaviour
 				questdata[questgroupnum*3+slot].title = "extraquestMess";
 				questdata[questgroupnum*3+slot].M1 = 1;
 				questdata[questgroupnum*3+slot].M2 = 0;
+				PlayerProgress.SetHasBeatenQuest(questgroupnum*3+slot, 0);
 			}
 		}
 	}

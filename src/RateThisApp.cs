@@ -72,8 +72,8 @@ public class RateThisApp : MonoBehaviour
 		if(AndroidUtils.isAmazonBuild)
 		{
 			m_LaunchCount = Supersonic.ConfigHandler.GetInt( "iOSRateThisApp", 0 );
-			// Both settings read the same key with different defaults, so a configured value sets
-			// the launch count and the hours between prompts alike.
+			// The second argument is a field of the key's line: field 0 holds the launch count and
+			// field 1 the hours between prompts.
 			m_HoursBetweenPrompts = Supersonic.ConfigHandler.GetInt( "iOSRateThisApp", 1 );
 			Prime31.EtceteraAndroid.askForReview(m_LaunchCount, 0, m_HoursBetweenPrompts, m_Title, m_Message, true);
 		}

@@ -362,7 +362,7 @@ public class TextDataCreator : MonoBehaviour {
 			if(tt<required){return false;}
 			break;
 		case Quests.questType.FINDATROPHY:
-			tt=50-PlayerProgress.GetNumberOfTrophiesOwned();
+			tt=45-PlayerProgress.GetNumberOfTrophiesOwned();
 			if(tt<required){return false;}
 			break;
 		case Quests.questType.COMPLETEATROPHYSET:

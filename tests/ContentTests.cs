@@ -84,7 +84,10 @@ public class ContentTests
 
 		Exchange exchange = new GameObject("Exchange").AddComponent<Exchange>();
 		exchange.setupExchange();
+		exchange.setupExchange();
 		Assert.Equal(12, exchange.HowManyItems());
+		Assert.Equal(4, exchange.HowManyTokensItems());
+		Assert.Equal(2, exchange.HowManyBundlesItems());
 		Assert.Equal(5, exchange.HowManyCoinsItems());
 		Assert.Equal("wbst.coins2", exchange.GetItemIDForCoinsPackNumber(1));
 		Assert.Equal(600, exchange.GetBaseAmountForCoinsPackNumber(1));

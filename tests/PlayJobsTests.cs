@@ -257,14 +257,33 @@ public class PlayJobsTests
 		Assert.Equal(65535, PlayerProgress.GetHasPlayerBeatenQuests(4));
 		Assert.Contains("text \"Quest complete!\"", GameRun.Screen());
 
-		// with the deck used up, a confirmed free move spends one card, on the card then touched
+		// with the deck used up, its hidden rest too (as when more cards were bought to its end), a
+		// confirmed free move spends one card, on the card then touched
 		while (Popup.comp.doingPopup) Play("tap popupbutton", "wait 1");
 		while (FrontEnd.comp.numcardsvisibleindeck > 0) Play("touch -80 -400", "wait 0.3");
+		FrontEnd.comp.numcardsindeck = 0;
 		Play("wait 1", "tap freecardbutton", "wait 1");
 		Assert.Equal(3, PlayerProgress.Getnumfreemovecards());
 		Play("touch -27 -90", "wait 1");
 		Assert.Equal(2, PlayerProgress.Getnumfreemovecards());
 		Assert.Equal(0, FrontEnd.comp.tilelayoutinfo[34].onoroff);
+
+		// a trophy quest half done with every trophy owned is unbeatable: the next start makes it
+		// one themed section from nothing, and the next section won beats it
+		string folder = GameRun.Start();
+		Beat(12);
+		Beat(36);
+		for (int q = 0; q < 33; q++) PlayerProgress.SetHasBeatenQuest(q, 65535);
+		PlayerProgress.SetHasBeatenQuest(34, 1);
+		for (int t = 0; t < 45; t++) PlayerProgress.SetPlayerOwnsTrophy(t);
+		Play("wait 0.1", "quit");
+		GameRun.Start(folder);
+		NoLessons();
+		Play(FirstPuzzle);
+		Play("touch -80 -400", "wait 1");
+		ClearBoardBut(34);
+		Play("touch -27 -90", "wait 5");
+		Assert.Equal(65535, PlayerProgress.GetHasPlayerBeatenQuests(34));
 	}
 
 	[Fact]

@@ -50,9 +50,8 @@ namespace Supersonic
 					for( int i = 1; i < count; i++ )
 						values[i-1] = parts[i];
 					
-					// A duplicate key throws ArgumentException here and stops parsing the rest of
-					// the file.
-					m_Dictionary.Add( key, values );
+					// A duplicate key takes the later line's values, and parsing goes on.
+					m_Dictionary[key] = values;
 				}
 				else if( count == 1 )
 				{
@@ -86,11 +85,11 @@ namespace Supersonic
 					
 					if( m_Dictionary.ContainsKey(key) )
 					{
-						// Logs the duplicate key, but the Add below still throws.
+						// Logs the duplicate key; the later line's values replace it.
 						Debug.LogErrorFormat("Key \"{0}\" already exists in dictionary", key);
 					}
 
-					m_Dictionary.Add( key, values );
+					m_Dictionary[key] = values;
 				}
 				else if( count == 1 )
 				{

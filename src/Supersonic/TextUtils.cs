@@ -44,8 +44,8 @@ public static class TextUtils {
 						}
 					}
 				}
-				// A require list overrides the ignore result, so a line that matches both is kept.
-				if (filter.m_StartsWith.m_Require != null) {
+				// A line the ignore list drops stays dropped, whatever the require list says.
+				if (include && filter.m_StartsWith.m_Require != null) {
 					// Only include lines that start with an entry from this string array
 					include = false;
 					foreach (string i in filter.m_StartsWith.m_Require) {

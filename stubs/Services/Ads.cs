@@ -37,6 +37,13 @@ public class AMAManager
 		Debug.Log("Ads: remove banner");
 		isShowingBanner = false;
 	}
+
+	public void LoadBanner(Action<bool> onLoaded)
+	{
+		Debug.Log("Ads: load and show banner");
+		isShowingBanner = true;
+		ServiceLoop.Later(() => onLoaded(true));
+	}
 }
 
 public class InterstitialCascade

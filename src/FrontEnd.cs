@@ -170,7 +170,7 @@ public class FrontEnd : MonoBehaviour
         Grid.comp.background[1].colour = cc;
         Grid.comp.background[2].colour = cc;
         Grid.comp.background[3].colour = cc;
-		if (Example.newGameStatus == 0)
+		if (Example.newGameStatus == Example.START_MENU)
 		{
 		    Info.comp.topTouchButtonsContainer.lockedRecursive = true;
 		    Grid.comp.SetgridContainerHiddenRecursive(true);
@@ -248,7 +248,7 @@ public class FrontEnd : MonoBehaviour
 		    }
 		}
 
-		if (Example.newGameStatus != 0)
+		if (Example.newGameStatus != Example.START_MENU)
 		{
             ControlEvilJoker();
             DealWithAnimatedTakeOff();
@@ -3997,11 +3997,11 @@ public class FrontEnd : MonoBehaviour
                 fadeVal = 0.0f;
                 if (PlayerProgress.HasPlayerBeatenFirstPuzzle() == false)
                 {
-                    Example.newGameStatus = 1;
+                    Example.newGameStatus = Example.PLAYING_GAME;
                 }
                 else
                 {
-                    Example.newGameStatus = 2;
+                    Example.newGameStatus = Example.MAP_SELECTION;
                     Grid.comp.viewMode = 1;
                     Grid.comp.viewModeAim = 1;
                     Grid.comp.viewModeChangedFlag = true;
@@ -4261,11 +4261,11 @@ public class FrontEnd : MonoBehaviour
 
                 switch (Example.newGameStatus)
 				{
-					case 0:
+					case Example.START_MENU:
 						//menu
 						comp.setupStartMenu();
 						break;
-					case 2:
+					case Example.MAP_SELECTION:
 						Grid.comp.logo.hidden = true;
 						Grid.comp.logoFacebook.hiddenRecursive = true;
 						Grid.comp.logoTwitter.hiddenRecursive = true;
@@ -4281,7 +4281,7 @@ public class FrontEnd : MonoBehaviour
 						Grid.comp.googleAchievements.hiddenRecursive = true;
 						comp.setupMapSelection();
 						break;
-					case 1:
+					case Example.PLAYING_GAME:
 	                    {
 	                        if (PlayerProgress.HasPlayerBeatenFirstPuzzle() == false)
 	                        {
@@ -4376,7 +4376,7 @@ public class FrontEnd : MonoBehaviour
         }
 		if (flag)
 		{
-			if (Example.gameStatus != 0)
+			if (Example.gameStatus != Example.START_MENU)
 			{
 				for (int i = 0; i < 104; ++i)
 				{

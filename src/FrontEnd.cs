@@ -777,7 +777,6 @@ public class FrontEnd : MonoBehaviour
                         {
                             break;
                         }
-                        float ttimer = this.cardtakeofftimer[j];
                         this.cardtakeofftimer[j] -= (Time.deltaTime * 0.5f);
                         float wtimer = this.cardtakeofftimer[j] * 4;
                         float wtimer2;
@@ -999,7 +998,6 @@ public class FrontEnd : MonoBehaviour
 
                         float Yaim = cardboardpos[j].y;
                         float Xaim = -cardboardpos[j].x;
-						float finealpha = 0.7f;
 						
                         Vector3 cardpos = new Vector3(-Xaim, Yaim, 50);
                         float zmodifier = 104.0f - this.cardplaceindiscardpile[j];
@@ -1044,7 +1042,6 @@ public class FrontEnd : MonoBehaviour
                         {
                             break;
                         }
-                        float ttimer = this.cardtakeofftimer[j];
                         this.cardtakeofftimer[j] -= (Time.deltaTime);
                         if (this.cardtakeofftimer[j] > 0.75f)
                         {
@@ -1413,7 +1410,6 @@ public class FrontEnd : MonoBehaviour
 							{
 								wtimer = wtimer2 = 0;
 							}
-							Vector2 sizetwo = cardsSpritesSize[0];
 
 							float Xaim = -510;
 							Vector3 cardpos = new Vector3(-Xaim, -400, 50);
@@ -1486,7 +1482,6 @@ public class FrontEnd : MonoBehaviour
 							{
 								wtimer = wtimer2 = 0;
 							}
-							Vector2 sizetwo = cardsSpritesSize[0];
 
 							float Xaim = -370;
 							Vector3 cardpos = new Vector3(-Xaim, -400, 50);
@@ -1556,7 +1551,6 @@ public class FrontEnd : MonoBehaviour
 							{
 								wtimer = wtimer2 = 0;
 							}
-							Vector2 sizetwo = cardsSpritesSize[0];
 
 							float Xaim = -230;
 							Vector3 cardpos = new Vector3(-Xaim, -400, 50);
@@ -1626,7 +1620,6 @@ public class FrontEnd : MonoBehaviour
 							{
 								wtimer = wtimer2 = 0;
 							}
-							Vector2 sizetwo = cardsSpritesSize[0];
 
 							float Xaim = 510;
 							Vector3 cardpos = new Vector3(-Xaim, -400, 50);
@@ -1692,7 +1685,6 @@ public class FrontEnd : MonoBehaviour
 							{
 								wtimer = wtimer2 = 0;
 							}
-							Vector2 sizetwo = cardsSpritesSize[0];
 
 							float Xaim = 230;
 							Vector3 cardpos = new Vector3(-Xaim, -400, 50);
@@ -1758,7 +1750,6 @@ public class FrontEnd : MonoBehaviour
 							{
 								wtimer = wtimer2 = 0;
 							}
-							Vector2 sizetwo = cardsSpritesSize[0];
 
 							float Xaim = 370;
 							Vector3 cardpos = new Vector3(-Xaim, -400, 50);

@@ -2484,18 +2484,18 @@ public class FrontEnd : MonoBehaviour
 		{
 		    if (comp.tilelayoutinfo[i].onoroff == 1)
             {
-				bool notfreetocheck = true;
+				bool cardisfree = true;
 				
 				int iii = comp.cardposindeck[i];
-				for (int w = 0; (w < 4) && (notfreetocheck == true); ++w)
+				for (int w = 0; (w < 4) && (cardisfree == true); ++w)
 				{
 					if ((comp.cardblockdata[iii * 4 + w] != -1) && (comp.tilelayoutinfo[comp.cardblockdata[iii * 4 + w]].onoroff == 1))
 					{
-						notfreetocheck = false;
+						cardisfree = false;
 					}
 				}
 
-				if (cardboardupordown[iii] == 1 && notfreetocheck)
+				if (cardboardupordown[iii] == 1 && cardisfree)
 				{
 					// work out what to change it to
 					int newval = 0;
@@ -2620,15 +2620,15 @@ public class FrontEnd : MonoBehaviour
 		    if (comp.tilelayoutinfo[i].onoroff == 1)
             {
 				int iii = comp.cardposindeck[i];
-				bool notfreetocheck = true;
-				for (int w = 0; (w < 4) && (notfreetocheck == true); ++w)
+				bool cardisfree = true;
+				for (int w = 0; (w < 4) && (cardisfree == true); ++w)
 				{
 					if ((comp.cardblockdata[iii * 4 + w] != -1) && (comp.tilelayoutinfo[comp.cardblockdata[iii * 4 + w]].onoroff == 1))
 					{
-						notfreetocheck = false;
+						cardisfree = false;
 					}
 				}
-                if (cardboardupordown[iii] == 1 && notfreetocheck == true)
+                if (cardboardupordown[iii] == 1 && cardisfree == true)
                 {
 					Grid.comp.tile1highlightedbesti = i;
 
@@ -4457,17 +4457,17 @@ public class FrontEnd : MonoBehaviour
 	{
         if (comp.tilelayoutinfo[i].onoroff == 1)
         {
-            bool notfreetocheck = true;
+            bool cardisfree = true;
 
             int iii = comp.cardposindeck[i];
-            for (int w = 0; (w < 4) && (notfreetocheck == true); ++w)
+            for (int w = 0; (w < 4) && (cardisfree == true); ++w)
             {
                 if ((comp.cardblockdata[iii * 4 + w] != -1) && (comp.tilelayoutinfo[comp.cardblockdata[iii * 4 + w]].onoroff == 1))
                 {
-                    notfreetocheck = false;
+                    cardisfree = false;
                 }
             }
-            if (cardboardupordown[iii] == 1 && notfreetocheck)
+            if (cardboardupordown[iii] == 1 && cardisfree)
 			{
 				int cardtiles = comp.cardvisiblecard[topdiscard] / 13;
 				int cardnums = comp.cardvisiblecard[topdiscard] - (cardtiles * 13);

@@ -2719,15 +2719,15 @@ public class FrontEnd : MonoBehaviour
                 if (cardboardupordown[iii] == 1 && notfreetocheck)
                 {
 				
-					bool canbepicked = false;
-					for (int w = 0; (w < 4) && (canbepicked == false); ++w)
+					bool notfree = false;
+					for (int w = 0; (w < 4) && (notfree == false); ++w)
 					{
 						if ((comp.cardblockdata[iii * 4 + w] != -1) && (comp.tilelayoutinfo[comp.cardblockdata[iii * 4 + w]].onoroff == 1))
 						{
-							canbepicked = true;
+							notfree = true;
 						}
 					}
-					if (canbepicked == false)
+					if (notfree == false)
 					{
 						cardmovementstatus[iii] = cardmovetype.SHAKEACARD;
 						cardtakeofftimer[iii] = 1.25f;

@@ -4379,7 +4379,7 @@ public class FrontEnd : MonoBehaviour
 
 
     /// <summary>
-    /// The displayed count is clamped at 99. Staythree is the number of deals the current puzzle
+    /// The displayed count is clamped at 99. numdeals is the number of deals the current puzzle
     /// has, taken as the highest deal layout that exists.
     /// </summary>
     public void SetNumCardsLeftText()
@@ -4393,18 +4393,18 @@ public class FrontEnd : MonoBehaviour
 		Info.comp.cardsleftsprite1.textureIndex = numtens;
 		Info.comp.cardsleftsprite2.textureIndex = numones;
 		
-        int cddd = comp.dealOneTwoOrThree;
-		int staythree = 1;
+        int currentdeal = comp.dealOneTwoOrThree;
+		int numdeals = 1;
 		if (TextDataCreator.comp.GetDeal2LayoutNumber(Grid.comp.validGrids[0]) != -1)
 		{
-		    staythree = 2;
+		    numdeals = 2;
 		}
 		if (TextDataCreator.comp.GetDeal3LayoutNumber(Grid.comp.validGrids[0]) != -1)
 		{
-		    staythree = 3;
+		    numdeals = 3;
 		}
-		Info.comp.decknumbertext.text = "" + cddd + "/" + staythree;
-		if (staythree == 1)
+		Info.comp.decknumbertext.text = "" + currentdeal + "/" + numdeals;
+		if (numdeals == 1)
 		{
 		    Info.comp.decknumberlozenge.hiddenRecursive = true;
 		}

@@ -2275,7 +2275,7 @@ public class FrontEnd : MonoBehaviour
         cardtakeofftimer[t1] = 1.0f;
         cardplaceindiscardpile[t1] = numcardsindiscardpile;
 		takeofftimer2 = 1;
-		float yy2 = 0;
+		float flipdelay = 0;
 		for (int i = 0; i < 104; ++i)
 		{
 		    // i is a board slot and iii is the card in that slot. onoroff is read by slot, while
@@ -2300,8 +2300,8 @@ public class FrontEnd : MonoBehaviour
 		            // The timer starts above 1. The flip only animates between 1.0 and 0.75, so
 		            // the part above 1 acts as a delay: 1.25 gives 0.25/1.5 ≈ 0.17 s before it
 		            // starts.
-		            cardtakeofftimer[iii] = 1.25f + yy2;
-		            yy2 += 0.1f;
+		            cardtakeofftimer[iii] = 1.25f + flipdelay;
+		            flipdelay += 0.1f;
 		        }
 		    }
 		}

@@ -2311,8 +2311,8 @@ public class FrontEnd : MonoBehaviour
     {
 		// Shakes each free face-up board card whose rank is adjacent to the top of the discard
 		// pile. canbepicked is reused: after the rank test, true means blocked.
-		int cardtiles = comp.cardvisiblecard[topdiscard] / 13;
-		int cardnums = comp.cardvisiblecard[topdiscard] - (cardtiles * 13);
+		int cardsuit = comp.cardvisiblecard[topdiscard] / 13;
+		int cardnums = comp.cardvisiblecard[topdiscard] - (cardsuit * 13);
 		for (int i = 0; i < 104; ++i)
 		{
 		    if (comp.tilelayoutinfo[i].onoroff == 1)
@@ -2323,8 +2323,8 @@ public class FrontEnd : MonoBehaviour
 				
                 if (cardboardupordown[iii] == 1 && notfreetocheck)
                 {
-					int cardtiles2 = comp.cardvisiblecard[iii] / 13;
-					int cardnums2 = comp.cardvisiblecard[iii] - (cardtiles2 * 13);
+					int cardsuit2 = comp.cardvisiblecard[iii] / 13;
+					int cardnums2 = comp.cardvisiblecard[iii] - (cardsuit2 * 13);
 					
 					bool canbepicked = false;
 					if ((cardnums - cardnums2) == 1)
@@ -4469,10 +4469,10 @@ public class FrontEnd : MonoBehaviour
             }
             if (cardboardupordown[iii] == 1 && cardisfree)
 			{
-				int cardtiles = comp.cardvisiblecard[topdiscard] / 13;
-				int cardnums = comp.cardvisiblecard[topdiscard] - (cardtiles * 13);
-				int cardtiles2 = comp.cardvisiblecard[iii] / 13;
-				int cardnums2 = comp.cardvisiblecard[iii] - (cardtiles2 * 13);
+				int cardsuit = comp.cardvisiblecard[topdiscard] / 13;
+				int cardnums = comp.cardvisiblecard[topdiscard] - (cardsuit * 13);
+				int cardsuit2 = comp.cardvisiblecard[iii] / 13;
+				int cardnums2 = comp.cardvisiblecard[iii] - (cardsuit2 * 13);
 				bool canbepicked = false;
 				if ((cardnums - cardnums2) == 1)
 				{

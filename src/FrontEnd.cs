@@ -2405,8 +2405,7 @@ public class FrontEnd : MonoBehaviour
 					cardpotentialnewvisiblecard[iii] = cardnosuit;
 					
 					cardmovementstatus[iii] = cardmovetype.SUITCHANGERILLUSTRATION;
-					int rga = TextDataCreator.GetIntRandomRange(0, 100);
-					cardtakeofftimer[iii] = 1.25f + (rga / 1000.0f);
+					cardtakeofftimer[iii] = 1.25f + (TextDataCreator.GetIntRandomRange(0, 100) / 1000.0f);
 					
                 }
             }
@@ -2659,9 +2658,7 @@ public class FrontEnd : MonoBehaviour
             {
 				int occ = comp.cardposindeck[i];
 				
-				int cardnosuit = comp.cardvisiblecard[occ];
-				
-				cardnumsorder[j] = cardnosuit;
+				cardnumsorder[j] = comp.cardvisiblecard[occ];
 				
 				j++;
             }
@@ -2686,8 +2683,7 @@ public class FrontEnd : MonoBehaviour
                	cardmovementstatus[occ] = FrontEnd.cardmovetype.SHUFFLEACARD;
     	        cardtakeofftimer[occ] = 3.0f;
 				
-				float tTaketime = 2 + (TextDataCreator.GetIntRandomRange(0, 100) / 100.0f);
-				cardtakeofftimerspeed[occ] = tTaketime;
+				cardtakeofftimerspeed[occ] = 2 + (TextDataCreator.GetIntRandomRange(0, 100) / 100.0f);
 				
 				float tTaketimedir = TextDataCreator.GetIntRandomRange(0, 100);
 				if (tTaketimedir < 50)

@@ -242,9 +242,8 @@ public class Grid : MonoBehaviour
 	public void AdjustVisualStyle()
 	{
 		viewModeChangedFlag = true;
-		Color damncols;
 		Popup.comp.questprogressbackground.colour = questpopupcol;
-		like.colour = follow.colour = fbplus.colour = twplus.colour = damncols = Color.white;
+		like.colour = follow.colour = fbplus.colour = twplus.colour = Color.white;
 		Info.comp.progressText.colour = hudtextcol;
 		Titles.comp.puzzleTitle.label.colour = cluetextcol;		
 	}
@@ -258,8 +257,7 @@ public class Grid : MonoBehaviour
 		if (FrontEnd.comp.shakeshuffleandundo)
 		{
 			FrontEnd.comp.shakeshuffleandundotimer += Time.deltaTime;
-			float ssohut = FrontEnd.comp.shakeshuffleandundotimer;
-			angle = Mathf.Sin(ssohut * 20f);
+			angle = Mathf.Sin(FrontEnd.comp.shakeshuffleandundotimer * 20f);
 			angle *= 20f;
 			shufflebutton.localRotation = angle;
 			undobutton.localRotation = angle;
@@ -273,8 +271,7 @@ public class Grid : MonoBehaviour
 				FrontEnd.comp.shakecoinsHUDtimer = 0f;
 				FrontEnd.comp.shakecoinsHUD = false;
 			}
-			float scnhudt = FrontEnd.comp.shakecoinsHUDtimer;
-			angle = Mathf.Sin(scnhudt * 30f);
+			angle = Mathf.Sin(FrontEnd.comp.shakecoinsHUDtimer * 30f);
 			angle *= 20f;
 			Coinsbutton.localRotation = angle;
 		}

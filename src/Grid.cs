@@ -2914,7 +2914,7 @@ public class Grid : MonoBehaviour
 		viewModeAim = 0;
 		Info.comp.UpdateRulesText(0);
 		PlayerProgress.Setvisualstyle(PlayerProgress.Getvisualstyle());
-		Example.gameStatus = 1; // in a puzzle
+		Example.gameStatus = Example.PLAYING_GAME; // in a puzzle
         Info.comp.topTouchButtonsContainer.lockedRecursive = false;
 		Info.comp.pauseButton.lockedRecursive = false;
 		Info.comp.pauseButton.hiddenRecursive = false;

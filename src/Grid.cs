@@ -1200,12 +1200,12 @@ public class Grid : MonoBehaviour
 			angwhenrot = Mathf.Atan(angwhenrot);
 			int blockeryesorno;
 			
-			int xp = -1;
+			int topdeckcard = -1;
 			if (FrontEnd.comp.numcardsindeck > 0)
 			{
 				// Top deck card. The deck is consumed from the end of cardposindeck, so with 30
 				// cards left it is slot 74. It stays -1 when the deck is empty.
-				xp = FrontEnd.comp.cardposindeck[104-FrontEnd.comp.numcardsindeck];
+				topdeckcard = FrontEnd.comp.cardposindeck[104-FrontEnd.comp.numcardsindeck];
 			}
 			
 			if (holdatstart == 0) // weve been preventing interaction until it brought in the full blocks.
@@ -1219,14 +1219,14 @@ public class Grid : MonoBehaviour
 				int cardnum = FrontEnd.comp.cardposindeck[i];
 				
 				// Once the top deck card has been picked, no later slot can replace it. With the deck
-				// empty xp is -1, the same as no pick yet, so nothing is skipped then.
-				if ((xp != -1) && (tile1highlightedtemp == xp))// is this the top card in the deck?
+				// empty topdeckcard is -1, the same as no pick yet, so nothing is skipped then.
+				if ((topdeckcard != -1) && (tile1highlightedtemp == topdeckcard))// is this the top card in the deck?
 				{
 					// leave it alone - player can't interact with it, they need to shuffle the deck first
 				}
 				else
 				{
-				if ((FrontEnd.comp.tilelayoutinfo[i].onoroff == 1) || (cardnum == xp))
+				if ((FrontEnd.comp.tilelayoutinfo[i].onoroff == 1) || (cardnum == topdeckcard))
 				{
 				
 				// get alpha from the COM to the TP
@@ -1324,7 +1324,7 @@ public class Grid : MonoBehaviour
 			}
 			
 			// A pick of the top deck card is cancelled when none of the deck is visible.
-			if ((FrontEnd.comp.numcardsvisibleindeck == 0) && (tile1highlightedtemp == xp))
+			if ((FrontEnd.comp.numcardsvisibleindeck == 0) && (tile1highlightedtemp == topdeckcard))
 			{
 				tile1highlightedtemp = -1;
 			}
@@ -1336,11 +1336,11 @@ public class Grid : MonoBehaviour
 				// player must choose a board card.
 				if ((Popup.comp.popupID == Popup.popupid.CONFIRM_FREEMOVE))
 				{
-					if (tile1highlightedtemp == xp) tile1highlightedtemp = -1;
+					if (tile1highlightedtemp == topdeckcard) tile1highlightedtemp = -1;
 				}
 				if ((Popup.comp.popupID == Popup.popupid.CONFIRM_JOKER))
 				{
-					if (tile1highlightedtemp == xp) tile1highlightedtemp = -1;				
+					if (tile1highlightedtemp == topdeckcard) tile1highlightedtemp = -1;				
 				}
 			}
 
@@ -1350,7 +1350,7 @@ public class Grid : MonoBehaviour
 				Sfx.instance.Play("selectletter");
 				
 				// normal allowed pick from the deck
-				if (tile1highlightedtemp == xp) 
+				if (tile1highlightedtemp == topdeckcard) 
 				{
 					Sfx.instance.Play("whoosh");
 					
@@ -1517,11 +1517,11 @@ public class Grid : MonoBehaviour
 			
 			bool turntoallow = true;
 
-			float tooso;
-			tooso = Time.time - Titles.comp.titleboxdismissedtime;
+			float sincedismissed;
+			sincedismissed = Time.time - Titles.comp.titleboxdismissedtime;
 			// Touches ending within 0.25 s of the title box closing are ignored, so the closing
 			// tap does not select a puzzle.
-			if ((tooso >= 0) && (tooso < 0.25f))
+			if ((sincedismissed >= 0) && (sincedismissed < 0.25f))
 			{
 				turntoallow = false; 
 			}
@@ -1623,22 +1623,22 @@ public class Grid : MonoBehaviour
 					
 					if (nextpuzzlex != -1) if (nextpuzzley != -1)
 					{
-						bool yeah = false;
-						if (nextpuzzlex != gridX) yeah = true;
-						if (nextpuzzley != gridY) yeah = true;
+						bool differentpuzzle = false;
+						if (nextpuzzlex != gridX) differentpuzzle = true;
+						if (nextpuzzley != gridY) differentpuzzle = true;
 						// Until the first puzzle is beaten, any tap selects that puzzle and zooms
 						// in.
 						if (!PlayerProgress.HasPlayerBeatenFirstPuzzle())
 						{
 							nextpuzzlex = PlayerProgress.firstpuzzleX;
 							nextpuzzley = PlayerProgress.firstpuzzleY;
-							yeah = false;
+							differentpuzzle = false;
 							mapzoomMode = 1f;
 						}
 						
 						gridX = nextpuzzlex;
 						gridY = nextpuzzley;
-						if ((yeah) || (mapzoomMode != 1))
+						if ((differentpuzzle) || (mapzoomMode != 1))
 						{
 
 						mapzoomModeAim = 1f;

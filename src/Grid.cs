@@ -1765,13 +1765,13 @@ public class Grid : MonoBehaviour
 
 		
 		
-		Color hope;
-		hope = new Color();
-		hope.r = 11/255.0f;
-		hope.g = 196/255.0f;
-		hope.b = 116/255.0f;
-		hope.a = 1;
-		likethistrythese = NuiText.Create ("likethistrythese", Example.comp.popupFontRenderer, new Vector2(-480 + 60, 0), Supersonic.TextHandler.GetString ("moregamesMess"), 0.55f, hope, 0);
+		Color moregamescol;
+		moregamescol = new Color();
+		moregamescol.r = 11/255.0f;
+		moregamescol.g = 196/255.0f;
+		moregamescol.b = 116/255.0f;
+		moregamescol.a = 1;
+		likethistrythese = NuiText.Create ("likethistrythese", Example.comp.popupFontRenderer, new Vector2(-480 + 60, 0), Supersonic.TextHandler.GetString ("moregamesMess"), 0.55f, moregamescol, 0);
 		likethistrythese.parent = root;
 
 		
@@ -2612,11 +2612,11 @@ public class Grid : MonoBehaviour
 
         Info.comp.topTouchButtonsContainer.lockedRecursive = true;
         Info.comp.pauseButton.lockedRecursive = false;
-		bool idle;
-		idle = false;
-		if (Exchange.comp.AreCoinsOnSale() || Exchange.comp.AreTokensOnSale()) idle = true;
-		if (Exchange.comp.AreCoinsOnSpecialOffer() || Exchange.comp.AreTokensOnSpecialOffer()) idle = true;
-		if (idle)
+		bool onsale;
+		onsale = false;
+		if (Exchange.comp.AreCoinsOnSale() || Exchange.comp.AreTokensOnSale()) onsale = true;
+		if (Exchange.comp.AreCoinsOnSpecialOffer() || Exchange.comp.AreTokensOnSpecialOffer()) onsale = true;
+		if (onsale)
 		{
 			Info.comp.salepauseButtonText.hiddenRecursive = false;
 		}
@@ -2918,10 +2918,10 @@ public class Grid : MonoBehaviour
         Info.comp.topTouchButtonsContainer.lockedRecursive = false;
 		Info.comp.pauseButton.lockedRecursive = false;
 		Info.comp.pauseButton.hiddenRecursive = false;
-		bool idle = false;
-		if (Exchange.comp.AreCoinsOnSale() || Exchange.comp.AreTokensOnSale()) idle = true;
-			if (Exchange.comp.AreCoinsOnSpecialOffer() || Exchange.comp.AreTokensOnSpecialOffer()) idle = true;
-		if (idle)
+		bool onsale = false;
+		if (Exchange.comp.AreCoinsOnSale() || Exchange.comp.AreTokensOnSale()) onsale = true;
+			if (Exchange.comp.AreCoinsOnSpecialOffer() || Exchange.comp.AreTokensOnSpecialOffer()) onsale = true;
+		if (onsale)
 		{
 			Info.comp.salepauseButtonText.hiddenRecursive = false;
 		}
@@ -2944,21 +2944,21 @@ public class Grid : MonoBehaviour
 					if (statustemp == 0) statustemp2 = 1;
 					PlayerProgress.UpdateStatusOfThisPuzzle((int)Grid.comp.gridX, (int)Grid.comp.gridY, statustemp2);		
 
-        Color mnyvis = Color.white;
-        mnyvis.a = 0;
-        Info.comp.cardsleftsprite1.colour = mnyvis;
-        Info.comp.cardsleftsprite2.colour = mnyvis;
-		Info.comp.decknumberlozenge.colour = mnyvis;
-        mnyvis = Info.comp.decknumbertext.colour;  mnyvis.a = 0;
-        Info.comp.decknumbertext.colour = mnyvis;
+        Color fadedcol = Color.white;
+        fadedcol.a = 0;
+        Info.comp.cardsleftsprite1.colour = fadedcol;
+        Info.comp.cardsleftsprite2.colour = fadedcol;
+		Info.comp.decknumberlozenge.colour = fadedcol;
+        fadedcol = Info.comp.decknumbertext.colour;  fadedcol.a = 0;
+        Info.comp.decknumbertext.colour = fadedcol;
 
         Info.comp.cardsleftsprite1.hiddenRecursive = false;
-		int tempchungas;
-		tempchungas = 1;
+		int numdeals;
+		numdeals = 1;
 		// The deal lozenge stays hidden for single-deal puzzles.
-		if (TextDataCreator.comp.GetDeal2LayoutNumber(Grid.comp.validGrids[0]) != -1) tempchungas = 2;
-		if (TextDataCreator.comp.GetDeal3LayoutNumber(Grid.comp.validGrids[0]) != -1) tempchungas = 3;
-		if (tempchungas == 1)
+		if (TextDataCreator.comp.GetDeal2LayoutNumber(Grid.comp.validGrids[0]) != -1) numdeals = 2;
+		if (TextDataCreator.comp.GetDeal3LayoutNumber(Grid.comp.validGrids[0]) != -1) numdeals = 3;
+		if (numdeals == 1)
 		{
 			Info.comp.decknumberlozenge.hiddenRecursive = true;	
 		}
@@ -2985,10 +2985,10 @@ public class Grid : MonoBehaviour
 		
 		if (viewModeAim != 0)
 		{
-		Transform ihateunity;
-		ihateunity = SpriteExample.instance.MainAtlasSpriteToClone.transform.parent;
-		ihateunity.localScale = new Vector3(1,1,1);
-		ihateunity.localPosition = new Vector3(0,0,0);
+		Transform atlasparent;
+		atlasparent = SpriteExample.instance.MainAtlasSpriteToClone.transform.parent;
+		atlasparent.localScale = new Vector3(1,1,1);
+		atlasparent.localPosition = new Vector3(0,0,0);
 			Color newcol = Color.white;
 			newcol.a = viewMode;
 			Color newcol2 = Color.white;

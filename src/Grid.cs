@@ -3105,11 +3105,11 @@ public class Grid : MonoBehaviour
 				FrontEnd.comp.puzzleMapIconSprites[actgrid].gameObject.SetActive(true);
 			}
 		}
-		int vgrwx;
-		vgrwx = (int)gridX;
-		int vgrhy;
-		vgrhy = (int)gridY;
-		validGrids[0] = vgrhy*25+vgrwx;
+		int gridcol;
+		gridcol = (int)gridX;
+		int gridrow;
+		gridrow = (int)gridY;
+		validGrids[0] = gridrow*25+gridcol;
 	}
 	
 	public void DealWithToggleViewMode()

@@ -242,9 +242,8 @@ public class Grid : MonoBehaviour
 	public void AdjustVisualStyle()
 	{
 		viewModeChangedFlag = true;
-		Color damncols;
 		Popup.comp.questprogressbackground.colour = questpopupcol;
-		like.colour = follow.colour = fbplus.colour = twplus.colour = damncols = Color.white;
+		like.colour = follow.colour = fbplus.colour = twplus.colour = Color.white;
 		Info.comp.progressText.colour = hudtextcol;
 		Titles.comp.puzzleTitle.label.colour = cluetextcol;		
 	}
@@ -258,8 +257,7 @@ public class Grid : MonoBehaviour
 		if (FrontEnd.comp.shakeshuffleandundo)
 		{
 			FrontEnd.comp.shakeshuffleandundotimer += Time.deltaTime;
-			float ssohut = FrontEnd.comp.shakeshuffleandundotimer;
-			angle = Mathf.Sin(ssohut * 20f);
+			angle = Mathf.Sin(FrontEnd.comp.shakeshuffleandundotimer * 20f);
 			angle *= 20f;
 			shufflebutton.localRotation = angle;
 			undobutton.localRotation = angle;
@@ -273,8 +271,7 @@ public class Grid : MonoBehaviour
 				FrontEnd.comp.shakecoinsHUDtimer = 0f;
 				FrontEnd.comp.shakecoinsHUD = false;
 			}
-			float scnhudt = FrontEnd.comp.shakecoinsHUDtimer;
-			angle = Mathf.Sin(scnhudt * 30f);
+			angle = Mathf.Sin(FrontEnd.comp.shakecoinsHUDtimer * 30f);
 			angle *= 20f;
 			Coinsbutton.localRotation = angle;
 		}
@@ -1203,12 +1200,12 @@ public class Grid : MonoBehaviour
 			angwhenrot = Mathf.Atan(angwhenrot);
 			int blockeryesorno;
 			
-			int xp = -1;
+			int topdeckcard = -1;
 			if (FrontEnd.comp.numcardsindeck > 0)
 			{
 				// Top deck card. The deck is consumed from the end of cardposindeck, so with 30
 				// cards left it is slot 74. It stays -1 when the deck is empty.
-				xp = FrontEnd.comp.cardposindeck[104-FrontEnd.comp.numcardsindeck];
+				topdeckcard = FrontEnd.comp.cardposindeck[104-FrontEnd.comp.numcardsindeck];
 			}
 			
 			if (holdatstart == 0) // weve been preventing interaction until it brought in the full blocks.
@@ -1222,14 +1219,14 @@ public class Grid : MonoBehaviour
 				int cardnum = FrontEnd.comp.cardposindeck[i];
 				
 				// Once the top deck card has been picked, no later slot can replace it. With the deck
-				// empty xp is -1, the same as no pick yet, so nothing is skipped then.
-				if ((xp != -1) && (tile1highlightedtemp == xp))// is this the top card in the deck?
+				// empty topdeckcard is -1, the same as no pick yet, so nothing is skipped then.
+				if ((topdeckcard != -1) && (tile1highlightedtemp == topdeckcard))// is this the top card in the deck?
 				{
 					// leave it alone - player can't interact with it, they need to shuffle the deck first
 				}
 				else
 				{
-				if ((FrontEnd.comp.tilelayoutinfo[i].onoroff == 1) || (cardnum == xp))
+				if ((FrontEnd.comp.tilelayoutinfo[i].onoroff == 1) || (cardnum == topdeckcard))
 				{
 				
 				// get alpha from the COM to the TP
@@ -1327,7 +1324,7 @@ public class Grid : MonoBehaviour
 			}
 			
 			// A pick of the top deck card is cancelled when none of the deck is visible.
-			if ((FrontEnd.comp.numcardsvisibleindeck == 0) && (tile1highlightedtemp == xp))
+			if ((FrontEnd.comp.numcardsvisibleindeck == 0) && (tile1highlightedtemp == topdeckcard))
 			{
 				tile1highlightedtemp = -1;
 			}
@@ -1339,11 +1336,11 @@ public class Grid : MonoBehaviour
 				// player must choose a board card.
 				if ((Popup.comp.popupID == Popup.popupid.CONFIRM_FREEMOVE))
 				{
-					if (tile1highlightedtemp == xp) tile1highlightedtemp = -1;
+					if (tile1highlightedtemp == topdeckcard) tile1highlightedtemp = -1;
 				}
 				if ((Popup.comp.popupID == Popup.popupid.CONFIRM_JOKER))
 				{
-					if (tile1highlightedtemp == xp) tile1highlightedtemp = -1;				
+					if (tile1highlightedtemp == topdeckcard) tile1highlightedtemp = -1;				
 				}
 			}
 
@@ -1353,7 +1350,7 @@ public class Grid : MonoBehaviour
 				Sfx.instance.Play("selectletter");
 				
 				// normal allowed pick from the deck
-				if (tile1highlightedtemp == xp) 
+				if (tile1highlightedtemp == topdeckcard) 
 				{
 					Sfx.instance.Play("whoosh");
 					
@@ -1520,11 +1517,11 @@ public class Grid : MonoBehaviour
 			
 			bool turntoallow = true;
 
-			float tooso;
-			tooso = Time.time - Titles.comp.titleboxdismissedtime;
+			float sincedismissed;
+			sincedismissed = Time.time - Titles.comp.titleboxdismissedtime;
 			// Touches ending within 0.25 s of the title box closing are ignored, so the closing
 			// tap does not select a puzzle.
-			if ((tooso >= 0) && (tooso < 0.25f))
+			if ((sincedismissed >= 0) && (sincedismissed < 0.25f))
 			{
 				turntoallow = false; 
 			}
@@ -1626,22 +1623,22 @@ public class Grid : MonoBehaviour
 					
 					if (nextpuzzlex != -1) if (nextpuzzley != -1)
 					{
-						bool yeah = false;
-						if (nextpuzzlex != gridX) yeah = true;
-						if (nextpuzzley != gridY) yeah = true;
+						bool differentpuzzle = false;
+						if (nextpuzzlex != gridX) differentpuzzle = true;
+						if (nextpuzzley != gridY) differentpuzzle = true;
 						// Until the first puzzle is beaten, any tap selects that puzzle and zooms
 						// in.
 						if (!PlayerProgress.HasPlayerBeatenFirstPuzzle())
 						{
 							nextpuzzlex = PlayerProgress.firstpuzzleX;
 							nextpuzzley = PlayerProgress.firstpuzzleY;
-							yeah = false;
+							differentpuzzle = false;
 							mapzoomMode = 1f;
 						}
 						
 						gridX = nextpuzzlex;
 						gridY = nextpuzzley;
-						if ((yeah) || (mapzoomMode != 1))
+						if ((differentpuzzle) || (mapzoomMode != 1))
 						{
 
 						mapzoomModeAim = 1f;
@@ -1768,13 +1765,13 @@ public class Grid : MonoBehaviour
 
 		
 		
-		Color hope;
-		hope = new Color();
-		hope.r = 11/255.0f;
-		hope.g = 196/255.0f;
-		hope.b = 116/255.0f;
-		hope.a = 1;
-		likethistrythese = NuiText.Create ("likethistrythese", Example.comp.popupFontRenderer, new Vector2(-480 + 60, 0), Supersonic.TextHandler.GetString ("moregamesMess"), 0.55f, hope, 0);
+		Color moregamescol;
+		moregamescol = new Color();
+		moregamescol.r = 11/255.0f;
+		moregamescol.g = 196/255.0f;
+		moregamescol.b = 116/255.0f;
+		moregamescol.a = 1;
+		likethistrythese = NuiText.Create ("likethistrythese", Example.comp.popupFontRenderer, new Vector2(-480 + 60, 0), Supersonic.TextHandler.GetString ("moregamesMess"), 0.55f, moregamescol, 0);
 		likethistrythese.parent = root;
 
 		
@@ -2615,11 +2612,11 @@ public class Grid : MonoBehaviour
 
         Info.comp.topTouchButtonsContainer.lockedRecursive = true;
         Info.comp.pauseButton.lockedRecursive = false;
-		bool idle;
-		idle = false;
-		if (Exchange.comp.AreCoinsOnSale() || Exchange.comp.AreTokensOnSale()) idle = true;
-		if (Exchange.comp.AreCoinsOnSpecialOffer() || Exchange.comp.AreTokensOnSpecialOffer()) idle = true;
-		if (idle)
+		bool onsale;
+		onsale = false;
+		if (Exchange.comp.AreCoinsOnSale() || Exchange.comp.AreTokensOnSale()) onsale = true;
+		if (Exchange.comp.AreCoinsOnSpecialOffer() || Exchange.comp.AreTokensOnSpecialOffer()) onsale = true;
+		if (onsale)
 		{
 			Info.comp.salepauseButtonText.hiddenRecursive = false;
 		}
@@ -2917,14 +2914,14 @@ public class Grid : MonoBehaviour
 		viewModeAim = 0;
 		Info.comp.UpdateRulesText(0);
 		PlayerProgress.Setvisualstyle(PlayerProgress.Getvisualstyle());
-		Example.gameStatus = 1; // in a puzzle
+		Example.gameStatus = Example.PLAYING_GAME; // in a puzzle
         Info.comp.topTouchButtonsContainer.lockedRecursive = false;
 		Info.comp.pauseButton.lockedRecursive = false;
 		Info.comp.pauseButton.hiddenRecursive = false;
-		bool idle = false;
-		if (Exchange.comp.AreCoinsOnSale() || Exchange.comp.AreTokensOnSale()) idle = true;
-			if (Exchange.comp.AreCoinsOnSpecialOffer() || Exchange.comp.AreTokensOnSpecialOffer()) idle = true;
-		if (idle)
+		bool onsale = false;
+		if (Exchange.comp.AreCoinsOnSale() || Exchange.comp.AreTokensOnSale()) onsale = true;
+			if (Exchange.comp.AreCoinsOnSpecialOffer() || Exchange.comp.AreTokensOnSpecialOffer()) onsale = true;
+		if (onsale)
 		{
 			Info.comp.salepauseButtonText.hiddenRecursive = false;
 		}
@@ -2947,21 +2944,21 @@ public class Grid : MonoBehaviour
 					if (statustemp == 0) statustemp2 = 1;
 					PlayerProgress.UpdateStatusOfThisPuzzle((int)Grid.comp.gridX, (int)Grid.comp.gridY, statustemp2);		
 
-        Color mnyvis = Color.white;
-        mnyvis.a = 0;
-        Info.comp.cardsleftsprite1.colour = mnyvis;
-        Info.comp.cardsleftsprite2.colour = mnyvis;
-		Info.comp.decknumberlozenge.colour = mnyvis;
-        mnyvis = Info.comp.decknumbertext.colour;  mnyvis.a = 0;
-        Info.comp.decknumbertext.colour = mnyvis;
+        Color fadedcol = Color.white;
+        fadedcol.a = 0;
+        Info.comp.cardsleftsprite1.colour = fadedcol;
+        Info.comp.cardsleftsprite2.colour = fadedcol;
+		Info.comp.decknumberlozenge.colour = fadedcol;
+        fadedcol = Info.comp.decknumbertext.colour;  fadedcol.a = 0;
+        Info.comp.decknumbertext.colour = fadedcol;
 
         Info.comp.cardsleftsprite1.hiddenRecursive = false;
-		int tempchungas;
-		tempchungas = 1;
+		int numdeals;
+		numdeals = 1;
 		// The deal lozenge stays hidden for single-deal puzzles.
-		if (TextDataCreator.comp.GetDeal2LayoutNumber(Grid.comp.validGrids[0]) != -1) tempchungas = 2;
-		if (TextDataCreator.comp.GetDeal3LayoutNumber(Grid.comp.validGrids[0]) != -1) tempchungas = 3;
-		if (tempchungas == 1)
+		if (TextDataCreator.comp.GetDeal2LayoutNumber(Grid.comp.validGrids[0]) != -1) numdeals = 2;
+		if (TextDataCreator.comp.GetDeal3LayoutNumber(Grid.comp.validGrids[0]) != -1) numdeals = 3;
+		if (numdeals == 1)
 		{
 			Info.comp.decknumberlozenge.hiddenRecursive = true;	
 		}
@@ -2988,10 +2985,10 @@ public class Grid : MonoBehaviour
 		
 		if (viewModeAim != 0)
 		{
-		Transform ihateunity;
-		ihateunity = SpriteExample.instance.MainAtlasSpriteToClone.transform.parent;
-		ihateunity.localScale = new Vector3(1,1,1);
-		ihateunity.localPosition = new Vector3(0,0,0);
+		Transform atlasparent;
+		atlasparent = SpriteExample.instance.MainAtlasSpriteToClone.transform.parent;
+		atlasparent.localScale = new Vector3(1,1,1);
+		atlasparent.localPosition = new Vector3(0,0,0);
 			Color newcol = Color.white;
 			newcol.a = viewMode;
 			Color newcol2 = Color.white;
@@ -3108,11 +3105,11 @@ public class Grid : MonoBehaviour
 				FrontEnd.comp.puzzleMapIconSprites[actgrid].gameObject.SetActive(true);
 			}
 		}
-		int vgrwx;
-		vgrwx = (int)gridX;
-		int vgrhy;
-		vgrhy = (int)gridY;
-		validGrids[0] = vgrhy*25+vgrwx;
+		int gridcol;
+		gridcol = (int)gridX;
+		int gridrow;
+		gridrow = (int)gridY;
+		validGrids[0] = gridrow*25+gridcol;
 	}
 	
 	public void DealWithToggleViewMode()

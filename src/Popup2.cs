@@ -979,7 +979,7 @@ public class Popup2 : MonoBehaviour {
 		{
 			// Data rows step 45 units down, matching labels 0 to 6. Example: i=2 ->
 			// (190-120-90)*1.4 = -28.
-			Popup.comp.statsDataLabel[i] = NuiText.Create("data"+i, Example.comp.popupFontRenderer, new Vector2(378.0f, (190+kp-(int)(45.0f*1.0f)*i)*1.4f), string.Empty, sca, textcol, layer);
+			Popup.comp.statsDataLabel[i] = NuiText.Create("data"+i, Example.comp.popupFontRenderer, new Vector2(378.0f, (190+kp-45*i)*1.4f), string.Empty, sca, textcol, layer);
 		
 			Popup.comp.statsLabel[i].horizontalAnchor = Nui.HorizontalAnchor.Left;
 			Popup.comp.statsLabel[i].parent     = Popup.comp.statsMenuItemContainer;

@@ -1020,7 +1020,6 @@ public class Popup2 : MonoBehaviour {
 		Popup.comp.achievementsMenuItemContainer.parent = Popup.comp.popupContainer;
 		
 		float bloop=205.0f;
-		int blooop=0;
 
 		string[] achievementbuttonpicture={"Box_Achievement_An.png", "Box_Achievement_Ac.png"};
 		// Two columns of five. After i=4 the y position resets to 287, so items 5 to 9 form the
@@ -1047,8 +1046,6 @@ public class Popup2 : MonoBehaviour {
 			
 			if(i==4)
 				bloop=287.0f;
-			
-			blooop++;
 		}
 		
 

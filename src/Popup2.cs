@@ -39,7 +39,7 @@ public class Popup2 : MonoBehaviour {
 
 		const float z = 0.0f;
 		Color textcol=Popup.comp.textCol;
-		Color chocolat = Grid.popuptextcol2;
+		Color textcol2 = Grid.popuptextcol2;
 		float imperative=1.4f;
 
 		Popup.comp.popupContainer = NuiContainer.Create("popupContainer", new Vector2(0.0f, -20.0f));
@@ -112,7 +112,7 @@ public class Popup2 : MonoBehaviour {
 		Popup.comp.popuptext7.lineSpacingScale=0.8f;
 		Popup.comp.popuptext8.lineSpacingScale=0.8f;
 
-		Color wasabi = Color.white;
+		Color minibackgroundcol = Color.white;
 
 		layer=4;
 		Popup.comp.popupbackground = NuiPicture.Create("popupfadebackground", Example.comp.popupBlendRenderer, new Vector2(0.0f, z), "Box_Menu_A.png", 5);
@@ -121,7 +121,7 @@ public class Popup2 : MonoBehaviour {
 		
 		Popup.comp.popupminibackground = NuiPicture.Create("popupminibackground", Example.comp.popupBlendRenderer, new Vector2(0.0f, z-80.0f),"Box_Information_B.png", 5);
 		Popup.comp.popupminibackground.parent=Popup.comp.popupContainer ;
-		Popup.comp.popupminibackground.colour=wasabi;
+		Popup.comp.popupminibackground.colour=minibackgroundcol;
 		Popup.comp.popupminibackground.scale = new Vector2(1.3f, 1.3f);
 
 		string[] tick={"Tick.png","Cross.png"};
@@ -138,14 +138,14 @@ public class Popup2 : MonoBehaviour {
 		Popup.comp.puzzlefailedtickcross3.scale = new Vector2(minisca, minisca);
 
 
-		Color mimerel = Color.green;
-		mimerel.r = 0.4737255f;
-		mimerel.g = 0.74352944f;
-		mimerel.b = 0.056470588f;
+		Color sharetextcol = Color.green;
+		sharetextcol.r = 0.4737255f;
+		sharetextcol.g = 0.74352944f;
+		sharetextcol.b = 0.056470588f;
 
 		Popup.comp.faceBookButton = NuiButton.Create("facebookbutton", Example.comp.popupBlendRenderer, new Vector2(230.0f, 40.0f), "Button_Facebook_Bn.png", "Button_Facebook_Bp.png", 4);
 		Popup.comp.faceBookButton.parent=Popup.comp.popupContainer;
-		Popup.comp.faceBookButtonText = NuiText.Create("facebookbuttonText", Example.comp.popupFontRenderer, new Vector2(25.0f, -12.5f), string.Empty, 0.65f*0.625f, mimerel, layer);
+		Popup.comp.faceBookButtonText = NuiText.Create("facebookbuttonText", Example.comp.popupFontRenderer, new Vector2(25.0f, -12.5f), string.Empty, 0.65f*0.625f, sharetextcol, layer);
 		Popup.comp.faceBookButtonText.parent=Popup.comp.faceBookButton;
 
 		Popup.comp.faceBookButtonPicture = NuiPicture.Create("facebookbuttonPicture", Example.comp.popupBlendRenderer, new Vector2(-25.0f, -31.25f), "Hud_Tokens_An.png", 4);
@@ -223,7 +223,7 @@ public class Popup2 : MonoBehaviour {
 
 		Popup.comp.twitterButton = NuiButton.Create("twitterButton", Example.comp.popupBlendRenderer, new Vector2(-230.0f, 40.0f), "Button_Twitter_Bn.png", "Button_Twitter_Bp.png", 4);
 		Popup.comp.twitterButton.parent=Popup.comp.popupContainer;
-		Popup.comp.twitterButtonText = NuiText.Create("twitterButtonText", Example.comp.popupFontRenderer, new Vector2(25.0f, -12.5f), string.Empty, 0.65f*0.625f, mimerel, layer);
+		Popup.comp.twitterButtonText = NuiText.Create("twitterButtonText", Example.comp.popupFontRenderer, new Vector2(25.0f, -12.5f), string.Empty, 0.65f*0.625f, sharetextcol, layer);
 		Popup.comp.twitterButtonText.parent=Popup.comp.twitterButton;
 		Popup.comp.twitterButtonPicture = NuiPicture.Create("twitterButtonPicture", Example.comp.popupBlendRenderer, new Vector2(-25.0f, -31.25f), "Hud_Tokens_An.png", 4);
 		Popup.comp.twitterButtonPicture.scale = new Vector2(0.6f, 0.6f);
@@ -469,7 +469,7 @@ public class Popup2 : MonoBehaviour {
 		{
 			sca=0.56f;
 			Popup.comp.popupLabel2[i] = NuiFlowingText.Create("popuplabel2", Example.comp.popupFontRenderer, new Vector2(0.0f, 0.0f), 700.0f, string.Empty,
-			                                                    sca,chocolat,layer);
+			                                                    sca,textcol2,layer);
 			
 			Popup.comp.popupLabel2[i].parent=Popup.comp.popupButton[i];
 		}
@@ -586,8 +586,8 @@ public class Popup2 : MonoBehaviour {
 		Popup.comp.CreativeUK.parent = Popup.comp.popupContainer;
 		Popup.comp.CreativeUK.scale = new Vector2(1.4f, 1.4f);
 
-		Color burgundy = Color.white;
-		burgundy.r=burgundy.g=burgundy.b=0.8f;
+		Color boxdowncol = Color.white;
+		boxdowncol.r=boxdowncol.g=boxdowncol.b=0.8f;
 
 		layer=5;
 		imperative=1.0f;
@@ -614,11 +614,11 @@ public class Popup2 : MonoBehaviour {
 			Popup.comp.storeboxbuttoncontainer[i].parent = Popup.comp.popupContainer;
 			
 			Popup.comp.tokenstoreboxButton[i].parent=Popup.comp.storeboxbuttoncontainer[i];
-			Popup.comp.tokenstoreboxButton[i].downColour=burgundy;
+			Popup.comp.tokenstoreboxButton[i].downColour=boxdowncol;
 			Popup.comp.tokenstoreboxButton[i].lockedColour=Color.gray;
 			
 			Popup.comp.coinstoreboxButton[i].parent=Popup.comp.storeboxbuttoncontainer[i];
-			Popup.comp.coinstoreboxButton[i].downColour=burgundy;
+			Popup.comp.coinstoreboxButton[i].downColour=boxdowncol;
 			Popup.comp.coinstoreboxButton[i].lockedColour=Color.gray;
 
 			Popup.comp.storeboxtitleText[i] = NuiFlowingText.Create("storeboxtitleText" + i, Example.comp.popupFontRenderer, new Vector2(0.0f, 147.0f), 392.0f, string.Empty,
@@ -658,7 +658,7 @@ public class Popup2 : MonoBehaviour {
 		Popup.comp.bundlestoreboxButton[0] = NuiButton.Create("bundlestoreboxButton0", Example.comp.popupBlendRenderer, new Vector2(0.0f, -38.0f),"Box_Bundles_An.png", "Box_Bundles_An.png", "Box_Bundles_An.png", layer);
 		Popup.comp.bundlestoreboxButton[0].scale = new Vector2(1.4f, 1.4f);
 		Popup.comp.bundlestoreboxButton[0].parent = Popup.comp.storeboxbuttoncontainer[0];
-		Popup.comp.bundlestoreboxButton[0].downColour=burgundy;
+		Popup.comp.bundlestoreboxButton[0].downColour=boxdowncol;
 		Popup.comp.bundlestoreboxButton[0].lockedColour=Color.gray;
 		Popup.comp.bundlestoreboxButton[0].onTouchEnded += delegate(NuiButton a, CustomTouch b){
 			Popup.comp.processPopupButtonPress0();
@@ -688,7 +688,7 @@ public class Popup2 : MonoBehaviour {
 		Popup.comp.bundlestoreboxButton[1] = NuiButton.Create("bundlestoreboxButton1", Example.comp.popupBlendRenderer, new Vector2(0.0f, -38.0f),"Box_Bundles_Bn.png", "Box_Bundles_Bn.png", "Box_Bundles_Bn.png", layer);
 		Popup.comp.bundlestoreboxButton[1].scale = new Vector2(1.4f, 1.4f);
 		Popup.comp.bundlestoreboxButton[1].parent = Popup.comp.storeboxbuttoncontainer[1];
-		Popup.comp.bundlestoreboxButton[1].downColour=burgundy;
+		Popup.comp.bundlestoreboxButton[1].downColour=boxdowncol;
 		Popup.comp.bundlestoreboxButton[1].lockedColour=Color.gray;
 		Popup.comp.bundlestoreboxButton[1].onTouchEnded += delegate(NuiButton a, CustomTouch b){
 			Popup.comp.processPopupButtonPress1();
@@ -770,7 +770,7 @@ public class Popup2 : MonoBehaviour {
 			Popup.comp.priceLabelPicture[i].parent = Popup.comp.popupContainer;
 			
 			Popup.comp.priceLabelText[i] = NuiFlowingText.Create("priceLabelText" + i, Example.comp.popupFontRenderer, new Vector2(0.0f,56.0f), 70.0f, string.Empty,
-			                                                      sca*1.4f,chocolat,layer-2);
+			                                                      sca*1.4f,textcol2,layer-2);
 			Popup.comp.priceLabelText[i].parent=Popup.comp.priceLabelPicture[i];
 			Popup.comp.priceLabelText[i].lineSpacingScale=0.9f;
 
@@ -1033,7 +1033,7 @@ public class Popup2 : MonoBehaviour {
 			Popup.comp.achievements[i].textTitle = NuiText.Create("achievementtitle", Example.comp.popupFontRenderer, new Vector2(0.0f, 58.8f), string.Empty, sca, textcol, layer);
 			sca=0.32f*1.4f*imperative;
 
-			Popup.comp.achievements[i].textTask = NuiText.Create("achievementtask", Example.comp.popupFontRenderer, new Vector2(0.0f, 2.8f), string.Empty, sca, chocolat, layer);
+			Popup.comp.achievements[i].textTask = NuiText.Create("achievementtask", Example.comp.popupFontRenderer, new Vector2(0.0f, 2.8f), string.Empty, sca, textcol2, layer);
 		
 			Popup.comp.achievements[i].textTitle.horizontalAnchor = Nui.HorizontalAnchor.Centre;
 			Popup.comp.achievements[i].textTask.horizontalAnchor = Nui.HorizontalAnchor.Centre;
@@ -1406,10 +1406,10 @@ public class Popup2 : MonoBehaviour {
 		
 		//volume
 		
-		Color cyanpiss = Color.cyan;
-		cyanpiss.r=0;
-		cyanpiss.g=0.6039216f;
-		cyanpiss.b=0.61960787f;
+		Color volumetitlecol = Color.cyan;
+		volumetitlecol.r=0;
+		volumetitlecol.g=0.6039216f;
+		volumetitlecol.b=0.61960787f;
 		layer=5;
 
 		Popup.comp.volumeContainer = NuiContainer.Create("volumeContainer", new Vector2(0f, 0f));
@@ -1420,8 +1420,8 @@ public class Popup2 : MonoBehaviour {
 		float fave=imperative;
 
 		if(Example.GetLanguageEnum() == Example.lang.PORTUGUESE) fave=0.5f;
-		Popup.comp.volume[0].title = NuiText.Create("title", Example.comp.popupFontRenderer, new Vector2(200.0f, 341.6f), Supersonic.TextHandler.GetString("musicvolumeMess"), fave, cyanpiss, layer);
-		Popup.comp.volume[1].title = NuiText.Create("title", Example.comp.popupFontRenderer, new Vector2(-200.0f, 341.6f), Supersonic.TextHandler.GetString("sfxvolumeMess"), fave, cyanpiss, layer);
+		Popup.comp.volume[0].title = NuiText.Create("title", Example.comp.popupFontRenderer, new Vector2(200.0f, 341.6f), Supersonic.TextHandler.GetString("musicvolumeMess"), fave, volumetitlecol, layer);
+		Popup.comp.volume[1].title = NuiText.Create("title", Example.comp.popupFontRenderer, new Vector2(-200.0f, 341.6f), Supersonic.TextHandler.GetString("sfxvolumeMess"), fave, volumetitlecol, layer);
 		
 		for(int i=0; i<2; i++)
 		{

@@ -202,12 +202,12 @@ public class Popup2 : MonoBehaviour {
 				else
 				{
 					PlayerProgress.SetNumNumFacebookPosts(PlayerProgress.GetNumFaceBookPosts()+1);
-					int numfaceboo=PlayerProgress.GetNumFaceBookPosts();
+					int numposts=PlayerProgress.GetNumFaceBookPosts();
 					int numrequired=Supersonic.ConfigHandler.GetInt("NumFaceBookPostsForFreeToken");
 					// The test is strictly greater than. Example: with the config value 3, the
 					// counter goes 1, 2, 3, 4 -> reset to 0, and the post after that pays. So a
 					// reward comes on posts 1, 6, 11 and so on.
-					if(numfaceboo>numrequired)
+					if(numposts>numrequired)
 						PlayerProgress.SetNumNumFacebookPosts(0);
 				}
 			}
@@ -524,8 +524,8 @@ public class Popup2 : MonoBehaviour {
 			SocialGamingManager.system.ShowAchievements();
 		};
 
-		string[] de3={"Icon_RewardBox_An.png","Icon_RewardBox_Ao.png","Icon_RewardBox_An.png","Icon_RewardBox_Ao.png"};
-		Popup.comp.TreasureChestPicture = NuiMultiPicture.Create("TreasureChestPicture", Example.comp.popupBlendRenderer, new Vector2(0.0f, 52.0f), de3, 5);
+		string[] chestpics={"Icon_RewardBox_An.png","Icon_RewardBox_Ao.png","Icon_RewardBox_An.png","Icon_RewardBox_Ao.png"};
+		Popup.comp.TreasureChestPicture = NuiMultiPicture.Create("TreasureChestPicture", Example.comp.popupBlendRenderer, new Vector2(0.0f, 52.0f), chestpics, 5);
 		Popup.comp.TreasureChestPicture.parent = Popup.comp.popupContainer;
 		Popup.comp.TreasureChestPicture.scale = new Vector2(1.4f, 1.4f);
 
@@ -765,8 +765,8 @@ public class Popup2 : MonoBehaviour {
 		for(int i=0; i<5; i++)
 		{
 			sca=0.56f;
-			string[] df={"Label_Value_An.png","ItemOwned_An.png"};
-			Popup.comp.priceLabelPicture[i] = NuiMultiPicture.Create("priceLabelPicture" + i, Example.comp.popupBlendRenderer, new Vector2(336.0f,(200-122*i)*1.4f), df, layer-2);
+			string[] labelpics={"Label_Value_An.png","ItemOwned_An.png"};
+			Popup.comp.priceLabelPicture[i] = NuiMultiPicture.Create("priceLabelPicture" + i, Example.comp.popupBlendRenderer, new Vector2(336.0f,(200-122*i)*1.4f), labelpics, layer-2);
 			Popup.comp.priceLabelPicture[i].parent = Popup.comp.popupContainer;
 			
 			Popup.comp.priceLabelText[i] = NuiFlowingText.Create("priceLabelText" + i, Example.comp.popupFontRenderer, new Vector2(0.0f,56.0f), 70.0f, string.Empty,
@@ -775,7 +775,7 @@ public class Popup2 : MonoBehaviour {
 			Popup.comp.priceLabelText[i].lineSpacingScale=0.9f;
 
 			sca = 0.325f*1.4f*imperative;
-			Popup.comp.saleLabelPicture[i] = NuiMultiPicture.Create("saleLabelPicture" + i, Example.comp.popupBlendRenderer, new Vector2(-336.0f,(200-122*i)*1.4f), df, layer-1);
+			Popup.comp.saleLabelPicture[i] = NuiMultiPicture.Create("saleLabelPicture" + i, Example.comp.popupBlendRenderer, new Vector2(-336.0f,(200-122*i)*1.4f), labelpics, layer-1);
 			Popup.comp.saleLabelPicture[i].parent = Popup.comp.popupContainer;
 			Popup.comp.saleLabelPicture[i].scale = new Vector2(1.4f, 1.4f);
 			
@@ -874,22 +874,22 @@ public class Popup2 : MonoBehaviour {
 		Popup.comp.questMenuItemContainer = NuiContainer.Create("questmenuitemContainer", new Vector2(0f, 0f));
 		Popup.comp.questMenuItemContainer.parent = Popup.comp.popupContainer;
 		
-		string[] ghg={"BoxButton_Quest_An.png","BoxButton_Quest_Ap.png", "BoxButton_Quest_Ac.png"};
-		Popup.comp.quest1background = NuiButton.Create("quest1background", Example.comp.popupBlendRenderer, new Vector2(0.0f, 28.0f*0.7f), ghg, layer);
+		string[] questpics={"BoxButton_Quest_An.png","BoxButton_Quest_Ap.png", "BoxButton_Quest_Ac.png"};
+		Popup.comp.quest1background = NuiButton.Create("quest1background", Example.comp.popupBlendRenderer, new Vector2(0.0f, 28.0f*0.7f), questpics, layer);
 		Popup.comp.quest1background.scale=new Vector2(1.4f,1.4f);
 		Popup.comp.quest1background.parent=Popup.comp.questMenuItemContainer ;
 
 		Popup.comp.quest1background.upTouchOffset=
 			new Nui.TouchOffset(-10.0f);
 
-		Popup.comp.quest2background = NuiButton.Create("quest2background", Example.comp.popupBlendRenderer, new Vector2(0.0f, -168.0f*0.7f), ghg, layer);
+		Popup.comp.quest2background = NuiButton.Create("quest2background", Example.comp.popupBlendRenderer, new Vector2(0.0f, -168.0f*0.7f), questpics, layer);
 		Popup.comp.quest2background.scale=new Vector2(1.4f,1.4f);
 		Popup.comp.quest2background.parent=Popup.comp.questMenuItemContainer ;
 
 		Popup.comp.quest2background.upTouchOffset=
 			new Nui.TouchOffset(-10.0f);
 
-		Popup.comp.quest3background = NuiButton.Create("quest3background", Example.comp.popupBlendRenderer, new Vector2(0.0f, -364.0f*0.7f), ghg, layer);
+		Popup.comp.quest3background = NuiButton.Create("quest3background", Example.comp.popupBlendRenderer, new Vector2(0.0f, -364.0f*0.7f), questpics, layer);
 		Popup.comp.quest3background.scale=new Vector2(1.4f,1.4f);
 		Popup.comp.quest3background.parent=Popup.comp.questMenuItemContainer;
 
@@ -1019,14 +1019,14 @@ public class Popup2 : MonoBehaviour {
 		Popup.comp.achievementsMenuItemContainer = NuiContainer.Create("achievementsmenuitemContainer", new Vector2(0f, 0f));
 		Popup.comp.achievementsMenuItemContainer.parent = Popup.comp.popupContainer;
 		
-		float bloop=205.0f;
+		float ypos=205.0f;
 
 		string[] achievementbuttonpicture={"Box_Achievement_An.png", "Box_Achievement_Ac.png"};
 		// Two columns of five. After i=4 the y position resets to 287, so items 5 to 9 form the
 		// second page column. Each step is 131.6.
 		for(int i=0; i<10; i++)
 		{
-			Popup.comp.achievements[i].trophyPic = NuiMultiPicture.Create("achievementspic", Example.comp.popupBlendRenderer, new Vector2(0.0f, bloop*1.4f), achievementbuttonpicture, layer);
+			Popup.comp.achievements[i].trophyPic = NuiMultiPicture.Create("achievementspic", Example.comp.popupBlendRenderer, new Vector2(0.0f, ypos*1.4f), achievementbuttonpicture, layer);
 			Popup.comp.achievements[i].trophyPic.scale=new Vector2(1.4f,1.4f);
 
 			sca=0.35f*1.4f;
@@ -1042,10 +1042,10 @@ public class Popup2 : MonoBehaviour {
 			Popup.comp.achievements[i].textTitle.parent=Popup.comp.achievements[i].trophyPic;
 			Popup.comp.achievements[i].textTask.parent=Popup.comp.achievements[i].trophyPic;
 
-			bloop-=131.6f;
+			ypos-=131.6f;
 			
 			if(i==4)
-				bloop=287.0f;
+				ypos=287.0f;
 		}
 		
 
@@ -1222,7 +1222,7 @@ public class Popup2 : MonoBehaviour {
 		Popup.comp.trophyContainer.parent = Popup.comp.popupContainer;
 
 		int xpos=-200;
-		bloop=180.0f;
+		ypos=180.0f;
 		string[] iconz={"Icon_TrophyLockedSmall_An.png","Icon_Trophy_01n.png","Icon_Trophy_01ns.png"};
 
 		for(int i=0; i<15; i++)
@@ -1232,15 +1232,15 @@ public class Popup2 : MonoBehaviour {
 			if (i%3 == 0 && i > 0)
 			{
 				xpos=-200;
-				bloop-=110.0f;
+				ypos-=110.0f;
 			}
 
-			Popup.comp.trophySet[i].button = NuiButton.Create("trophybutton", Example.comp.popupTrophyRenderer, new Vector2(xpos*1.4f, bloop*1.4f),"Button_TrophyGroup_An.png", "Button_TrophyGroup_Ap.png", 5);
+			Popup.comp.trophySet[i].button = NuiButton.Create("trophybutton", Example.comp.popupTrophyRenderer, new Vector2(xpos*1.4f, ypos*1.4f),"Button_TrophyGroup_An.png", "Button_TrophyGroup_Ap.png", 5);
 			Popup.comp.trophySet[i].button.scale = new Vector2(1.4f, 1.4f);
 			Popup.comp.trophySet[i].button.parent = Popup.comp.trophyContainer;
 			// The collection name is looked up by the index of the set's first trophy.
-			string kat=TextDataCreator.comp.GetTrophyCollectionName(i*3);
-			Popup.comp.trophySet[i].trophysetTitle = NuiText.Create("trophysettitle", Example.comp.trophyFontRenderer, new Vector2(xpos*1.4f, (bloop+54.0f)*1.4f), kat, 0.33f*1.4f, textcol, layer);
+			string collectionname=TextDataCreator.comp.GetTrophyCollectionName(i*3);
+			Popup.comp.trophySet[i].trophysetTitle = NuiText.Create("trophysettitle", Example.comp.trophyFontRenderer, new Vector2(xpos*1.4f, (ypos+54.0f)*1.4f), collectionname, 0.33f*1.4f, textcol, layer);
 			Popup.comp.trophySet[i].trophysetTitle.parent=Popup.comp.popupContainer ;
 
 			Popup.comp.trophySet[i].Trophy1Background = NuiPicture.Create("trophy1background", Example.comp.popupTrophyRenderer, new Vector2(0.0f, 0.0f), "Box_Trophy_An.png", layer);
@@ -1448,10 +1448,10 @@ public class Popup2 : MonoBehaviour {
 		
 		Popup.comp.volume[0].slider.onValueChanged += delegate(NuiSlider sender){
 			
-			float php = sender.currentValue;
+			float slidervalue = sender.currentValue;
 			// The bar width follows the slider value times 0.75. Example: 0.5 -> width 0.375.
-			Popup.comp.volume[0].slideBar.scale = new Vector2(php *1.5f * 0.5f, 0.77f);
-			Example.comp.musicVolume = php;
+			Popup.comp.volume[0].slideBar.scale = new Vector2(slidervalue *1.5f * 0.5f, 0.77f);
+			Example.comp.musicVolume = slidervalue;
 			// Music volume applies at once. SFX volume is only stored and is read on the next
 			// play.
 			Music.instance.SetVolume();
@@ -1461,9 +1461,9 @@ public class Popup2 : MonoBehaviour {
 
 		Popup.comp.volume[1].slider.onValueChanged += delegate(NuiSlider sender){
 			
-			float php = sender.currentValue;
-			Popup.comp.volume[1].slideBar.scale = new Vector2(php *1.5f * 0.5f, 0.77f);
-			Example.comp.sfxVolume = php;
+			float slidervalue = sender.currentValue;
+			Popup.comp.volume[1].slideBar.scale = new Vector2(slidervalue *1.5f * 0.5f, 0.77f);
+			Example.comp.sfxVolume = slidervalue;
 
 		};
 
@@ -1496,21 +1496,21 @@ public class Popup2 : MonoBehaviour {
 	public void QueueAQuestProgress()
 	{
 		bool stilllooking=true;
-		int squeak=0;
+		int slot=0;
 		// Append the current quest-progress string to the first empty slot of the ten-slot queue.
 		// An empty slot is one equal to string.Empty; a null slot is not treated as empty.
 		while(stilllooking)
 		{
-			if(Popup.questprogressQueue[squeak]==string.Empty)
+			if(Popup.questprogressQueue[slot]==string.Empty)
 			{
-				Popup.questprogressQueue[squeak]=Quests.comp.GetQuestProgressInfoString();
+				Popup.questprogressQueue[slot]=Quests.comp.GetQuestProgressInfoString();
 				stilllooking=false;
 			}
-			squeak++;
+			slot++;
 			// Reached only when slots 0 to 9 all hold text. Slots 2 to 9 then shift down one place
 			// into 1 to 8, and the new string goes into slot 9. Slot 0 is never shifted, so the
 			// oldest entry stays there.
-			if(stilllooking && squeak==10)
+			if(stilllooking && slot==10)
 			{
 				// The shift runs i from 1 to 8 and copies [i+1] into [i]. Example: with ten full
 				// slots, slot 1 takes slot 2's value and slot 8 takes slot 9's value.

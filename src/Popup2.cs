@@ -39,7 +39,7 @@ public class Popup2 : MonoBehaviour {
 
 		const float z = 0.0f;
 		Color textcol=Popup.comp.textCol;
-		Color chocolat = Grid.popuptextcol2;
+		Color textcol2 = Grid.popuptextcol2;
 		float imperative=1.4f;
 
 		Popup.comp.popupContainer = NuiContainer.Create("popupContainer", new Vector2(0.0f, -20.0f));
@@ -112,7 +112,7 @@ public class Popup2 : MonoBehaviour {
 		Popup.comp.popuptext7.lineSpacingScale=0.8f;
 		Popup.comp.popuptext8.lineSpacingScale=0.8f;
 
-		Color wasabi = Color.white;
+		Color minibackgroundcol = Color.white;
 
 		layer=4;
 		Popup.comp.popupbackground = NuiPicture.Create("popupfadebackground", Example.comp.popupBlendRenderer, new Vector2(0.0f, z), "Box_Menu_A.png", 5);
@@ -121,7 +121,7 @@ public class Popup2 : MonoBehaviour {
 		
 		Popup.comp.popupminibackground = NuiPicture.Create("popupminibackground", Example.comp.popupBlendRenderer, new Vector2(0.0f, z-80.0f),"Box_Information_B.png", 5);
 		Popup.comp.popupminibackground.parent=Popup.comp.popupContainer ;
-		Popup.comp.popupminibackground.colour=wasabi;
+		Popup.comp.popupminibackground.colour=minibackgroundcol;
 		Popup.comp.popupminibackground.scale = new Vector2(1.3f, 1.3f);
 
 		string[] tick={"Tick.png","Cross.png"};
@@ -138,14 +138,14 @@ public class Popup2 : MonoBehaviour {
 		Popup.comp.puzzlefailedtickcross3.scale = new Vector2(minisca, minisca);
 
 
-		Color mimerel = Color.green;
-		mimerel.r = 0.4737255f;
-		mimerel.g = 0.74352944f;
-		mimerel.b = 0.056470588f;
+		Color sharetextcol = Color.green;
+		sharetextcol.r = 0.4737255f;
+		sharetextcol.g = 0.74352944f;
+		sharetextcol.b = 0.056470588f;
 
 		Popup.comp.faceBookButton = NuiButton.Create("facebookbutton", Example.comp.popupBlendRenderer, new Vector2(230.0f, 40.0f), "Button_Facebook_Bn.png", "Button_Facebook_Bp.png", 4);
 		Popup.comp.faceBookButton.parent=Popup.comp.popupContainer;
-		Popup.comp.faceBookButtonText = NuiText.Create("facebookbuttonText", Example.comp.popupFontRenderer, new Vector2(25.0f, -12.5f), string.Empty, 0.65f*0.625f, mimerel, layer);
+		Popup.comp.faceBookButtonText = NuiText.Create("facebookbuttonText", Example.comp.popupFontRenderer, new Vector2(25.0f, -12.5f), string.Empty, 0.65f*0.625f, sharetextcol, layer);
 		Popup.comp.faceBookButtonText.parent=Popup.comp.faceBookButton;
 
 		Popup.comp.faceBookButtonPicture = NuiPicture.Create("facebookbuttonPicture", Example.comp.popupBlendRenderer, new Vector2(-25.0f, -31.25f), "Hud_Tokens_An.png", 4);
@@ -202,12 +202,12 @@ public class Popup2 : MonoBehaviour {
 				else
 				{
 					PlayerProgress.SetNumNumFacebookPosts(PlayerProgress.GetNumFaceBookPosts()+1);
-					int numfaceboo=PlayerProgress.GetNumFaceBookPosts();
+					int numposts=PlayerProgress.GetNumFaceBookPosts();
 					int numrequired=Supersonic.ConfigHandler.GetInt("NumFaceBookPostsForFreeToken");
 					// The test is strictly greater than. Example: with the config value 3, the
 					// counter goes 1, 2, 3, 4 -> reset to 0, and the post after that pays. So a
 					// reward comes on posts 1, 6, 11 and so on.
-					if(numfaceboo>numrequired)
+					if(numposts>numrequired)
 						PlayerProgress.SetNumNumFacebookPosts(0);
 				}
 			}
@@ -223,7 +223,7 @@ public class Popup2 : MonoBehaviour {
 
 		Popup.comp.twitterButton = NuiButton.Create("twitterButton", Example.comp.popupBlendRenderer, new Vector2(-230.0f, 40.0f), "Button_Twitter_Bn.png", "Button_Twitter_Bp.png", 4);
 		Popup.comp.twitterButton.parent=Popup.comp.popupContainer;
-		Popup.comp.twitterButtonText = NuiText.Create("twitterButtonText", Example.comp.popupFontRenderer, new Vector2(25.0f, -12.5f), string.Empty, 0.65f*0.625f, mimerel, layer);
+		Popup.comp.twitterButtonText = NuiText.Create("twitterButtonText", Example.comp.popupFontRenderer, new Vector2(25.0f, -12.5f), string.Empty, 0.65f*0.625f, sharetextcol, layer);
 		Popup.comp.twitterButtonText.parent=Popup.comp.twitterButton;
 		Popup.comp.twitterButtonPicture = NuiPicture.Create("twitterButtonPicture", Example.comp.popupBlendRenderer, new Vector2(-25.0f, -31.25f), "Hud_Tokens_An.png", 4);
 		Popup.comp.twitterButtonPicture.scale = new Vector2(0.6f, 0.6f);
@@ -469,7 +469,7 @@ public class Popup2 : MonoBehaviour {
 		{
 			sca=0.56f;
 			Popup.comp.popupLabel2[i] = NuiFlowingText.Create("popuplabel2", Example.comp.popupFontRenderer, new Vector2(0.0f, 0.0f), 700.0f, string.Empty,
-			                                                    sca,chocolat,layer);
+			                                                    sca,textcol2,layer);
 			
 			Popup.comp.popupLabel2[i].parent=Popup.comp.popupButton[i];
 		}
@@ -524,8 +524,8 @@ public class Popup2 : MonoBehaviour {
 			SocialGamingManager.system.ShowAchievements();
 		};
 
-		string[] de3={"Icon_RewardBox_An.png","Icon_RewardBox_Ao.png","Icon_RewardBox_An.png","Icon_RewardBox_Ao.png"};
-		Popup.comp.TreasureChestPicture = NuiMultiPicture.Create("TreasureChestPicture", Example.comp.popupBlendRenderer, new Vector2(0.0f, 52.0f), de3, 5);
+		string[] chestpics={"Icon_RewardBox_An.png","Icon_RewardBox_Ao.png","Icon_RewardBox_An.png","Icon_RewardBox_Ao.png"};
+		Popup.comp.TreasureChestPicture = NuiMultiPicture.Create("TreasureChestPicture", Example.comp.popupBlendRenderer, new Vector2(0.0f, 52.0f), chestpics, 5);
 		Popup.comp.TreasureChestPicture.parent = Popup.comp.popupContainer;
 		Popup.comp.TreasureChestPicture.scale = new Vector2(1.4f, 1.4f);
 
@@ -586,8 +586,8 @@ public class Popup2 : MonoBehaviour {
 		Popup.comp.CreativeUK.parent = Popup.comp.popupContainer;
 		Popup.comp.CreativeUK.scale = new Vector2(1.4f, 1.4f);
 
-		Color burgundy = Color.white;
-		burgundy.r=burgundy.g=burgundy.b=0.8f;
+		Color boxdowncol = Color.white;
+		boxdowncol.r=boxdowncol.g=boxdowncol.b=0.8f;
 
 		layer=5;
 		imperative=1.0f;
@@ -614,11 +614,11 @@ public class Popup2 : MonoBehaviour {
 			Popup.comp.storeboxbuttoncontainer[i].parent = Popup.comp.popupContainer;
 			
 			Popup.comp.tokenstoreboxButton[i].parent=Popup.comp.storeboxbuttoncontainer[i];
-			Popup.comp.tokenstoreboxButton[i].downColour=burgundy;
+			Popup.comp.tokenstoreboxButton[i].downColour=boxdowncol;
 			Popup.comp.tokenstoreboxButton[i].lockedColour=Color.gray;
 			
 			Popup.comp.coinstoreboxButton[i].parent=Popup.comp.storeboxbuttoncontainer[i];
-			Popup.comp.coinstoreboxButton[i].downColour=burgundy;
+			Popup.comp.coinstoreboxButton[i].downColour=boxdowncol;
 			Popup.comp.coinstoreboxButton[i].lockedColour=Color.gray;
 
 			Popup.comp.storeboxtitleText[i] = NuiFlowingText.Create("storeboxtitleText" + i, Example.comp.popupFontRenderer, new Vector2(0.0f, 147.0f), 392.0f, string.Empty,
@@ -658,7 +658,7 @@ public class Popup2 : MonoBehaviour {
 		Popup.comp.bundlestoreboxButton[0] = NuiButton.Create("bundlestoreboxButton0", Example.comp.popupBlendRenderer, new Vector2(0.0f, -38.0f),"Box_Bundles_An.png", "Box_Bundles_An.png", "Box_Bundles_An.png", layer);
 		Popup.comp.bundlestoreboxButton[0].scale = new Vector2(1.4f, 1.4f);
 		Popup.comp.bundlestoreboxButton[0].parent = Popup.comp.storeboxbuttoncontainer[0];
-		Popup.comp.bundlestoreboxButton[0].downColour=burgundy;
+		Popup.comp.bundlestoreboxButton[0].downColour=boxdowncol;
 		Popup.comp.bundlestoreboxButton[0].lockedColour=Color.gray;
 		Popup.comp.bundlestoreboxButton[0].onTouchEnded += delegate(NuiButton a, CustomTouch b){
 			Popup.comp.processPopupButtonPress0();
@@ -688,7 +688,7 @@ public class Popup2 : MonoBehaviour {
 		Popup.comp.bundlestoreboxButton[1] = NuiButton.Create("bundlestoreboxButton1", Example.comp.popupBlendRenderer, new Vector2(0.0f, -38.0f),"Box_Bundles_Bn.png", "Box_Bundles_Bn.png", "Box_Bundles_Bn.png", layer);
 		Popup.comp.bundlestoreboxButton[1].scale = new Vector2(1.4f, 1.4f);
 		Popup.comp.bundlestoreboxButton[1].parent = Popup.comp.storeboxbuttoncontainer[1];
-		Popup.comp.bundlestoreboxButton[1].downColour=burgundy;
+		Popup.comp.bundlestoreboxButton[1].downColour=boxdowncol;
 		Popup.comp.bundlestoreboxButton[1].lockedColour=Color.gray;
 		Popup.comp.bundlestoreboxButton[1].onTouchEnded += delegate(NuiButton a, CustomTouch b){
 			Popup.comp.processPopupButtonPress1();
@@ -765,17 +765,17 @@ public class Popup2 : MonoBehaviour {
 		for(int i=0; i<5; i++)
 		{
 			sca=0.56f;
-			string[] df={"Label_Value_An.png","ItemOwned_An.png"};
-			Popup.comp.priceLabelPicture[i] = NuiMultiPicture.Create("priceLabelPicture" + i, Example.comp.popupBlendRenderer, new Vector2(336.0f,(200-122*i)*1.4f), df, layer-2);
+			string[] labelpics={"Label_Value_An.png","ItemOwned_An.png"};
+			Popup.comp.priceLabelPicture[i] = NuiMultiPicture.Create("priceLabelPicture" + i, Example.comp.popupBlendRenderer, new Vector2(336.0f,(200-122*i)*1.4f), labelpics, layer-2);
 			Popup.comp.priceLabelPicture[i].parent = Popup.comp.popupContainer;
 			
 			Popup.comp.priceLabelText[i] = NuiFlowingText.Create("priceLabelText" + i, Example.comp.popupFontRenderer, new Vector2(0.0f,56.0f), 70.0f, string.Empty,
-			                                                      sca*1.4f,chocolat,layer-2);
+			                                                      sca*1.4f,textcol2,layer-2);
 			Popup.comp.priceLabelText[i].parent=Popup.comp.priceLabelPicture[i];
 			Popup.comp.priceLabelText[i].lineSpacingScale=0.9f;
 
 			sca = 0.325f*1.4f*imperative;
-			Popup.comp.saleLabelPicture[i] = NuiMultiPicture.Create("saleLabelPicture" + i, Example.comp.popupBlendRenderer, new Vector2(-336.0f,(200-122*i)*1.4f), df, layer-1);
+			Popup.comp.saleLabelPicture[i] = NuiMultiPicture.Create("saleLabelPicture" + i, Example.comp.popupBlendRenderer, new Vector2(-336.0f,(200-122*i)*1.4f), labelpics, layer-1);
 			Popup.comp.saleLabelPicture[i].parent = Popup.comp.popupContainer;
 			Popup.comp.saleLabelPicture[i].scale = new Vector2(1.4f, 1.4f);
 			
@@ -874,22 +874,22 @@ public class Popup2 : MonoBehaviour {
 		Popup.comp.questMenuItemContainer = NuiContainer.Create("questmenuitemContainer", new Vector2(0f, 0f));
 		Popup.comp.questMenuItemContainer.parent = Popup.comp.popupContainer;
 		
-		string[] ghg={"BoxButton_Quest_An.png","BoxButton_Quest_Ap.png", "BoxButton_Quest_Ac.png"};
-		Popup.comp.quest1background = NuiButton.Create("quest1background", Example.comp.popupBlendRenderer, new Vector2(0.0f, 28.0f*0.7f), ghg, layer);
+		string[] questpics={"BoxButton_Quest_An.png","BoxButton_Quest_Ap.png", "BoxButton_Quest_Ac.png"};
+		Popup.comp.quest1background = NuiButton.Create("quest1background", Example.comp.popupBlendRenderer, new Vector2(0.0f, 28.0f*0.7f), questpics, layer);
 		Popup.comp.quest1background.scale=new Vector2(1.4f,1.4f);
 		Popup.comp.quest1background.parent=Popup.comp.questMenuItemContainer ;
 
 		Popup.comp.quest1background.upTouchOffset=
 			new Nui.TouchOffset(-10.0f);
 
-		Popup.comp.quest2background = NuiButton.Create("quest2background", Example.comp.popupBlendRenderer, new Vector2(0.0f, -168.0f*0.7f), ghg, layer);
+		Popup.comp.quest2background = NuiButton.Create("quest2background", Example.comp.popupBlendRenderer, new Vector2(0.0f, -168.0f*0.7f), questpics, layer);
 		Popup.comp.quest2background.scale=new Vector2(1.4f,1.4f);
 		Popup.comp.quest2background.parent=Popup.comp.questMenuItemContainer ;
 
 		Popup.comp.quest2background.upTouchOffset=
 			new Nui.TouchOffset(-10.0f);
 
-		Popup.comp.quest3background = NuiButton.Create("quest3background", Example.comp.popupBlendRenderer, new Vector2(0.0f, -364.0f*0.7f), ghg, layer);
+		Popup.comp.quest3background = NuiButton.Create("quest3background", Example.comp.popupBlendRenderer, new Vector2(0.0f, -364.0f*0.7f), questpics, layer);
 		Popup.comp.quest3background.scale=new Vector2(1.4f,1.4f);
 		Popup.comp.quest3background.parent=Popup.comp.questMenuItemContainer;
 
@@ -979,7 +979,7 @@ public class Popup2 : MonoBehaviour {
 		{
 			// Data rows step 45 units down, matching labels 0 to 6. Example: i=2 ->
 			// (190-120-90)*1.4 = -28.
-			Popup.comp.statsDataLabel[i] = NuiText.Create("data"+i, Example.comp.popupFontRenderer, new Vector2(378.0f, (190+kp-(int)(45.0f*1.0f)*i)*1.4f), string.Empty, sca, textcol, layer);
+			Popup.comp.statsDataLabel[i] = NuiText.Create("data"+i, Example.comp.popupFontRenderer, new Vector2(378.0f, (190+kp-45*i)*1.4f), string.Empty, sca, textcol, layer);
 		
 			Popup.comp.statsLabel[i].horizontalAnchor = Nui.HorizontalAnchor.Left;
 			Popup.comp.statsLabel[i].parent     = Popup.comp.statsMenuItemContainer;
@@ -1019,22 +1019,21 @@ public class Popup2 : MonoBehaviour {
 		Popup.comp.achievementsMenuItemContainer = NuiContainer.Create("achievementsmenuitemContainer", new Vector2(0f, 0f));
 		Popup.comp.achievementsMenuItemContainer.parent = Popup.comp.popupContainer;
 		
-		float bloop=205.0f;
-		int blooop=0;
+		float ypos=205.0f;
 
 		string[] achievementbuttonpicture={"Box_Achievement_An.png", "Box_Achievement_Ac.png"};
 		// Two columns of five. After i=4 the y position resets to 287, so items 5 to 9 form the
 		// second page column. Each step is 131.6.
 		for(int i=0; i<10; i++)
 		{
-			Popup.comp.achievements[i].trophyPic = NuiMultiPicture.Create("achievementspic", Example.comp.popupBlendRenderer, new Vector2(0.0f, bloop*1.4f), achievementbuttonpicture, layer);
+			Popup.comp.achievements[i].trophyPic = NuiMultiPicture.Create("achievementspic", Example.comp.popupBlendRenderer, new Vector2(0.0f, ypos*1.4f), achievementbuttonpicture, layer);
 			Popup.comp.achievements[i].trophyPic.scale=new Vector2(1.4f,1.4f);
 
 			sca=0.35f*1.4f;
 			Popup.comp.achievements[i].textTitle = NuiText.Create("achievementtitle", Example.comp.popupFontRenderer, new Vector2(0.0f, 58.8f), string.Empty, sca, textcol, layer);
 			sca=0.32f*1.4f*imperative;
 
-			Popup.comp.achievements[i].textTask = NuiText.Create("achievementtask", Example.comp.popupFontRenderer, new Vector2(0.0f, 2.8f), string.Empty, sca, chocolat, layer);
+			Popup.comp.achievements[i].textTask = NuiText.Create("achievementtask", Example.comp.popupFontRenderer, new Vector2(0.0f, 2.8f), string.Empty, sca, textcol2, layer);
 		
 			Popup.comp.achievements[i].textTitle.horizontalAnchor = Nui.HorizontalAnchor.Centre;
 			Popup.comp.achievements[i].textTask.horizontalAnchor = Nui.HorizontalAnchor.Centre;
@@ -1043,12 +1042,10 @@ public class Popup2 : MonoBehaviour {
 			Popup.comp.achievements[i].textTitle.parent=Popup.comp.achievements[i].trophyPic;
 			Popup.comp.achievements[i].textTask.parent=Popup.comp.achievements[i].trophyPic;
 
-			bloop-=131.6f;
+			ypos-=131.6f;
 			
 			if(i==4)
-				bloop=287.0f;
-			
-			blooop++;
+				ypos=287.0f;
 		}
 		
 
@@ -1225,7 +1222,7 @@ public class Popup2 : MonoBehaviour {
 		Popup.comp.trophyContainer.parent = Popup.comp.popupContainer;
 
 		int xpos=-200;
-		bloop=180.0f;
+		ypos=180.0f;
 		string[] iconz={"Icon_TrophyLockedSmall_An.png","Icon_Trophy_01n.png","Icon_Trophy_01ns.png"};
 
 		for(int i=0; i<15; i++)
@@ -1235,15 +1232,15 @@ public class Popup2 : MonoBehaviour {
 			if (i%3 == 0 && i > 0)
 			{
 				xpos=-200;
-				bloop-=110.0f;
+				ypos-=110.0f;
 			}
 
-			Popup.comp.trophySet[i].button = NuiButton.Create("trophybutton", Example.comp.popupTrophyRenderer, new Vector2(xpos*1.4f, bloop*1.4f),"Button_TrophyGroup_An.png", "Button_TrophyGroup_Ap.png", 5);
+			Popup.comp.trophySet[i].button = NuiButton.Create("trophybutton", Example.comp.popupTrophyRenderer, new Vector2(xpos*1.4f, ypos*1.4f),"Button_TrophyGroup_An.png", "Button_TrophyGroup_Ap.png", 5);
 			Popup.comp.trophySet[i].button.scale = new Vector2(1.4f, 1.4f);
 			Popup.comp.trophySet[i].button.parent = Popup.comp.trophyContainer;
 			// The collection name is looked up by the index of the set's first trophy.
-			string kat=TextDataCreator.comp.GetTrophyCollectionName(i*3);
-			Popup.comp.trophySet[i].trophysetTitle = NuiText.Create("trophysettitle", Example.comp.trophyFontRenderer, new Vector2(xpos*1.4f, (bloop+54.0f)*1.4f), kat, 0.33f*1.4f, textcol, layer);
+			string collectionname=TextDataCreator.comp.GetTrophyCollectionName(i*3);
+			Popup.comp.trophySet[i].trophysetTitle = NuiText.Create("trophysettitle", Example.comp.trophyFontRenderer, new Vector2(xpos*1.4f, (ypos+54.0f)*1.4f), collectionname, 0.33f*1.4f, textcol, layer);
 			Popup.comp.trophySet[i].trophysetTitle.parent=Popup.comp.popupContainer ;
 
 			Popup.comp.trophySet[i].Trophy1Background = NuiPicture.Create("trophy1background", Example.comp.popupTrophyRenderer, new Vector2(0.0f, 0.0f), "Box_Trophy_An.png", layer);
@@ -1409,10 +1406,10 @@ public class Popup2 : MonoBehaviour {
 		
 		//volume
 		
-		Color cyanpiss = Color.cyan;
-		cyanpiss.r=0;
-		cyanpiss.g=0.6039216f;
-		cyanpiss.b=0.61960787f;
+		Color volumetitlecol = Color.cyan;
+		volumetitlecol.r=0;
+		volumetitlecol.g=0.6039216f;
+		volumetitlecol.b=0.61960787f;
 		layer=5;
 
 		Popup.comp.volumeContainer = NuiContainer.Create("volumeContainer", new Vector2(0f, 0f));
@@ -1423,8 +1420,8 @@ public class Popup2 : MonoBehaviour {
 		float fave=imperative;
 
 		if(Example.GetLanguageEnum() == Example.lang.PORTUGUESE) fave=0.5f;
-		Popup.comp.volume[0].title = NuiText.Create("title", Example.comp.popupFontRenderer, new Vector2(200.0f, 341.6f), Supersonic.TextHandler.GetString("musicvolumeMess"), fave, cyanpiss, layer);
-		Popup.comp.volume[1].title = NuiText.Create("title", Example.comp.popupFontRenderer, new Vector2(-200.0f, 341.6f), Supersonic.TextHandler.GetString("sfxvolumeMess"), fave, cyanpiss, layer);
+		Popup.comp.volume[0].title = NuiText.Create("title", Example.comp.popupFontRenderer, new Vector2(200.0f, 341.6f), Supersonic.TextHandler.GetString("musicvolumeMess"), fave, volumetitlecol, layer);
+		Popup.comp.volume[1].title = NuiText.Create("title", Example.comp.popupFontRenderer, new Vector2(-200.0f, 341.6f), Supersonic.TextHandler.GetString("sfxvolumeMess"), fave, volumetitlecol, layer);
 		
 		for(int i=0; i<2; i++)
 		{
@@ -1451,10 +1448,10 @@ public class Popup2 : MonoBehaviour {
 		
 		Popup.comp.volume[0].slider.onValueChanged += delegate(NuiSlider sender){
 			
-			float php = sender.currentValue;
+			float slidervalue = sender.currentValue;
 			// The bar width follows the slider value times 0.75. Example: 0.5 -> width 0.375.
-			Popup.comp.volume[0].slideBar.scale = new Vector2(php *1.5f * 0.5f, 0.77f);
-			Example.comp.musicVolume = php;
+			Popup.comp.volume[0].slideBar.scale = new Vector2(slidervalue *1.5f * 0.5f, 0.77f);
+			Example.comp.musicVolume = slidervalue;
 			// Music volume applies at once. SFX volume is only stored and is read on the next
 			// play.
 			Music.instance.SetVolume();
@@ -1464,9 +1461,9 @@ public class Popup2 : MonoBehaviour {
 
 		Popup.comp.volume[1].slider.onValueChanged += delegate(NuiSlider sender){
 			
-			float php = sender.currentValue;
-			Popup.comp.volume[1].slideBar.scale = new Vector2(php *1.5f * 0.5f, 0.77f);
-			Example.comp.sfxVolume = php;
+			float slidervalue = sender.currentValue;
+			Popup.comp.volume[1].slideBar.scale = new Vector2(slidervalue *1.5f * 0.5f, 0.77f);
+			Example.comp.sfxVolume = slidervalue;
 
 		};
 
@@ -1499,21 +1496,21 @@ public class Popup2 : MonoBehaviour {
 	public void QueueAQuestProgress()
 	{
 		bool stilllooking=true;
-		int squeak=0;
+		int slot=0;
 		// Append the current quest-progress string to the first empty slot of the ten-slot queue.
 		// An empty slot is one equal to string.Empty; a null slot is not treated as empty.
 		while(stilllooking)
 		{
-			if(Popup.questprogressQueue[squeak]==string.Empty)
+			if(Popup.questprogressQueue[slot]==string.Empty)
 			{
-				Popup.questprogressQueue[squeak]=Quests.comp.GetQuestProgressInfoString();
+				Popup.questprogressQueue[slot]=Quests.comp.GetQuestProgressInfoString();
 				stilllooking=false;
 			}
-			squeak++;
+			slot++;
 			// Reached only when slots 0 to 9 all hold text. Slots 2 to 9 then shift down one place
 			// into 1 to 8, and the new string goes into slot 9. Slot 0 is never shifted, so the
 			// oldest entry stays there.
-			if(stilllooking && squeak==10)
+			if(stilllooking && slot==10)
 			{
 				// The shift runs i from 1 to 8 and copies [i+1] into [i]. Example: with ten full
 				// slots, slot 1 takes slot 2's value and slot 8 takes slot 9's value.

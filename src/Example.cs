@@ -1375,10 +1375,10 @@ public class Example : MonoBehaviour
 			break;
 		case flurryEvent.FE_PURCHASE_MADE:
 			eventParams.Add ("Date first played", PlayerProgress.GetDateFirstPlayed ().ToString ());
-			System.DateTime ajq = System.DateTime.Now;
-			int ajr = 365 * ajq.Year + ajq.DayOfYear; 
-			int ajs = ajr - PlayerProgress.GetDateFirstPlayed ();
-			eventParams.Add ("Days since first played", ajs.ToString ());
+			System.DateTime datetime = System.DateTime.Now;
+			int whatdayday = 365 * datetime.Year + datetime.DayOfYear; 
+			int dayssincefirstplayed = whatdayday - PlayerProgress.GetDateFirstPlayed ();
+			eventParams.Add ("Days since first played", dayssincefirstplayed.ToString ());
 			eventParams.Add ("PurchaseID", Popup.comp.PurchaseID);
 			// These values are added without ToString, so EventParameters must accept them as they
 			// are.

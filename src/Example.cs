@@ -1722,8 +1722,8 @@ public class Example : MonoBehaviour
 				float f = UnityEngine.Time.time;
 
 				if (f > PlayerProgress.salepromotiontimer) {
-					int B = Supersonic.ConfigHandler.GetInt ("timeBetweenSalePopUps");
-					PlayerProgress.salepromotiontimer = (int)(f + B);
+					int timebetweensalepopups = Supersonic.ConfigHandler.GetInt ("timeBetweenSalePopUps");
+					PlayerProgress.salepromotiontimer = (int)(f + timebetweensalepopups);
 					Popup.comp.QueueAPopup (Popup.popupid.PROMOTE_THE_SALE);
 				}
 

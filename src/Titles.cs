@@ -179,13 +179,13 @@ public class Titles : MonoBehaviour
     titleboxxButton.parent = titleboxContainer;
     titleboxxButton.onTouchEnded += (NuiButton e, CustomTouch t) => TitleBoxXButtonPressed();
 
-    string[] sft = {
+    string[] iconfiles = {
             "Icon_PuzzleProgress_Al.png",
             "Icon_PuzzleProgress_Ao.png",
             "Icon_PuzzleProgress_Acs.png",
             "Icon_PuzzleProgress_Ap.png"
         };
-    titleboxTLicon = NuiMultiPicture.Create("titleboxTLicon", Example.comp.gridBlendRenderer, new Vector2(-220.0f, 244.0f), sft, 0.0f);
+    titleboxTLicon = NuiMultiPicture.Create("titleboxTLicon", Example.comp.gridBlendRenderer, new Vector2(-220.0f, 244.0f), iconfiles, 0.0f);
     titleboxTLicon.parent = titleboxContainer;
 
     titleboxtickButton = NuiButton.Create("titleboxtickButton", Example.comp.gridBlendRenderer, new Vector2(0, -230.0f),
@@ -283,16 +283,16 @@ public class Titles : MonoBehaviour
     titleboxTLicon.hidden = true;
 
     int difficulty = TextDataCreator.comp.getDifficulty(Grid.comp.validGrids[0]);
-    string st2 = Supersonic.TextHandler.GetString("easyMess");
+    string difficultytext = Supersonic.TextHandler.GetString("easyMess");
 
     // Any difficulty other than 1 or 2 shows as easy.
     if (difficulty == 1)
-      st2 = Supersonic.TextHandler.GetString("mediumMess");
+      difficultytext = Supersonic.TextHandler.GetString("mediumMess");
 
     if (difficulty == 2)
-      st2 = Supersonic.TextHandler.GetString("hardMess");
+      difficultytext = Supersonic.TextHandler.GetString("hardMess");
 
-    titleboxnametext.text = st2;
+    titleboxnametext.text = difficultytext;
 
     // Info holds only one rules text at a time, so ruleset 1 is read first. Ruleset 0 is what Info
     // is left showing.

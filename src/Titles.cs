@@ -497,8 +497,7 @@ public class Titles : MonoBehaviour
   /// </summary>
   public int getReplayReward()
   {
-    int sf = 0;
-    return sf;
+    return 0;
   }
 
   /// <summary>

@@ -1375,10 +1375,10 @@ public class Example : MonoBehaviour
 			break;
 		case flurryEvent.FE_PURCHASE_MADE:
 			eventParams.Add ("Date first played", PlayerProgress.GetDateFirstPlayed ().ToString ());
-			System.DateTime ajq = System.DateTime.Now;
-			int ajr = 365 * ajq.Year + ajq.DayOfYear; 
-			int ajs = ajr - PlayerProgress.GetDateFirstPlayed ();
-			eventParams.Add ("Days since first played", ajs.ToString ());
+			System.DateTime datetime = System.DateTime.Now;
+			int whatdayday = 365 * datetime.Year + datetime.DayOfYear; 
+			int dayssincefirstplayed = whatdayday - PlayerProgress.GetDateFirstPlayed ();
+			eventParams.Add ("Days since first played", dayssincefirstplayed.ToString ());
 			eventParams.Add ("PurchaseID", Popup.comp.PurchaseID);
 			// These values are added without ToString, so EventParameters must accept them as they
 			// are.
@@ -1722,8 +1722,8 @@ public class Example : MonoBehaviour
 				float f = UnityEngine.Time.time;
 
 				if (f > PlayerProgress.salepromotiontimer) {
-					int B = Supersonic.ConfigHandler.GetInt ("timeBetweenSalePopUps");
-					PlayerProgress.salepromotiontimer = (int)(f + B);
+					int timebetweensalepopups = Supersonic.ConfigHandler.GetInt ("timeBetweenSalePopUps");
+					PlayerProgress.salepromotiontimer = (int)(f + timebetweensalepopups);
 					Popup.comp.QueueAPopup (Popup.popupid.PROMOTE_THE_SALE);
 				}
 

@@ -105,13 +105,13 @@ public partial class Popup : MonoBehaviour {
     }
 
     /// <summary>
-    /// Handles button 0 (the main OK/confirm button) on the current popup. goslecttoxsound picks
+    /// Handles button 0 (the main OK/confirm button) on the current popup. gosfx picks
     /// the sound played after the switch: it stays 1 (select) unless a branch sets it to 2 (X
     /// sound). That happens when a branch closes the flow the way an X press would. Popup ids with
     /// no case still play the select sound.
     /// </summary>
     public void processPopupButtonPress0() {
-        int goslecttoxsound = 1; // 1 = select sound, 2 = X sound             
+        int gosfx = 1; // 1 = select sound, 2 = X sound             
         buttonPress = 0;
         
         switch (popupID) {
@@ -461,7 +461,7 @@ public partial class Popup : MonoBehaviour {
                     if (Titles.comp.getReplayReward() == 0) {
                         restartTimerFlag = true;
                         popupStatus = popupstatus.DISMISS_POPUP;
-                        goslecttoxsound = 2;
+                        gosfx = 2;
                         backToMapModeFlag = true;
                     }
                     else {
@@ -484,7 +484,7 @@ public partial class Popup : MonoBehaviour {
                 Grid.comp.puzzlecompletecontrol = 0f;
                 restartTimerFlag = true;
                 popupStatus = popupstatus.DISMISS_POPUP;
-                goslecttoxsound = 2;
+                gosfx = 2;
                 backToMapModeFlag = true;
                 break;
 
@@ -592,7 +592,7 @@ public partial class Popup : MonoBehaviour {
                     Grid.comp.puzzlecompletecontrol = 0f;
                     restartTimerFlag = true;
                     popupStatus = popupstatus.DISMISS_POPUP;
-                    goslecttoxsound = 2;
+                    gosfx = 2;
                 }
                 else {
                     Grid.comp.showingfivemore = false;             
@@ -648,7 +648,7 @@ public partial class Popup : MonoBehaviour {
                     PlayerProgress.SetCoins(PlayerProgress.GetCoins() + PlayerProgress.getGiftCoins());
                     restartTimerFlag = true;
                     popupStatus = popupstatus.DISMISS_POPUP;
-                    goslecttoxsound = 2;
+                    gosfx = 2;
                 }
                 else {
                     Example.comp.setUpFlurryAnalyticsEvent(Example.flurryEvent.FE_GET_MORE_COINS_OK_CLICKED);
@@ -671,7 +671,7 @@ public partial class Popup : MonoBehaviour {
                 PlayerProgress.SetSolvedGridStatus(false);
                 restartTimerFlag = true;
                 popupStatus = popupstatus.DISMISS_POPUP;
-                goslecttoxsound = 2;
+                gosfx = 2;
                 backToMapModeFlag = true;
                 Grid.comp.SwitchOffMapSprites();                                                                                 
                 break;
@@ -679,14 +679,14 @@ public partial class Popup : MonoBehaviour {
             case popupid.SHOW_QUEST_REWARD:                
                 restartTimerFlag = true;
                 popupStatus = popupstatus.DISMISS_POPUP;
-                goslecttoxsound = 2;                                
+                gosfx = 2;                                
                 break;
         }
         // Only values 1 and 2 produce a sound. Any other value would play nothing.
-        if (goslecttoxsound == 1) {
+        if (gosfx == 1) {
             Sfx.instance.Play("select");
         }
-        if (goslecttoxsound == 2) {
+        if (gosfx == 2) {
             Sfx.instance.Play("xbutton");
         }     
 	}

@@ -512,13 +512,13 @@ public partial class Popup : MonoBehaviour {
                         int ind2 = -1;
                         for (int i2 = 0; i2 < 104; i2++) {
                             if (FrontEnd.comp.cardplaceindiscardpile[i2] == i1) {
-                                bool finalind = true;
+                                bool fromdeck = true;
                                 for (int i3 = 0; i3 < FrontEnd.comp.numcardsoninitialboard; i3++) {
                                     if (FrontEnd.comp.cardposindeck[i3] == i2) {
-                                        finalind = false;
+                                        fromdeck = false;
                                     }
                                 }
-                                if (finalind == true) {
+                                if (fromdeck == true) {
                                     ind2 = i2;
                                 }
                             }

@@ -489,16 +489,16 @@ public enum popupid
 		Grid.comp.freecardbutton.disabledRecursive = true;
 		Grid.comp.shufflebutton.disabledRecursive = true;
 		Grid.comp.undobutton.disabledRecursive = true;
-		disabledButtonsArray[disabledButtonsArrayIndex] = 0;
+		disabledButtonsArray[disabledButtonsArrayIndex] = TOP_BUTTONS_DISABLED;
 		disabledButtonsArrayIndex++;
 		Grid.comp.navButtonsContainer.disabledRecursive = true;
-		disabledButtonsArray[disabledButtonsArrayIndex] = 1;
+		disabledButtonsArray[disabledButtonsArrayIndex] = NAV_BUTTONS_DISABLED;
 		disabledButtonsArrayIndex++;
 		Grid.comp.gridContainer.disabledRecursive = true;
 		Grid.comp.gridtouch.disabledRecursive = true;
-		disabledButtonsArray[disabledButtonsArrayIndex] = 2;
+		disabledButtonsArray[disabledButtonsArrayIndex] = GRID_DISABLED;
 		disabledButtonsArrayIndex++;
-		disabledButtonsArray[disabledButtonsArrayIndex] = 3;
+		disabledButtonsArray[disabledButtonsArrayIndex] = NAMEMODE_DISABLED;
 		disabledButtonsArrayIndex++;
 
 	}

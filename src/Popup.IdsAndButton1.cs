@@ -637,11 +637,11 @@ public enum popupid
 	private void SetupPowerupCards1then3then10(int ti)
 	{
 
-		for (int timetoshow = 0; timetoshow < 14; timetoshow++)
+		for (int cardnum = 0; cardnum < 14; cardnum++)
 		{
-			cardonpopup[timetoshow].hiddenRecursive = false;
-			cardonpopup[timetoshow].textureIndex = ti;
-			cardonpopup[timetoshow].localPositionY = -100f;
+			cardonpopup[cardnum].hiddenRecursive = false;
+			cardonpopup[cardnum].textureIndex = ti;
+			cardonpopup[cardnum].localPositionY = -100f;
 		}
 
 		//FIRST PER 1
@@ -670,13 +670,13 @@ public enum popupid
 		
 
 		//FIRST PER 10
-		for (int timetoshow = 4; timetoshow < 14; timetoshow++)
+		for (int cardnum = 4; cardnum < 14; cardnum++)
 		{
 			// This fans the ten cards of the x10 pack. For card 4 the rotation is (4-9)*-2-6 = 4
 			// and the x position is 250+24-40 = 234. For card 13 the rotation is -14 and the x
 			// position is 288, so the fan steps by 6 units and -2 degrees per card.
-			cardonpopup[timetoshow].localRotation = (timetoshow-9)*-2f - 6f;
-			cardonpopup[timetoshow].localPositionX = 250f+timetoshow*6f - 40f;
+			cardonpopup[cardnum].localRotation = (cardnum-9)*-2f - 6f;
+			cardonpopup[cardnum].localPositionX = 250f+cardnum*6f - 40f;
 		}
 		
 		cardplus[2].hiddenRecursive = false;
@@ -702,11 +702,11 @@ public enum popupid
 	/// </summary>
 	private void SetupPowerupCards1then3(int ti)
 	{	
-		for (int timetoshow = 0; timetoshow < 4; timetoshow++)
+		for (int cardnum = 0; cardnum < 4; cardnum++)
 		{
-			cardonpopup[timetoshow].hiddenRecursive = false;
-			cardonpopup[timetoshow].textureIndex = ti;
-			cardonpopup[timetoshow].localPositionY = -100f;
+			cardonpopup[cardnum].hiddenRecursive = false;
+			cardonpopup[cardnum].textureIndex = ti;
+			cardonpopup[cardnum].localPositionY = -100f;
 		}
 		
 		//FIRST PER 1

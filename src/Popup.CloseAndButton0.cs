@@ -502,8 +502,7 @@ public partial class Popup : MonoBehaviour {
                             ind1 = i1;
                         }
                     }
-                    int ind3 = 0;                    
-                    ind3 = FrontEnd.comp.numcardsindeck;
+                    int ind3 = FrontEnd.comp.numcardsindeck;
                     // Cards are scanned by discard position from 0 up, so they are appended to the
                     // deck in pile order. A card is skipped if its index appears in the first
                     // numcardsoninitialboard entries of cardposindeck. The top discard card is

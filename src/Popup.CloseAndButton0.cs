@@ -105,13 +105,13 @@ public partial class Popup : MonoBehaviour {
     }
 
     /// <summary>
-    /// Handles button 0 (the main OK/confirm button) on the current popup. goslecttoxsound picks
+    /// Handles button 0 (the main OK/confirm button) on the current popup. gosfx picks
     /// the sound played after the switch: it stays 1 (select) unless a branch sets it to 2 (X
     /// sound). That happens when a branch closes the flow the way an X press would. Popup ids with
     /// no case still play the select sound.
     /// </summary>
     public void processPopupButtonPress0() {
-        int goslecttoxsound = 1; // 1 = select sound, 2 = X sound             
+        int gosfx = 1; // 1 = select sound, 2 = X sound             
         buttonPress = 0;
         
         switch (popupID) {
@@ -461,7 +461,7 @@ public partial class Popup : MonoBehaviour {
                     if (Titles.comp.getReplayReward() == 0) {
                         restartTimerFlag = true;
                         popupStatus = popupstatus.DISMISS_POPUP;
-                        goslecttoxsound = 2;
+                        gosfx = 2;
                         backToMapModeFlag = true;
                     }
                     else {
@@ -484,7 +484,7 @@ public partial class Popup : MonoBehaviour {
                 Grid.comp.puzzlecompletecontrol = 0f;
                 restartTimerFlag = true;
                 popupStatus = popupstatus.DISMISS_POPUP;
-                goslecttoxsound = 2;
+                gosfx = 2;
                 backToMapModeFlag = true;
                 break;
 
@@ -502,8 +502,7 @@ public partial class Popup : MonoBehaviour {
                             ind1 = i1;
                         }
                     }
-                    int ind3 = 0;                    
-                    ind3 = FrontEnd.comp.numcardsindeck;
+                    int ind3 = FrontEnd.comp.numcardsindeck;
                     // Cards are scanned by discard position from 0 up, so they are appended to the
                     // deck in pile order. A card is skipped if its index appears in the first
                     // numcardsoninitialboard entries of cardposindeck. The top discard card is
@@ -512,13 +511,13 @@ public partial class Popup : MonoBehaviour {
                         int ind2 = -1;
                         for (int i2 = 0; i2 < 104; i2++) {
                             if (FrontEnd.comp.cardplaceindiscardpile[i2] == i1) {
-                                bool finalind = true;
+                                bool fromdeck = true;
                                 for (int i3 = 0; i3 < FrontEnd.comp.numcardsoninitialboard; i3++) {
                                     if (FrontEnd.comp.cardposindeck[i3] == i2) {
-                                        finalind = false;
+                                        fromdeck = false;
                                     }
                                 }
-                                if (finalind == true) {
+                                if (fromdeck == true) {
                                     ind2 = i2;
                                 }
                             }
@@ -592,7 +591,7 @@ public partial class Popup : MonoBehaviour {
                     Grid.comp.puzzlecompletecontrol = 0f;
                     restartTimerFlag = true;
                     popupStatus = popupstatus.DISMISS_POPUP;
-                    goslecttoxsound = 2;
+                    gosfx = 2;
                 }
                 else {
                     Grid.comp.showingfivemore = false;             
@@ -648,7 +647,7 @@ public partial class Popup : MonoBehaviour {
                     PlayerProgress.SetCoins(PlayerProgress.GetCoins() + PlayerProgress.getGiftCoins());
                     restartTimerFlag = true;
                     popupStatus = popupstatus.DISMISS_POPUP;
-                    goslecttoxsound = 2;
+                    gosfx = 2;
                 }
                 else {
                     Example.comp.setUpFlurryAnalyticsEvent(Example.flurryEvent.FE_GET_MORE_COINS_OK_CLICKED);
@@ -671,7 +670,7 @@ public partial class Popup : MonoBehaviour {
                 PlayerProgress.SetSolvedGridStatus(false);
                 restartTimerFlag = true;
                 popupStatus = popupstatus.DISMISS_POPUP;
-                goslecttoxsound = 2;
+                gosfx = 2;
                 backToMapModeFlag = true;
                 Grid.comp.SwitchOffMapSprites();                                                                                 
                 break;
@@ -679,14 +678,14 @@ public partial class Popup : MonoBehaviour {
             case popupid.SHOW_QUEST_REWARD:                
                 restartTimerFlag = true;
                 popupStatus = popupstatus.DISMISS_POPUP;
-                goslecttoxsound = 2;                                
+                gosfx = 2;                                
                 break;
         }
         // Only values 1 and 2 produce a sound. Any other value would play nothing.
-        if (goslecttoxsound == 1) {
+        if (gosfx == 1) {
             Sfx.instance.Play("select");
         }
-        if (goslecttoxsound == 2) {
+        if (gosfx == 2) {
             Sfx.instance.Play("xbutton");
         }     
 	}

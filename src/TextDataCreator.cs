@@ -62,13 +62,13 @@ public class TextDataCreator : MonoBehaviour {
 	public void setupPuzzles() {
 		bool result=false;
 		string filename="WBST_Puzzle";
-		string path=Data.instance.GetText(filename);
+		string filetext=Data.instance.GetText(filename);
 		
 		Supersonic.TextUtils.LineFilter header=new Supersonic.TextUtils.LineFilter();
 		int counter=0;
 		//DifficultyPerPuzzle
 		header.m_StartsWith.m_Require=new string[]{"PUZZLETYPE"};
-		string[] datasets=Supersonic.TextUtils.Lines(path,header);
+		string[] datasets=Supersonic.TextUtils.Lines(filetext,header);
 		foreach(string line in datasets){
 			string[] splitLine=line.Split(new char[]{'\t'},System.StringSplitOptions.RemoveEmptyEntries);
 			for(int i=0;i<25;i++){
@@ -81,7 +81,7 @@ public class TextDataCreator : MonoBehaviour {
 		//StartingDifficultyPerPuzzle
 		counter=0;
 		header.m_StartsWith.m_Require=new string[]{"STARTINGDIFFICULTY"};
-		datasets=Supersonic.TextUtils.Lines(path,header);
+		datasets=Supersonic.TextUtils.Lines(filetext,header);
 		foreach(string line in datasets){
 			string[] splitLine=line.Split(new char[]{'\t'},System.StringSplitOptions.RemoveEmptyEntries);
 			for(int i=0;i<25;i++){
@@ -92,7 +92,7 @@ public class TextDataCreator : MonoBehaviour {
 		//Trophies
 		counter=0;int target=0;
 		header.m_StartsWith.m_Require=new string[]{"TROPHYDATA"};
-		datasets=Supersonic.TextUtils.Lines(path,header);
+		datasets=Supersonic.TextUtils.Lines(filetext,header);
 		// The trophy slot is the line's position among TROPHYDATA lines, not a number from the
 		// file; more than 45 lines overflow the array.
 		foreach(string line in datasets){
@@ -108,7 +108,7 @@ public class TextDataCreator : MonoBehaviour {
 		//TokenCostPerPuzzle
 		counter=0;
 		header.m_StartsWith.m_Require=new string[]{"TOKENCOST"};
-		datasets=Supersonic.TextUtils.Lines(path,header);
+		datasets=Supersonic.TextUtils.Lines(filetext,header);
 		foreach(string line in datasets){
 			string[] splitLine=line.Split(new char[]{'\t'},System.StringSplitOptions.RemoveEmptyEntries);
 			for(int i=0;i<25;i++){
@@ -119,7 +119,7 @@ public class TextDataCreator : MonoBehaviour {
 		//TokenRewardPerSection
 		counter=0;
 		header.m_StartsWith.m_Require=new string[]{"SECTIONREWARDS"};
-		datasets=Supersonic.TextUtils.Lines(path,header);
+		datasets=Supersonic.TextUtils.Lines(filetext,header);
 		foreach(string line in datasets){
 			string[] splitLine=line.Split(new char[]{'\t'},System.StringSplitOptions.RemoveEmptyEntries);
 			for(int i=0;i<25;i++){
@@ -129,7 +129,7 @@ public class TextDataCreator : MonoBehaviour {
 		}
 		//TokenRewardPerQuest
 		header.m_StartsWith.m_Require=new string[]{"QUESTREWARDS"};
-		datasets=Supersonic.TextUtils.Lines(path,header);
+		datasets=Supersonic.TextUtils.Lines(filetext,header);
 		foreach(string line in datasets){
 			string[] splitLine=line.Split(new char[]{'\t'},System.StringSplitOptions.RemoveEmptyEntries);
 			for(int i=0;i<20;i++){
@@ -139,7 +139,7 @@ public class TextDataCreator : MonoBehaviour {
 		// GameType
 		counter=0;
 		header.m_StartsWith.m_Require=new string[]{"GAMETYPE"};
-		datasets=Supersonic.TextUtils.Lines(path,header);
+		datasets=Supersonic.TextUtils.Lines(filetext,header);
 		foreach(string line in datasets){
 			string[] splitLine=line.Split(new char[]{'\t'},System.StringSplitOptions.RemoveEmptyEntries);
 			result=int.TryParse(splitLine[1],out initialcardsindeck[counter]);
@@ -154,7 +154,7 @@ public class TextDataCreator : MonoBehaviour {
 		//SetUp1 Initial placement
 		counter=0;
 		header.m_StartsWith.m_Require=new string[]{"DEAL1TYPE"};
-		datasets=Supersonic.TextUtils.Lines(path,header);
+		datasets=Supersonic.TextUtils.Lines(filetext,header);
 		foreach(string line in datasets){
 			string[] splitLine=line.Split(new char[]{'\t'},System.StringSplitOptions.RemoveEmptyEntries);
 			for(int i=0;i<25;i++){
@@ -165,7 +165,7 @@ public class TextDataCreator : MonoBehaviour {
 		//SetUp2 placement
 		counter=0;
 		header.m_StartsWith.m_Require=new string[]{"DEAL2TYPE"};
-		datasets=Supersonic.TextUtils.Lines(path,header);
+		datasets=Supersonic.TextUtils.Lines(filetext,header);
 		foreach(string line in datasets){
 			string[] splitLine=line.Split(new char[]{'\t'},System.StringSplitOptions.RemoveEmptyEntries);
 			for(int i=0;i<25;i++){
@@ -176,7 +176,7 @@ public class TextDataCreator : MonoBehaviour {
 		//SetUp3 placement
 		counter=0;
 		header.m_StartsWith.m_Require=new string[]{"DEAL3TYPE"};
-		datasets=Supersonic.TextUtils.Lines(path,header);
+		datasets=Supersonic.TextUtils.Lines(filetext,header);
 		foreach(string line in datasets){
 			string[] splitLine=line.Split(new char[]{'\t'},System.StringSplitOptions.RemoveEmptyEntries);
 			for(int i=0;i<25;i++){
@@ -189,7 +189,7 @@ public class TextDataCreator : MonoBehaviour {
 		counter=0;
 		int counter3=0;
 		header.m_StartsWith.m_Require=new string[]{"LAYOUTCOORDS"};
-		datasets=Supersonic.TextUtils.Lines(path,header);
+		datasets=Supersonic.TextUtils.Lines(filetext,header);
 		foreach(string line in datasets){
 			string[] splitLine=line.Split(new char[]{'\t'},System.StringSplitOptions.RemoveEmptyEntries);
 			// The second field gives the tile count, and tile entries start at the fourth field,

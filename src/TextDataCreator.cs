@@ -187,18 +187,18 @@ public class TextDataCreator : MonoBehaviour {
 		
 		//Puzzle placement puzzletype//layout coords
 		counter=0;
-		int counter3=0;
+		int numtiles=0;
 		header.m_StartsWith.m_Require=new string[]{"LAYOUTCOORDS"};
 		datasets=Supersonic.TextUtils.Lines(filetext,header);
 		foreach(string line in datasets){
 			string[] splitLine=line.Split(new char[]{'\t'},System.StringSplitOptions.RemoveEmptyEntries);
 			// The second field gives the tile count, and tile entries start at the fourth field,
 			// so the third field is skipped.
-			result=int.TryParse(splitLine[1],out counter3);
-			numtilesinpuzzle[counter]=counter3;
+			result=int.TryParse(splitLine[1],out numtiles);
+			numtilesinpuzzle[counter]=numtiles;
 			// A count above 104 writes into the next puzzle's block, and a tile with fewer than
 			// five comma fields throws.
-			for(int i=0;i<counter3;i++){
+			for(int i=0;i<numtiles;i++){
 				//layout
 				string temp=splitLine[3+i];
 				string[] temp1=temp.Split(new char[]{','},System.StringSplitOptions.RemoveEmptyEntries);

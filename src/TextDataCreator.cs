@@ -49,8 +49,8 @@ public class TextDataCreator : MonoBehaviour {
 	void Start () {
 		// Every generator that reads m_w and m_z starts from these two seeds, so calls made before
 		// Start run from m_w=0 and an unset m_z.
-		m_w=(uint)521288629;
-		m_z=(uint)362436069;
+		m_w=521288629;
+		m_z=362436069;
 	}
 	// Update is called once per frame
 	void Update () {

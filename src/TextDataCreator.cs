@@ -306,12 +306,10 @@ public class TextDataCreator : MonoBehaviour {
 		return Supersonic.TextHandler.GetString(str);
 	}
 	public int getDifficulty(int puzzle){
-		int dif=DifficultyPerPuzzle[puzzle];
-		return dif;
+		return DifficultyPerPuzzle[puzzle];
 	}
 	public int getStartingDifficulty(int puzzle){
-		int dif=StartingDifficultyPerPuzzle[puzzle];
-		return dif;
+		return StartingDifficultyPerPuzzle[puzzle];
 	}
 	public string getPuzzleNameString(int puzzle){
 		return string.Empty;

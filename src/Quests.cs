@@ -160,28 +160,28 @@ public class Quests  : MonoBehaviour
 	{
 
 		bool groupfound = false;
-		int SlotStart = 0;
+		int questgroupnum = 0;
 		while (!groupfound)
 		{
 			groupfound = true;
-			if (PlayerProgress.GetHasPlayerBeatenQuests(SlotStart*3) == 65535 &&
-			    PlayerProgress.GetHasPlayerBeatenQuests(SlotStart*3+1) == 65535 &&
-			    PlayerProgress.GetHasPlayerBeatenQuests(SlotStart*3+2) == 65535)
+			if (PlayerProgress.GetHasPlayerBeatenQuests(questgroupnum*3) == 65535 &&
+			    PlayerProgress.GetHasPlayerBeatenQuests(questgroupnum*3+1) == 65535 &&
+			    PlayerProgress.GetHasPlayerBeatenQuests(questgroupnum*3+2) == 65535)
 			{
 				groupfound = false;
 			}
 			if (!groupfound)
 			{
-				SlotStart++;
+				questgroupnum++;
 				// 19 groups is the cap, so table rows from index 57 upward are never used as
 				// quests.
-				if (SlotStart == 19)
+				if (questgroupnum == 19)
 				{
 					groupfound = true;
 				}
 			}
 		}
-		return SlotStart;
+		return questgroupnum;
 	}
 
 	/// <summary>

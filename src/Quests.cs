@@ -360,8 +360,7 @@ public class Quests  : MonoBehaviour
 		string valuetoshow1;
 		if (tmmins < 10) valuetoshow = "0"+tmmins.ToString(); else valuetoshow = tmmins.ToString();
 		if (tmsecs < 10) valuetoshow1 = "0"+tmsecs.ToString(); else valuetoshow1 = tmsecs.ToString();
-		string tmpstr = valuetoshow+":"+valuetoshow1;
-		return tmpstr;
+		return valuetoshow+":"+valuetoshow1;
 	}
 
 	/// <summary>

@@ -71,16 +71,16 @@ public class Achievements : MonoBehaviour
             "#"
         };
         string[] lines = Supersonic.TextUtils.Lines(text, lf);
-        int qIndex = 0;
-        foreach (string line2 in lines)
+        int index = 0;
+        foreach (string line in lines)
         {
 
             // RemoveEmptyEntries means an empty field shifts every later column left, so no field
             // may be left blank.
-            string[] parts2 = line2.Split(new char[] { '\t' }, System.StringSplitOptions.RemoveEmptyEntries);
+            string[] parts = line.Split(new char[] { '\t' }, System.StringSplitOptions.RemoveEmptyEntries);
             achievementType type = achievementType.INVALIDTYPE;
 
-            switch (parts2[1])
+            switch (parts[1])
             {
 				case "COMPLETEXSECTIONS":
 					type = achievementType.COMPLETEXSECTIONS;
@@ -109,16 +109,16 @@ public class Achievements : MonoBehaviour
 				break;
             }
 
-            achievements[qIndex].type = type;
-            achievements[qIndex].title = parts2[2];
-            achievements[qIndex].task1 = parts2[3];
-            achievements[qIndex].task2 = parts2[4];
-            achievements[qIndex].word = parts2[5];
+            achievements[index].type = type;
+            achievements[index].title = parts[2];
+            achievements[index].task1 = parts[3];
+            achievements[index].task2 = parts[4];
+            achievements[index].word = parts[5];
 
             // A non-numeric count leaves num at 0.
-            success = int.TryParse(parts2[6], out achievements[qIndex].num);
+            success = int.TryParse(parts[6], out achievements[index].num);
 
-            qIndex++;
+            index++;
         }
     }
 

@@ -22,7 +22,7 @@ public static class TextHandler {
 			m_Dictionary = new Dictionary<string, string>();
 			m_DictionaryList=new List<Dictionary<string, string>>(1);
 			m_LastDictionary = null;
-		int overallcounter=1;
+		int languagecolumn=1;
 		if(file==null){
 			string name="TGtext";
 			// With no asset given, the TGtext resource is loaded; if that is also missing, reading
@@ -49,9 +49,9 @@ public static class TextHandler {
 							while(res){
 								string st=data[NumberOfLanguages+1];
 								int chk=0;
-								bool tt=false;
-								tt=int.TryParse(st,out chk);
-								if(!tt){
+								bool isnumber=false;
+								isnumber=int.TryParse(st,out chk);
+								if(!isnumber){
 									languagenames[NumberOfLanguages]=st;
 									NumberOfLanguages++;
 								}else{
@@ -60,7 +60,7 @@ public static class TextHandler {
 							}
 							for(int i=0;i<NumberOfLanguages;i++){
 								if(languagenames[i]==language){
-									overallcounter=i+1;
+									languagecolumn=i+1;
 								}
 							}
 							categorySet=1;
@@ -69,10 +69,10 @@ public static class TextHandler {
 						if (key.EndsWith("mess")) {
 							// A line with no column for the chosen language stores the TEXT ERROR
 							// marker under its key.
-							if(length<=overallcounter){
+							if(length<=languagecolumn){
 								AddToken(key, "TEXT ERROR");
 							}else{
-								AddToken(key, data[overallcounter]);
+								AddToken(key, data[languagecolumn]);
 							}
 						}
 					}
@@ -84,7 +84,7 @@ public static class TextHandler {
 		m_Dictionary = new Dictionary<string, string>();
 		m_DictionaryList=new List<Dictionary<string, string>>(1);
 		m_LastDictionary = null;
-		int overallcounter=1;
+		int languagecolumn=1;
 			string[] lines = TextUtils.Lines(filetext);
 			int categorySet=0;
 			foreach (string line in lines) {
@@ -100,9 +100,9 @@ public static class TextHandler {
 						while(res){
 							string st=data[NumberOfLanguages+1];
 							int chk=0;
-							bool tt=false;
-							tt=int.TryParse(st,out chk);
-							if(!tt){
+							bool isnumber=false;
+							isnumber=int.TryParse(st,out chk);
+							if(!isnumber){
 								languagenames[NumberOfLanguages]=st;
 								NumberOfLanguages++;
 							}else{
@@ -111,7 +111,7 @@ public static class TextHandler {
 						}
 						for(int i=0;i<NumberOfLanguages;i++){
 							if(languagenames[i]==language){
-								overallcounter=i+1;
+								languagecolumn=i+1;
 							}
 						}
 						categorySet=1;
@@ -119,10 +119,10 @@ public static class TextHandler {
 					string key =data[0].ToLower();		
 					if (key.EndsWith("mess")) {
 						
-						if(length<=overallcounter){
+						if(length<=languagecolumn){
 							AddToken(key, "TEXT ERROR");
 						}else{
-							AddToken(key, data[overallcounter]);
+							AddToken(key, data[languagecolumn]);
 						}
 					}
 				}

@@ -132,7 +132,7 @@ public class AndroidQuit : MonoBehaviour
         using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
         {
-            bool success = jo.Call<bool>("moveTaskToBack", true);
+            jo.Call<bool>("moveTaskToBack", true);
         }
     }
 }

@@ -43,7 +43,7 @@ public class FacebookWBCW : MonoBehaviour
 		string titleEndOfQuest = string.Empty;
 		string descriptionOfQuest = messagetopost;
 
-		string urlToDownload = string.Empty, saveName = string.Empty;
+		string urlToDownload = string.Empty;
 
 		
 		// Post type 0 shares a solved puzzle, named after the first valid grid. Type 1 shares a
@@ -54,8 +54,6 @@ public class FacebookWBCW : MonoBehaviour
 			titleEndOfQuest = TextDataCreator.comp.getPuzzleNameString(Grid.comp.validGrids[0]);
 			
 			urlToDownload = "https://cdn.example/images/PuzzleCompleted.png";
-			
-			saveName = Application.persistentDataPath + "/puzzleImage.png";
 		}
 		
 		
@@ -70,8 +68,6 @@ public class FacebookWBCW : MonoBehaviour
 			titleEndOfQuest = TextHandler.GetString(variableNameText);
 			
 			urlToDownload = "https://cdn.example/images/QuestCompleted.png";
-			
-			saveName = Application.persistentDataPath + "/iconImage.png";
 			
 			
 		}

@@ -32,9 +32,7 @@ public static class AndroidUtils
         {
             string primaryExternalStorage = externalStorageDirectory.Call<string>("getPath");
 
-            string fullPath = string.Empty + primaryExternalStorage + "/Android/obb";
-
-            return fullPath;
+            return string.Empty + primaryExternalStorage + "/Android/obb";
         }
     }
 

@@ -28,8 +28,7 @@ public class RateThisApp : MonoBehaviour
 		yield return StartCoroutine( Supersonic.ConfigHandler.WaitUntilReady() );
         NativeMessageHandler.onMessage += HandleNativeMessage;
 		
-		string key = "iTunesReviewURL.Free";
-		m_Url = Supersonic.ConfigHandler.GetString( key );
+		m_Url = Supersonic.ConfigHandler.GetString( "iTunesReviewURL.Free" );
 		m_Title = Supersonic.TextHandler.GetString( "ratethisappMess" );
 		m_Message = Supersonic.TextHandler.GetString( "MJratethisappdescMess" );
 

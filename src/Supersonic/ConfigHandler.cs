@@ -25,8 +25,7 @@ namespace Supersonic
 			// A null file falls back to the "config" resource.
 			if( file == null )
 			{
-				string path = "config";
-				file = Resources.Load(path, typeof(TextAsset)) as TextAsset;	
+				file = Resources.Load("config", typeof(TextAsset)) as TextAsset;	
 			}
 			
 			string[] lines = TextUtils.Lines(file.text);

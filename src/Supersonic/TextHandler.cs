@@ -24,10 +24,9 @@ public static class TextHandler {
 			m_LastDictionary = null;
 		int languagecolumn=1;
 		if(file==null){
-			string name="TGtext";
 			// With no asset given, the TGtext resource is loaded; if that is also missing, reading
 			// its text throws.
-			file = (TextAsset)Resources.Load(name, typeof(TextAsset));
+			file = (TextAsset)Resources.Load("TGtext", typeof(TextAsset));
 		}
 			
 			string[] lines = TextUtils.Lines(file.text);

@@ -119,7 +119,7 @@ public class FacebookWBCW : MonoBehaviour
 	}
 	
 	// called when the view controller is closed
-	void OnShareDialogSucceeded(string error)
+	void OnShareDialogSucceeded(string result)
 	{
 		postSuccessfulAction.Invoke(true,string.Empty);
 	}

@@ -358,8 +358,8 @@ public partial class Popup : MonoBehaviour
 	public void processstyle13ButtonPressed() { ChooseCardBack(12); }
 	public void processstyle14ButtonPressed() { ChooseCardBack(13); }
 	// style 0 draws CardsB faces, style 1 CardsA: tilestyle1Button pictures CardsA, tilestyle2Button CardsB
-	public void processtylestyle1ButtonPressed() { ChooseCardFront(1); }
-	public void processtylestyle2ButtonPressed() { ChooseCardFront(0); }
+	public void processtilestyle1ButtonPressed() { ChooseCardFront(1); }
+	public void processtilestyle2ButtonPressed() { ChooseCardFront(0); }
 
 	NuiButton[] StyleButtons()
 	{

@@ -1062,10 +1062,10 @@ public class Popup2 : MonoBehaviour {
 		Popup.comp.tilestyle1Button.parent = Popup.comp.popupContainer;
 		Popup.comp.tilestyle2Button.parent = Popup.comp.popupContainer;
 		Popup.comp.tilestyle1Button.onTouchEnded += delegate(NuiButton a, CustomTouch b){
-			Popup.comp.processtylestyle1ButtonPressed();
+			Popup.comp.processtilestyle1ButtonPressed();
 		};
 		Popup.comp.tilestyle2Button.onTouchEnded += delegate(NuiButton a, CustomTouch b){
-			Popup.comp.processtylestyle2ButtonPressed();
+			Popup.comp.processtilestyle2ButtonPressed();
 		};
 		
 		Popup.comp.tilestyle1Button.downColour = Color.grey;

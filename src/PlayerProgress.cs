@@ -389,7 +389,7 @@ public static class PlayerProgress
 
 	// social, rating, flags
 	public static int GetNumFaceBookPosts() { return I("FacebookPosts"); }
-	public static void SetNumNumFacebookPosts(int n) { S("FacebookPosts", n); }
+	public static void SetNumFaceBookPosts(int n) { S("FacebookPosts", n); }
 	public static bool Getlikedonfacebook() { return I("LikedOnFacebook") == 1; }
 	public static void Setlikedonfacebook(int v) { S("LikedOnFacebook", v); }
 	public static bool Getfollowedontwitter() { return I("FollowedOnTwitter") == 1; }

@@ -197,18 +197,18 @@ public class Popup2 : MonoBehaviour {
 				if(PlayerProgress.GetNumFaceBookPosts()==0)
 				{
 					PlayerProgress.GiveTokens(Supersonic.ConfigHandler.GetInt("NumTokensForFacebookPost"));
-					PlayerProgress.SetNumNumFacebookPosts(PlayerProgress.GetNumFaceBookPosts()+1);
+					PlayerProgress.SetNumFaceBookPosts(PlayerProgress.GetNumFaceBookPosts()+1);
 				}
 				else
 				{
-					PlayerProgress.SetNumNumFacebookPosts(PlayerProgress.GetNumFaceBookPosts()+1);
+					PlayerProgress.SetNumFaceBookPosts(PlayerProgress.GetNumFaceBookPosts()+1);
 					int numposts=PlayerProgress.GetNumFaceBookPosts();
 					int numrequired=Supersonic.ConfigHandler.GetInt("NumFaceBookPostsForFreeToken");
 					// The test is strictly greater than. Example: with the config value 3, the
 					// counter goes 1, 2, 3, 4 -> reset to 0, and the post after that pays. So a
 					// reward comes on posts 1, 6, 11 and so on.
 					if(numposts>numrequired)
-						PlayerProgress.SetNumNumFacebookPosts(0);
+						PlayerProgress.SetNumFaceBookPosts(0);
 				}
 			}
 

@@ -419,23 +419,23 @@ public class Grid : MonoBehaviour
 	/// </summary>
 	private void UpdatePowerupCardInfo()
 	{
-		int hopper;
+		int cloudnum;
 		float scale;
 		float botoffset;
 		float bounce;
 		
 		
-		// The hopper of the last available card in each group wins. Right side: free move (1)
+		// The cloudnum of the last available card in each group wins. Right side: free move (1)
 		// beats shuffle (2), which beats undo (3). It picks which of three mark images shows, or
 		// none.
-		hopper = 0;
+		cloudnum = 0;
 		if (PlayerProgress.Getundocardavailable() == 0)
 		{
 			undobutton.hiddenRecursive = true;
 		}
 		else
 		{
-			hopper = 3;
+			cloudnum = 3;
 		}
 		int num;
 		num = PlayerProgress.Getnumundocards();
@@ -483,7 +483,7 @@ public class Grid : MonoBehaviour
 		}
 		else
 		{
-			hopper = 2;
+			cloudnum = 2;
 		}
 		num = PlayerProgress.Getnumshufflecards();
 		if (num == 0)
@@ -526,7 +526,7 @@ public class Grid : MonoBehaviour
 		}
 		else
 		{
-			hopper = 1;
+			cloudnum = 1;
 		}
 		num = PlayerProgress.Getnumfreemovecards();
 		if (num == 0)
@@ -563,39 +563,39 @@ public class Grid : MonoBehaviour
 		freecardbuttoninfotext.localPositionY = botoffset;
 		
 		
-		if (hopper == 0)
+		if (cloudnum == 0)
 		{
 			rightcardscloud1.hiddenRecursive = true;
 			rightcardscloud2.hiddenRecursive = true;
 			rightcardscloud3.hiddenRecursive = true;
 		}
-		if (hopper == 1)
+		if (cloudnum == 1)
 		{
 			rightcardscloud1.hiddenRecursive = false;
 			rightcardscloud2.hiddenRecursive = true;
 			rightcardscloud3.hiddenRecursive = true;
 		}
-		if (hopper == 2)
+		if (cloudnum == 2)
 		{
 			rightcardscloud1.hiddenRecursive = true;
 			rightcardscloud2.hiddenRecursive = false;
 			rightcardscloud3.hiddenRecursive = true;
 		}
-		if (hopper == 3)
+		if (cloudnum == 3)
 		{
 			rightcardscloud1.hiddenRecursive = true;
 			rightcardscloud2.hiddenRecursive = true;
 			rightcardscloud3.hiddenRecursive = false;
 		}
 		
-		hopper = 0;
+		cloudnum = 0;
 		if (PlayerProgress.Getchangercardavailable() == 0)
 		{
 			changerbutton.hiddenRecursive = true;
 		}
 		else
 		{
-			hopper = 3;
+			cloudnum = 3;
 		}
 		num = PlayerProgress.Getnumchangercards();
 		if (num == 0)
@@ -638,7 +638,7 @@ public class Grid : MonoBehaviour
 		}
 		else
 		{
-			hopper = 1;
+			cloudnum = 1;
 		}
 		num = PlayerProgress.Getnumjokercards();
 		if (num == 0)
@@ -681,7 +681,7 @@ public class Grid : MonoBehaviour
 		}
 		else
 		{
-			hopper = 2;
+			cloudnum = 2;
 		}
 
 		
@@ -719,25 +719,25 @@ public class Grid : MonoBehaviour
 		eviljokerbuttoninfotext.scale = new Vector2(scale,scale);
 		eviljokerbuttoninfotext.localPositionY = botoffset;
 		
-		if (hopper == 0)
+		if (cloudnum == 0)
 		{
 			leftcardscloud1.hiddenRecursive = true;
 			leftcardscloud2.hiddenRecursive = true;
 			leftcardscloud3.hiddenRecursive = true;
 		}
-		if (hopper == 1)
+		if (cloudnum == 1)
 		{
 			leftcardscloud1.hiddenRecursive = false;
 			leftcardscloud2.hiddenRecursive = true;
 			leftcardscloud3.hiddenRecursive = true;
 		}
-		if (hopper == 2)
+		if (cloudnum == 2)
 		{
 			leftcardscloud1.hiddenRecursive = true;
 			leftcardscloud2.hiddenRecursive = false;
 			leftcardscloud3.hiddenRecursive = true;
 		}
-		if (hopper == 3)
+		if (cloudnum == 3)
 		{
 			leftcardscloud1.hiddenRecursive = true;
 			leftcardscloud2.hiddenRecursive = true;

@@ -1259,21 +1259,21 @@ public class Grid : MonoBehaviour
 				// 2D cross product of the edge with the point, relative to the card centre. The
 				// point lies inside only when all four edges give a negative value, so the sign
 				// convention relies on the corner order set above.
-				float dithum = (px[0].x-alpha)*(px[0].y-px[1].y)-(px[0].y-beta)*(px[0].x-px[1].x); // this is the line, then this is the point. then point to tail. then tail to head.
-				if (dithum < 0)
+				float edgecross = (px[0].x-alpha)*(px[0].y-px[1].y)-(px[0].y-beta)*(px[0].x-px[1].x); // this is the line, then this is the point. then point to tail. then tail to head.
+				if (edgecross < 0)
 				{
 				px[2].x = -px[0].x;
 				px[2].y = -px[0].y;
-				dithum = (px[1].x-alpha)*(px[1].y-px[2].y)-(px[1].y-beta)*(px[1].x-px[2].x);
-				if (dithum < 0)
+				edgecross = (px[1].x-alpha)*(px[1].y-px[2].y)-(px[1].y-beta)*(px[1].x-px[2].x);
+				if (edgecross < 0)
 				{
 				px[3].x = -px[1].x;
 				px[3].y = -px[1].y;
-				dithum = (px[2].x-alpha)*(px[2].y-px[3].y)-(px[2].y-beta)*(px[2].x-px[3].x);
-				if (dithum < 0)
+				edgecross = (px[2].x-alpha)*(px[2].y-px[3].y)-(px[2].y-beta)*(px[2].x-px[3].x);
+				if (edgecross < 0)
 				{
-				dithum =	(px[3].x-alpha)*(px[3].y-px[0].y)-(px[3].y-beta)*(px[3].x-px[0].x);
-				if (dithum < 0)
+				edgecross =	(px[3].x-alpha)*(px[3].y-px[0].y)-(px[3].y-beta)*(px[3].x-px[0].x);
+				if (edgecross < 0)
 				{
 				
 				// a possible point - if no card above is blocking it then it can be picked.

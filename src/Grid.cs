@@ -1661,8 +1661,8 @@ public class Grid : MonoBehaviour
 						{
 							xsee = -xsee;
 						}
-						bool xaf = false;
-						int huxun = 0;
+						bool costincoins = false;
+						int headingtype = 0;
 						
 						bool lockedandcall;
 						lockedandcall = PlayerProgress.IsThisPuzzleLocked(Grid.comp.validGrids[0]);
@@ -1673,25 +1673,25 @@ public class Grid : MonoBehaviour
 						{
 						if (PlayerProgress.GetStatusOfThisPuzzle(Grid.comp.validGrids[0]) == 2)
 						{
-							huxun = 2;
+							headingtype = 2;
 							costint = PlayerProgress.getcostpertimedchallenge();
-							if (costint > 50) xaf = true;
+							if (costint > 50) costincoins = true;
 						}
 						else
 						{
 						if (PlayerProgress.GetStatusOfThisPuzzle(Grid.comp.validGrids[0]) == 0)
 						{
-							huxun = 0;
+							headingtype = 0;
 							costint = 0;
 						}
 						else
 						{
-							huxun = 3;
+							headingtype = 3;
 							costint = 0;						
 						}
 						}
 						
-						Titles.comp.SwitchOnTitleBox(huxun,costint,xaf,xsee,ymod);
+						Titles.comp.SwitchOnTitleBox(headingtype,costint,costincoins,xsee,ymod);
 						}
 						
 						}
@@ -1949,9 +1949,9 @@ public class Grid : MonoBehaviour
 		logoTwitter.onTouchEnded += delegate(NuiButton btn, CustomTouch touch) 
 		{
 			if (Common.MoreGames.IsVisible()) return;
-			string gi;
-			gi = Supersonic.TextHandler.GetString("followtwitterMess");
-			Application.OpenURL(gi);
+			string followurl;
+			followurl = Supersonic.TextHandler.GetString("followtwitterMess");
+			Application.OpenURL(followurl);
 			PlayerProgress.Setfollowedontwitter(1);
 			logoTwitter.hiddenRecursive = true;
 			PlayerProgress.SetTokens(PlayerProgress.GetTokens()+5);

@@ -2225,16 +2225,16 @@ public class Grid : MonoBehaviour
 		
 		
 		
-		float tempbot = -676f;
+		float coinsx = -676f;
 		xadd = 495f;
 		yadd = 16f;
-		if (fatorthin) {tempbot = -600f; xadd = 440f; yadd = 14f;}
+		if (fatorthin) {coinsx = -600f; xadd = 440f; yadd = 14f;}
 		
-		float sss;
-		sss = hudscaler;
+		float buttonscale;
+		buttonscale = hudscaler;
 		progressbutton = NuiButton.Create("progressbutton", Example.comp.mainBlendRenderer, new Vector2(xadd, yadd), "Hud_Progress_An.png", "Hud_Progress_Ap.png", "Hud_Progress_An.png", depth);
 		progressbutton.parent = HudBar;
-		progressbutton.scale = new Vector2(sss,sss);
+		progressbutton.scale = new Vector2(buttonscale,buttonscale);
 		progressbutton.onTouchEnded += delegate(NuiButton btn, CustomTouch touch) 
 		{
 			PlayerProgress.Settouchedprogressbutton();
@@ -2246,7 +2246,7 @@ public class Grid : MonoBehaviour
 		
 		scorebutton = NuiButton.Create("scorebutton", Example.comp.mainBlendRenderer, new Vector2(xadd, yadd), "Hud_Score_A_n.png", "Hud_Score_A_p.png", "Hud_Progress_An.png", depth);
 		scorebutton.parent = HudBar;
-		scorebutton.scale = new Vector2(sss,sss);
+		scorebutton.scale = new Vector2(buttonscale,buttonscale);
 		scorebutton.onTouchEnded += delegate(NuiButton btn, CustomTouch touch) 
 		{
 			PlayerProgress.Settouchedprogressbutton();
@@ -2257,7 +2257,7 @@ public class Grid : MonoBehaviour
 		};
 		
 		Tokensbutton = NuiButton.Create("Tokensbutton", Example.comp.mainBlendRenderer, new Vector2(-xadd, yadd), "Hud_Tokens_An.png", "Hud_Tokens_Ap.png", "Hud_Tokens_Al.png", depth);
-		Tokensbutton.scale = new Vector2(sss,sss);
+		Tokensbutton.scale = new Vector2(buttonscale,buttonscale);
 		Tokensbutton.parent = HudBar;
 		Tokensbutton.onTouchEnded += delegate(NuiButton btn, CustomTouch touch) 
 		{
@@ -2267,12 +2267,12 @@ public class Grid : MonoBehaviour
 		Example.comp.setUpFlurryAnalyticsEvent (Example.flurryEvent.FE_TOKEN_HUD_ICON_CLICKED);
 		};
 		Tokensplussign = NuiPicture.Create("Tokensplussign", Example.comp.mainBlendRenderer, new Vector2(-xadd-36, yadd+36), "Icon_Plus_An.png", depth);
-		Tokensplussign.scale = new Vector2(sss,sss);
+		Tokensplussign.scale = new Vector2(buttonscale,buttonscale);
 		Tokensplussign.parent = HudBar;
 
 		
-		Coinsbutton = NuiButton.Create("Coinsbutton", Example.comp.mainBlendRenderer, new Vector2(tempbot, yadd), "Hud_Coins_An.png", "Hud_Coins_Ap.png", "Hud_Coins_Al.png", depth);
-		Coinsbutton.scale = new Vector2(sss,sss);
+		Coinsbutton = NuiButton.Create("Coinsbutton", Example.comp.mainBlendRenderer, new Vector2(coinsx, yadd), "Hud_Coins_An.png", "Hud_Coins_Ap.png", "Hud_Coins_Al.png", depth);
+		Coinsbutton.scale = new Vector2(buttonscale,buttonscale);
 		Coinsbutton.parent = HudBar;
 		Coinsbutton.onTouchEnded += delegate(NuiButton btn, CustomTouch touch) 
 		{
@@ -2281,8 +2281,8 @@ public class Grid : MonoBehaviour
 		Sfx.instance.Play("select");
 		Example.comp.setUpFlurryAnalyticsEvent (Example.flurryEvent.FE_COIN_HUD_ICON_CLICKED);
 		};
-		Coinsplussign = NuiPicture.Create("Coinsplussign", Example.comp.mainBlendRenderer, new Vector2(tempbot-36, yadd+36), "Icon_Plus_An.png", depth);
-		Coinsplussign.scale = new Vector2(sss,sss);
+		Coinsplussign = NuiPicture.Create("Coinsplussign", Example.comp.mainBlendRenderer, new Vector2(coinsx-36, yadd+36), "Icon_Plus_An.png", depth);
+		Coinsplussign.scale = new Vector2(buttonscale,buttonscale);
 		Coinsplussign.parent = HudBar;
 		
 	}

@@ -3010,7 +3010,7 @@ public class Grid : MonoBehaviour
 			yadd += mapzoomModeYoffset;
 			
 			SetMapModeIconTextureForReveal(lastpuzzlesolved);
-			Vector3 eva = new Vector3(mapiconscale*0.576f,mapiconscale*0.576f,mapiconscale*0.576f);
+			Vector3 iconscale = new Vector3(mapiconscale*0.576f,mapiconscale*0.576f,mapiconscale*0.576f);
 			Vector3 vecpos = new Vector3(xadd,yadd,100);
 			
 			if ((viewMode != 1)||(viewModeChangedFlag))
@@ -3039,7 +3039,7 @@ public class Grid : MonoBehaviour
 					SuSprite aa;
 					aa = FrontEnd.comp.puzzleMapIconSprites[i+j];
 					aa.transform.localPosition = vecpos;
-					aa.transform.localScale = eva;
+					aa.transform.localScale = iconscale;
 					vecpos.x += (hxiw*(0.995f));
 				}
 				vecpos.y -= (hxiw*(0.995f));
@@ -3306,15 +3306,15 @@ public class Grid : MonoBehaviour
 	
 	public void SwitchOffMapSprites()
 	{
-		SuSprite asd = FrontEnd.comp.puzzleMapIconSprites[0];
+		SuSprite iconsprite = FrontEnd.comp.puzzleMapIconSprites[0];
 		for (int j = 0; j < 16; j++)
 		{
 			for (int i = 0; i < 25; i++)
 			{
 				int pgrid;
 				pgrid = i+j*25;
-				asd = FrontEnd.comp.puzzleMapIconSprites[pgrid];
-				asd.gameObject.SetActive(false);
+				iconsprite = FrontEnd.comp.puzzleMapIconSprites[pgrid];
+				iconsprite.gameObject.SetActive(false);
 			}
 		}
 	}
@@ -3323,15 +3323,15 @@ public class Grid : MonoBehaviour
 	{
 		Info.comp.bottomhudonoffaim = 1;
 		Info.comp.tophudonoffaim = 1;
-		SuSprite asd = FrontEnd.comp.puzzleMapIconSprites[0];
+		SuSprite iconsprite = FrontEnd.comp.puzzleMapIconSprites[0];
 		for (int j = 0; j < 16; j++)
 		{
 			for (int i = 0; i < 25; i++)
 			{
 				int pgrid;
 				pgrid = i+j*25;
-				asd = FrontEnd.comp.puzzleMapIconSprites[pgrid];
-				asd.gameObject.SetActive(false);
+				iconsprite = FrontEnd.comp.puzzleMapIconSprites[pgrid];
+				iconsprite.gameObject.SetActive(false);
 			}
 		}
 		puzzlecompletecontrol = 0f;
@@ -3352,14 +3352,14 @@ public class Grid : MonoBehaviour
 	{
         // need to work out which puzzles should be displayed, and which are hidden
 		bool onlyfirstonesopen = PlayerProgress.SeeIfOnlyInitialPuzzlesOpen();
-		SuSprite asd;
+		SuSprite iconsprite;
 		for (int j = 0; j < 16; j++)
 		{
 			for (int i = 0; i < 25; i++)
 			{
 				int pgrid;
 				pgrid = i+j*25;
-				asd = FrontEnd.comp.puzzleMapIconSprites[pgrid];
+				iconsprite = FrontEnd.comp.puzzleMapIconSprites[pgrid];
 				// Icon frame: locked icons use frame 0, or 1 once more than the first puzzles are
 				// open. Unlocked ones map status to frame 2, and completed ones to 4 and are
 				// hidden. Difficulty 1 adds 7, difficulty 2 adds 14, and difficulty 9 uses 21.
@@ -3390,9 +3390,9 @@ public class Grid : MonoBehaviour
 				if (tempdiff == 2) animnum+=14;
 				if (tempdiff == 9) animnum=21;
 				
-				asd.minUV = FrontEnd.comp.puzzleMapIconSpritesminUV[animnum];
-				asd.maxUV = FrontEnd.comp.puzzleMapIconSpritesmaxUV[animnum];
-				asd.UpdateMeshUVs();
+				iconsprite.minUV = FrontEnd.comp.puzzleMapIconSpritesminUV[animnum];
+				iconsprite.maxUV = FrontEnd.comp.puzzleMapIconSpritesmaxUV[animnum];
+				iconsprite.UpdateMeshUVs();
 			}
 		}
 	}
@@ -3402,8 +3402,8 @@ public class Grid : MonoBehaviour
 		if (reveal == -1) return;
 		int pgrid;
 		pgrid = reveal;
-		SuSprite asd;
-		asd = FrontEnd.comp.puzzleMapIconSprites[pgrid];
+		SuSprite iconsprite;
+		iconsprite = FrontEnd.comp.puzzleMapIconSprites[pgrid];
 		// The reveal counter steps once per call, 0 to 127. Frames 53 to 60 grow over steps 0-31,
 		// shrink back over 32-63, then grow again at half speed over 64-127. After 127 the icon is
 		// set to the completed frame and the reveal ends.
@@ -3412,13 +3412,13 @@ public class Grid : MonoBehaviour
 		if (animnum > 127)
 		{
 			animnum = 4;
-			asd.minUV = FrontEnd.comp.puzzleMapIconSpritesminUV[animnum];
-			asd.maxUV = FrontEnd.comp.puzzleMapIconSpritesmaxUV[animnum];
-			asd.UpdateMeshUVs();
-			asd.color = Color.white;
-			asd.UpdateMeshColors();
-			asd.gameObject.SetActive(true);
-			asd.gameObject.SetActive(false);
+			iconsprite.minUV = FrontEnd.comp.puzzleMapIconSpritesminUV[animnum];
+			iconsprite.maxUV = FrontEnd.comp.puzzleMapIconSpritesmaxUV[animnum];
+			iconsprite.UpdateMeshUVs();
+			iconsprite.color = Color.white;
+			iconsprite.UpdateMeshColors();
+			iconsprite.gameObject.SetActive(true);
+			iconsprite.gameObject.SetActive(false);
 			lastpuzzlesolved = -1;
 			return;
 		}
@@ -3441,12 +3441,12 @@ public class Grid : MonoBehaviour
 		}
 		
 		
-		asd.minUV = FrontEnd.comp.puzzleMapIconSpritesminUV[animnum];
-		asd.maxUV = FrontEnd.comp.puzzleMapIconSpritesmaxUV[animnum];
-		asd.UpdateMeshUVs();
-		asd.color = Color.white;
-		asd.UpdateMeshColors();
-		asd.gameObject.SetActive(true);
+		iconsprite.minUV = FrontEnd.comp.puzzleMapIconSpritesminUV[animnum];
+		iconsprite.maxUV = FrontEnd.comp.puzzleMapIconSpritesmaxUV[animnum];
+		iconsprite.UpdateMeshUVs();
+		iconsprite.color = Color.white;
+		iconsprite.UpdateMeshColors();
+		iconsprite.gameObject.SetActive(true);
 	}
 
     private void DealWithRateThisApp()

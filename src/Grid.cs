@@ -3730,72 +3730,72 @@ public class Grid : MonoBehaviour
 		cntr--;
 		// There is nothing to restore when the queue is empty.
 		if (cntr < 0) return;
-		int therider;
-		therider = FrontEnd.comp.PackedStats1Queue[cntr];
-		if (therider != -1)
+		int packedstats;
+		packedstats = FrontEnd.comp.PackedStats1Queue[cntr];
+		if (packedstats != -1)
 		{
-			int tmpor;
-			tmpor = therider & (0x000000FF);
-			Info.comp.streaklength = tmpor;
-			tmpor = therider & (0x0000FF00); tmpor/=256;
-			Info.comp.redsinarow = tmpor;
-			tmpor = therider & (0x00FF0000); tmpor/=256*256;
-			Info.comp.blacksinarow = tmpor;
+			int statvalue;
+			statvalue = packedstats & (0x000000FF);
+			Info.comp.streaklength = statvalue;
+			statvalue = packedstats & (0x0000FF00); statvalue/=256;
+			Info.comp.redsinarow = statvalue;
+			statvalue = packedstats & (0x00FF0000); statvalue/=256*256;
+			Info.comp.blacksinarow = statvalue;
 		}
-		therider = FrontEnd.comp.PackedStats2Queue[cntr];
-		if (therider != -1)
+		packedstats = FrontEnd.comp.PackedStats2Queue[cntr];
+		if (packedstats != -1)
 		{
-			int tmpor;
-			tmpor = therider & (0x000000FF);
-			Info.comp.ascendinginarow = tmpor;
-			tmpor = therider & (0x0000FF00); tmpor/=256;
-			Info.comp.descendinginarow = tmpor;
-			tmpor = therider & (0x00FF0000); tmpor/=256*256;
-			Info.comp.altcolourinarow = tmpor;
-			tmpor = therider & (0x7F000000); tmpor/=256*256*256;
-			Info.comp.lastcolourplayed = tmpor;
+			int statvalue;
+			statvalue = packedstats & (0x000000FF);
+			Info.comp.ascendinginarow = statvalue;
+			statvalue = packedstats & (0x0000FF00); statvalue/=256;
+			Info.comp.descendinginarow = statvalue;
+			statvalue = packedstats & (0x00FF0000); statvalue/=256*256;
+			Info.comp.altcolourinarow = statvalue;
+			statvalue = packedstats & (0x7F000000); statvalue/=256*256*256;
+			Info.comp.lastcolourplayed = statvalue;
 		}
-		therider = FrontEnd.comp.PackedStats3Queue[cntr];
-		if (therider != -1)
+		packedstats = FrontEnd.comp.PackedStats3Queue[cntr];
+		if (packedstats != -1)
 		{
-			int tmpor;
-			tmpor = therider & (0x000000FF);
-			Info.comp.clubsinarow = tmpor;
-			tmpor = therider & (0x0000FF00); tmpor/=256;
-			Info.comp.diamondsinarow = tmpor;
-			tmpor = therider & (0x00FF0000); tmpor/=256*256;
-			Info.comp.heartsinarow = tmpor;
-			tmpor = therider & (0x7F000000); tmpor/=256*256*256;
-			Info.comp.spadesinarow = tmpor;
+			int statvalue;
+			statvalue = packedstats & (0x000000FF);
+			Info.comp.clubsinarow = statvalue;
+			statvalue = packedstats & (0x0000FF00); statvalue/=256;
+			Info.comp.diamondsinarow = statvalue;
+			statvalue = packedstats & (0x00FF0000); statvalue/=256*256;
+			Info.comp.heartsinarow = statvalue;
+			statvalue = packedstats & (0x7F000000); statvalue/=256*256*256;
+			Info.comp.spadesinarow = statvalue;
 		}
-		therider = FrontEnd.comp.PackedStats4Queue[cntr];
-		if (therider != -1)
+		packedstats = FrontEnd.comp.PackedStats4Queue[cntr];
+		if (packedstats != -1)
 		{
-			int tmpor;
-			tmpor = therider & (0x000000FF);
-			Info.comp.noclubsinarow = tmpor;
-			tmpor = therider & (0x0000FF00); tmpor/=256;
-			Info.comp.nodiamondsinarow = tmpor;
-			tmpor = therider & (0x00FF0000); tmpor/=256*256;
-			Info.comp.noheartsinarow = tmpor;
-			tmpor = therider & (0x7F000000); tmpor/=256*256*256;
-			Info.comp.nospadesinarow = tmpor;
+			int statvalue;
+			statvalue = packedstats & (0x000000FF);
+			Info.comp.noclubsinarow = statvalue;
+			statvalue = packedstats & (0x0000FF00); statvalue/=256;
+			Info.comp.nodiamondsinarow = statvalue;
+			statvalue = packedstats & (0x00FF0000); statvalue/=256*256;
+			Info.comp.noheartsinarow = statvalue;
+			statvalue = packedstats & (0x7F000000); statvalue/=256*256*256;
+			Info.comp.nospadesinarow = statvalue;
 		}
-		therider = FrontEnd.comp.PackedStats5Queue[cntr];
-		if (therider != -1)
+		packedstats = FrontEnd.comp.PackedStats5Queue[cntr];
+		if (packedstats != -1)
 		{
-			int tmpor;
-			tmpor = therider & (0x000000FF);
-			Info.comp.facecardsinarow = tmpor;
-			tmpor = therider & (0x0000FF00); tmpor/=256;
-			Info.comp.nofacecardsinarow = tmpor;
+			int statvalue;
+			statvalue = packedstats & (0x000000FF);
+			Info.comp.facecardsinarow = statvalue;
+			statvalue = packedstats & (0x0000FF00); statvalue/=256;
+			Info.comp.nofacecardsinarow = statvalue;
 		}
-		therider = FrontEnd.comp.PointsScoreQueue[cntr];
-		if (therider != -1)
+		packedstats = FrontEnd.comp.PointsScoreQueue[cntr];
+		if (packedstats != -1)
 		{
-			int tmpor;
-			tmpor = therider;
-			Info.comp.pointsscore = tmpor;
+			int statvalue;
+			statvalue = packedstats;
+			Info.comp.pointsscore = statvalue;
 		}
 		
 		Info.comp.updatestatstext();

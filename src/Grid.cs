@@ -3809,7 +3809,7 @@ public class Grid : MonoBehaviour
         // rises at 3000 units per control unit.
         if (megastreakcontrol != 0)
         {
-            float noamo = 0f;
+            float riseoffset = 0f;
             megastreakcontrol += Time.deltaTime/2;
 
 			float scaleg;
@@ -3829,7 +3829,7 @@ public class Grid : MonoBehaviour
 			
 			if (megastreakcontrol > 0.75f)
 			{
-				noamo = (megastreakcontrol-0.75f)*3000;
+				riseoffset = (megastreakcontrol-0.75f)*3000;
 			}
 			
 			megastreak.scale = new Vector2(scaleg,scaleg);
@@ -3857,7 +3857,7 @@ public class Grid : MonoBehaviour
 			megastreakjoker.localPositionX = -210*1*scaleg;
 			megastreakjoker.localPositionY = 10*1*scaleg;
 			megastreakbackground.scale = new Vector2(scaleg,scaleg);
-			megastreakbackground.localPositionY = 130 + noamo;
+			megastreakbackground.localPositionY = 130 + riseoffset;
 			
 			scaleg = Mathf.Sin (Time.time*20);
 			scaleg *= 10;

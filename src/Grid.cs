@@ -3848,14 +3848,14 @@ public class Grid : MonoBehaviour
 			}
 			megastreak.localPositionY = -5*scaleg;
 			megastreakjokerblue.scale = new Vector2(scaleg,scaleg);
-			megastreakjokerblue.localPositionX = -230*1*scaleg;
-			megastreakjokerblue.localPositionY = 10*1*scaleg;
+			megastreakjokerblue.localPositionX = -230*scaleg;
+			megastreakjokerblue.localPositionY = 10*scaleg;
 			megastreakjokerblue2.scale = new Vector2(scaleg,scaleg);
-			megastreakjokerblue2.localPositionX = -250*1*scaleg;
-			megastreakjokerblue2.localPositionY = 10*1*scaleg;
+			megastreakjokerblue2.localPositionX = -250*scaleg;
+			megastreakjokerblue2.localPositionY = 10*scaleg;
 			megastreakjoker.scale = new Vector2(scaleg,scaleg);
-			megastreakjoker.localPositionX = -210*1*scaleg;
-			megastreakjoker.localPositionY = 10*1*scaleg;
+			megastreakjoker.localPositionX = -210*scaleg;
+			megastreakjoker.localPositionY = 10*scaleg;
 			megastreakbackground.scale = new Vector2(scaleg,scaleg);
 			megastreakbackground.localPositionY = 130 + riseoffset;
 			

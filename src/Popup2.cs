@@ -40,7 +40,7 @@ public class Popup2 : MonoBehaviour {
 		const float z = 0.0f;
 		Color textcol=Popup.comp.textCol;
 		Color textcol2 = Grid.popuptextcol2;
-		float imperative=1.4f;
+		float textsca=1.4f;
 
 		Popup.comp.popupContainer = NuiContainer.Create("popupContainer", new Vector2(0.0f, -20.0f));
 		Popup.comp.popupContainer.parent = root;
@@ -71,35 +71,35 @@ public class Popup2 : MonoBehaviour {
 		layer=5;
 		
 		Popup.comp.popuptext1 = NuiFlowingText.Create("popuptext1", Example.comp.popupFontRenderer, new Vector2(0.0f, 364.0f), 861.0f, string.Empty,
-		                                             0.5f*imperative,textcol,layer);
+		                                             0.5f*textsca,textcol,layer);
 		Popup.comp.popuptext1.parent=Popup.comp.popupContainer ;
 		
 		Popup.comp.popuptext2 = NuiFlowingText.Create("popuptext2", Example.comp.popupFontRenderer, new Vector2(0.0f, 112.0f), 861.0f, string.Empty,
-		                                             0.5f*imperative,textcol,layer);
+		                                             0.5f*textsca,textcol,layer);
 		Popup.comp.popuptext2.parent=Popup.comp.popupContainer ;
 		
 		Popup.comp.popuptext3 = NuiFlowingText.Create("popuptext3", Example.comp.popupFontRenderer, new Vector2(0.0f, 56.0f), 861.0f, string.Empty,
-		                                             0.5f*imperative,textcol,layer);
+		                                             0.5f*textsca,textcol,layer);
 		Popup.comp.popuptext3.parent=Popup.comp.popupContainer ;
 		
 		Popup.comp.popuptext4 = NuiFlowingText.Create("popuptext4", Example.comp.popupFontRenderer, new Vector2(0.0f, 0.0f), 861.0f, string.Empty,
-		                                             0.5f*imperative,textcol,layer);
+		                                             0.5f*textsca,textcol,layer);
 		Popup.comp.popuptext4.parent=Popup.comp.popupContainer ;
 		
 		Popup.comp.popuptext5 = NuiFlowingText.Create("popuptext5", Example.comp.popupFontRenderer, new Vector2(0.0f, -60.0f*1.4f), 861.0f, string.Empty,
-		                                             0.5f*imperative,textcol,layer);
+		                                             0.5f*textsca,textcol,layer);
 		Popup.comp.popuptext5.parent=Popup.comp.popupContainer ;
 		
 		Popup.comp.popuptext6 = NuiFlowingText.Create("popuptext6", Example.comp.popupFontRenderer, new Vector2(0.0f, -100.0f*1.4f), 861.0f, string.Empty,
-		                                             0.5f*imperative,textcol,layer);
+		                                             0.5f*textsca,textcol,layer);
 		Popup.comp.popuptext6.parent=Popup.comp.popupContainer ;
 		
 		Popup.comp.popuptext7 = NuiFlowingText.Create("popuptext7", Example.comp.popupFontRenderer, new Vector2(0.0f, -140.0f*1.4f), 861.0f, string.Empty,
-		                                             0.5f*imperative,textcol,layer);
+		                                             0.5f*textsca,textcol,layer);
 		Popup.comp.popuptext7.parent=Popup.comp.popupContainer ;
 		
 		Popup.comp.popuptext8 = NuiFlowingText.Create("popuptext8", Example.comp.popupFontRenderer, new Vector2(0.0f, -180.0f*1.4f), 861.0f, string.Empty,
-		                                             0.5f*imperative,textcol,layer);
+		                                             0.5f*textsca,textcol,layer);
 		Popup.comp.popuptext8.parent=Popup.comp.popupContainer ;
 
 
@@ -590,7 +590,7 @@ public class Popup2 : MonoBehaviour {
 		boxdowncol.r=boxdowncol.g=boxdowncol.b=0.8f;
 
 		layer=5;
-		imperative=1.0f;
+		textsca=1.0f;
 
 		Popup.comp.storeboxbuttoncontainer[0] = NuiContainer.Create("storeboxbuttoncontainer0", new Vector2(-196.0f, -336.0f));
 		Popup.comp.storeboxbuttoncontainer[1] = NuiContainer.Create("storeboxbuttoncontainer1", new Vector2(-196.0f, -336.0f));
@@ -622,7 +622,7 @@ public class Popup2 : MonoBehaviour {
 			Popup.comp.coinstoreboxButton[i].lockedColour=Color.gray;
 
 			Popup.comp.storeboxtitleText[i] = NuiFlowingText.Create("storeboxtitleText" + i, Example.comp.popupFontRenderer, new Vector2(0.0f, 147.0f), 392.0f, string.Empty,
-			                                                        imperative*0.35f*1.4f,Color.white,3);
+			                                                        textsca*0.35f*1.4f,Color.white,3);
 			 
 			Popup.comp.storeboxtitleText[i].parent=Popup.comp.storeboxbuttoncontainer[i];
 			Popup.comp.storeboxtitleText[i].lineSpacingScale=0.8f;
@@ -644,7 +644,7 @@ public class Popup2 : MonoBehaviour {
 			Popup.comp.strikethrough2[i].localRotation=6.0f;
 			Popup.comp.strikethrough2[i].parent = Popup.comp.storeboxbuttoncontainer[i];
 			
-			sca=0.3f*1.4f*imperative;
+			sca=0.3f*1.4f*textsca;
 			Popup.comp.storeboxline1Text[i] = NuiFlowingText.Create("storeboxline1Text" + i, Example.comp.popupFontRenderer, new Vector2(-92.4f, 106.4f), 420.0f, string.Empty,
 			                                                        sca,Color.white,3);
 			Popup.comp.storeboxline1Text[i].parent=Popup.comp.storeboxbuttoncontainer[i];
@@ -665,11 +665,11 @@ public class Popup2 : MonoBehaviour {
 		};
 
 		Popup.comp.bundlespriceText[0] = NuiFlowingText.Create("bundlespriceText0", Example.comp.popupFontRenderer, new Vector2(284.0f, -115.0f), 420.0f, "$0.79",
-		                                                       0.6f * imperative,Color.white,3);
+		                                                       0.6f * textsca,Color.white,3);
 		Popup.comp.bundlespriceText[0].parent=Popup.comp.bundlestoreboxButton[0];
 
 		Popup.comp.bundlesoldpriceText[0] = NuiFlowingText.Create("bundlesoldpriceText0", Example.comp.popupFontRenderer, new Vector2(100.0f, -120.0f), 420.0f, "$0.79",
-		                                                          0.5f * imperative,Color.red,3);
+		                                                          0.5f * textsca,Color.red,3);
 		Popup.comp.bundlesoldpriceText[0].parent=Popup.comp.bundlestoreboxButton[0];
 
 		Popup.comp.bundlestrikethrough[0] = NuiPicture.Create("bundlestrikethrough0", Example.comp.popupBlendRenderer, new Vector2(0.0f,-24.0f), "strikethrough.png", layer-3);
@@ -679,7 +679,7 @@ public class Popup2 : MonoBehaviour {
 		Popup.comp.bundlestrikethrough[0].parent = Popup.comp.bundlesoldpriceText[0];
 		
 		Popup.comp.bundlesdescriptionText[0] = NuiFlowingText.Create("bundlesdescriptionText0", Example.comp.popupFontRenderer, new Vector2(220.0f, 136.0f), 5600.0f, string.Empty,
-		                                                        imperative*0.395f,Color.magenta,3);
+		                                                        textsca*0.395f,Color.magenta,3);
 		Popup.comp.bundlesdescriptionText[0].lineSpacingScale=0.775f;
 		Popup.comp.bundlesdescriptionText[0].parent=Popup.comp.bundlestoreboxButton[0];
 
@@ -695,11 +695,11 @@ public class Popup2 : MonoBehaviour {
 		};
 		
 		Popup.comp.bundlespriceText[1] = NuiFlowingText.Create("bundlespriceText1", Example.comp.popupFontRenderer, new Vector2(284.0f, -115.0f), 420.0f, "$0.79",
-		                                                       0.6f * imperative,Color.white,3);
+		                                                       0.6f * textsca,Color.white,3);
 		Popup.comp.bundlespriceText[1].parent=Popup.comp.bundlestoreboxButton[1];
 		
 		Popup.comp.bundlesoldpriceText[1] = NuiFlowingText.Create("bundlesoldpriceText1", Example.comp.popupFontRenderer, new Vector2(100.0f, -120.0f), 420.0f, "$0.79",
-		                                                          0.5f * imperative,Color.white,3);
+		                                                          0.5f * textsca,Color.white,3);
 		Popup.comp.bundlesoldpriceText[1].parent=Popup.comp.bundlestoreboxButton[1];
 		
 		Popup.comp.bundlestrikethrough[1] = NuiPicture.Create("bundlestrikethrough1", Example.comp.popupBlendRenderer, new Vector2(0.0f,-24.0f), "strikethrough.png", layer-3);
@@ -709,7 +709,7 @@ public class Popup2 : MonoBehaviour {
 		Popup.comp.bundlestrikethrough[1].parent = Popup.comp.bundlesoldpriceText[1];
 		
 		Popup.comp.bundlesdescriptionText[1] = NuiFlowingText.Create("bundlesdescriptionText1", Example.comp.popupFontRenderer, new Vector2(220.0f, 136.0f), 5600.0f, string.Empty,
-		                                                             imperative*0.395f,Color.white,3);
+		                                                             textsca*0.395f,Color.white,3);
 		Popup.comp.bundlesdescriptionText[1].lineSpacingScale=0.775f;
 		Popup.comp.bundlesdescriptionText[1].parent=Popup.comp.bundlestoreboxButton[1];
 
@@ -774,7 +774,7 @@ public class Popup2 : MonoBehaviour {
 			Popup.comp.priceLabelText[i].parent=Popup.comp.priceLabelPicture[i];
 			Popup.comp.priceLabelText[i].lineSpacingScale=0.9f;
 
-			sca = 0.325f*1.4f*imperative;
+			sca = 0.325f*1.4f*textsca;
 			Popup.comp.saleLabelPicture[i] = NuiMultiPicture.Create("saleLabelPicture" + i, Example.comp.popupBlendRenderer, new Vector2(-336.0f,(200-122*i)*1.4f), labelpics, layer-1);
 			Popup.comp.saleLabelPicture[i].parent = Popup.comp.popupContainer;
 			Popup.comp.saleLabelPicture[i].scale = new Vector2(1.4f, 1.4f);
@@ -796,7 +796,7 @@ public class Popup2 : MonoBehaviour {
 			Popup.comp.storebuybuttonPicture[i].scale=new Vector2(2.52f, 1.4f);
 			
 			Popup.comp.storebuybuttonText[i] = NuiFlowingText.Create("storebuybuttonText" + i, Example.comp.popupFontRenderer, new Vector2(0.0f, 28.0f), 420.0f, "$0.79",
-			                                                         0.35f*1.4f*imperative,Color.white,3);
+			                                                         0.35f*1.4f*textsca,Color.white,3);
 			Popup.comp.storebuybuttonText[i].parent=Popup.comp.storebuybuttonPicture[i];
 
 			
@@ -841,7 +841,7 @@ public class Popup2 : MonoBehaviour {
 		Popup.comp.noadvertsPicture.scale = new Vector2(1.4f, 1.4f);
 		Popup.comp.noadvertsPicture.parent = Popup.comp.popupContainer;
 		
-		Popup.comp.noadvertsText = NuiText.Create("noadvertsText", Example.comp.popupFontRenderer, new Vector2(0.0f, 28.0f), Supersonic.TextHandler.GetString("noadswithpurchaseMess"), 0.35f*1.4f*imperative, Color.white, 5);
+		Popup.comp.noadvertsText = NuiText.Create("noadvertsText", Example.comp.popupFontRenderer, new Vector2(0.0f, 28.0f), Supersonic.TextHandler.GetString("noadswithpurchaseMess"), 0.35f*1.4f*textsca, Color.white, 5);
 		Popup.comp.noadvertsText.parent=Popup.comp.noadvertsPicture;
 
 		Popup.comp.circleButton[0] = NuiButton.Create("circleButton0", Example.comp.popupTrophyRenderer, new Vector2(-238.0f, 105.0f),"Box_Trophy_Al.png", "Box_Trophy_Al.png", "Box_Trophy_Al.png", 5);
@@ -908,7 +908,7 @@ public class Popup2 : MonoBehaviour {
 		
 		
 		layer=5;
-		sca=0.64f*0.7f*imperative;
+		sca=0.64f*0.7f*textsca;
 		Popup.comp.quest1Label = NuiFlowingText.Create("quest1Label", Example.comp.popupFontRenderer, new Vector2(0.0f,70.0f), 784.0f, string.Empty, sca, textcol, layer);
 		Popup.comp.quest1Label.parent=Popup.comp.quest1background ;
 
@@ -1014,7 +1014,7 @@ public class Popup2 : MonoBehaviour {
 		//achievements menu
 
 		layer=5;
-		imperative=1.0f;
+		textsca=1.0f;
 
 		Popup.comp.achievementsMenuItemContainer = NuiContainer.Create("achievementsmenuitemContainer", new Vector2(0f, 0f));
 		Popup.comp.achievementsMenuItemContainer.parent = Popup.comp.popupContainer;
@@ -1031,7 +1031,7 @@ public class Popup2 : MonoBehaviour {
 
 			sca=0.35f*1.4f;
 			Popup.comp.achievements[i].textTitle = NuiText.Create("achievementtitle", Example.comp.popupFontRenderer, new Vector2(0.0f, 58.8f), string.Empty, sca, textcol, layer);
-			sca=0.32f*1.4f*imperative;
+			sca=0.32f*1.4f*textsca;
 
 			Popup.comp.achievements[i].textTask = NuiText.Create("achievementtask", Example.comp.popupFontRenderer, new Vector2(0.0f, 2.8f), string.Empty, sca, textcol2, layer);
 		
@@ -1415,9 +1415,9 @@ public class Popup2 : MonoBehaviour {
 		Popup.comp.volumeContainer = NuiContainer.Create("volumeContainer", new Vector2(0f, 0f));
 		Popup.comp.volumeContainer.parent = Popup.comp.popupContainer;
 
-		imperative=0.65f;
+		textsca=0.65f;
 
-		float fave=imperative;
+		float fave=textsca;
 
 		if(Example.GetLanguageEnum() == Example.lang.PORTUGUESE) fave=0.5f;
 		Popup.comp.volume[0].title = NuiText.Create("title", Example.comp.popupFontRenderer, new Vector2(200.0f, 341.6f), Supersonic.TextHandler.GetString("musicvolumeMess"), fave, volumetitlecol, layer);

@@ -414,30 +414,30 @@ public class Popup2 : MonoBehaviour {
 			
 		// One colour value is reused and mutated. Each button takes a copy, because Color is a
 		// struct, so later edits don't change buttons already set.
-		Color cook = Color.white;
-		cook.r=0.0f;
-		cook.g = 0.470f;
-		cook.b = 0.83f;
-		Popup.comp.popupButton[0].upColour=cook;
+		Color buttonupcol = Color.white;
+		buttonupcol.r=0.0f;
+		buttonupcol.g = 0.470f;
+		buttonupcol.b = 0.83f;
+		Popup.comp.popupButton[0].upColour=buttonupcol;
 
-		cook.g = 0.59f;
-		cook.b = 0.79f;
-		Popup.comp.popupButton[1].upColour=cook;
-		cook.g = 0.73f;
-		cook.b = 0.78f;
-		Popup.comp.popupButton[2].upColour=cook;
-		cook.g = 0.79f;
-		cook.b = 0.67f;
-		Popup.comp.popupButton[3].upColour=cook;
-		Popup.comp.popupButton[7].upColour=cook;
+		buttonupcol.g = 0.59f;
+		buttonupcol.b = 0.79f;
+		Popup.comp.popupButton[1].upColour=buttonupcol;
+		buttonupcol.g = 0.73f;
+		buttonupcol.b = 0.78f;
+		Popup.comp.popupButton[2].upColour=buttonupcol;
+		buttonupcol.g = 0.79f;
+		buttonupcol.b = 0.67f;
+		Popup.comp.popupButton[3].upColour=buttonupcol;
+		Popup.comp.popupButton[7].upColour=buttonupcol;
 
-		Popup.comp.popupButton[8].upColour=cook;
-		Popup.comp.popupButton[9].upColour=cook;
-		cook.g = 0.76f;
-		cook.b = 0.55f;
-		Popup.comp.popupButton[4].upColour=cook;
-		Popup.comp.popupButton[5].upColour=cook;
-		Popup.comp.popupButton[6].upColour=cook;
+		Popup.comp.popupButton[8].upColour=buttonupcol;
+		Popup.comp.popupButton[9].upColour=buttonupcol;
+		buttonupcol.g = 0.76f;
+		buttonupcol.b = 0.55f;
+		Popup.comp.popupButton[4].upColour=buttonupcol;
+		Popup.comp.popupButton[5].upColour=buttonupcol;
+		Popup.comp.popupButton[6].upColour=buttonupcol;
 		
 		Popup.comp.PauseIconStore = NuiPicture.Create("PauseIconStore", Example.comp.popupBlendRenderer, new Vector2(315.0f, 150.0f), "Icon_MenuStore_An.png", 3);
 		Popup.comp.PauseIconStore.parent = Popup.comp.popupContainer;

@@ -1341,17 +1341,17 @@ public class Popup2 : MonoBehaviour {
 		
 
 
-		Color cardsbua = Color.white;
-		cardsbua.r=0f;
-		cardsbua.g=0.47f;
-		cardsbua.b=0.83f;
-		Color cardsbxa = Color.white;
-		cardsbxa.r=0f;
-		cardsbxa.g=0.57f;
-		cardsbxa.b=0.93f;
+		Color buycardsupcol = Color.white;
+		buycardsupcol.r=0f;
+		buycardsupcol.g=0.47f;
+		buycardsupcol.b=0.83f;
+		Color buycardsdowncol = Color.white;
+		buycardsdowncol.r=0f;
+		buycardsdowncol.g=0.57f;
+		buycardsdowncol.b=0.93f;
 		Popup.comp.buycardsbutton1 = NuiButton.Create("buycardsbutton1", Example.comp.popupTrophyRenderer, new Vector2(-260.0f, -138.0f),"CardButton.png", 5);
-		Popup.comp.buycardsbutton1.upColour=cardsbua;
-		Popup.comp.buycardsbutton1.downColour=cardsbxa;
+		Popup.comp.buycardsbutton1.upColour=buycardsupcol;
+		Popup.comp.buycardsbutton1.downColour=buycardsdowncol;
 		Popup.comp.buycardsbutton1.parent = Popup.comp.popupContainer;
 		Popup.comp.buycardsbutton1.onTouchEnded += delegate(NuiButton a, CustomTouch b){
 			Popup.comp.processPopupButtonPress0();
@@ -1370,8 +1370,8 @@ public class Popup2 : MonoBehaviour {
 		
 		
 		Popup.comp.buycardsbutton2 = NuiButton.Create("buycardsbutton2", Example.comp.popupTrophyRenderer, new Vector2(0.0f, -138.0f),"CardButton.png", 5);
-		Popup.comp.buycardsbutton2.upColour=cardsbua;
-		Popup.comp.buycardsbutton2.downColour=cardsbxa;
+		Popup.comp.buycardsbutton2.upColour=buycardsupcol;
+		Popup.comp.buycardsbutton2.downColour=buycardsdowncol;
 		Popup.comp.buycardsbutton2.parent = Popup.comp.popupContainer;
 		Popup.comp.buycardsbutton2.onTouchEnded += delegate(NuiButton a, CustomTouch b){
 			Popup.comp.processPopupButtonPress1();
@@ -1382,8 +1382,8 @@ public class Popup2 : MonoBehaviour {
 		
 		
 		Popup.comp.buycardsbutton3 = NuiButton.Create("buycardsbutton3", Example.comp.popupTrophyRenderer, new Vector2(260.0f, -138.0f),"CardButton.png", 5);
-		Popup.comp.buycardsbutton3.upColour=cardsbua;
-		Popup.comp.buycardsbutton3.downColour=cardsbxa;
+		Popup.comp.buycardsbutton3.upColour=buycardsupcol;
+		Popup.comp.buycardsbutton3.downColour=buycardsdowncol;
 		Popup.comp.buycardsbutton3.parent = Popup.comp.popupContainer;
 		Popup.comp.buycardsbutton3.onTouchEnded += delegate(NuiButton a, CustomTouch b){
 			processPopupButtonPress2();

@@ -1357,15 +1357,15 @@ public class Popup2 : MonoBehaviour {
 			Popup.comp.processPopupButtonPress0();
 		};
 
-		float mur=0.6f;
+		float buycardstextsca=0.6f;
 
-		if(Example.GetLanguageEnum() == Example.lang.GERMAN) mur=0.55f;
-		if(Example.GetLanguageEnum() == Example.lang.ITALIAN) mur=0.55f;
-		if(Example.GetLanguageEnum() == Example.lang.SPANISH) mur=0.515f;
-		if(Example.GetLanguageEnum() == Example.lang.PORTUGUESE) mur=0.55f;
-		if(Example.GetLanguageEnum() == Example.lang.RUSSIAN) mur=0.55f;
+		if(Example.GetLanguageEnum() == Example.lang.GERMAN) buycardstextsca=0.55f;
+		if(Example.GetLanguageEnum() == Example.lang.ITALIAN) buycardstextsca=0.55f;
+		if(Example.GetLanguageEnum() == Example.lang.SPANISH) buycardstextsca=0.515f;
+		if(Example.GetLanguageEnum() == Example.lang.PORTUGUESE) buycardstextsca=0.55f;
+		if(Example.GetLanguageEnum() == Example.lang.RUSSIAN) buycardstextsca=0.55f;
 		
-		Popup.comp.buycardstext1 = NuiText.Create("buycardstext1", Example.comp.trophyFontRenderer, new Vector2(0.0f, -72.0f), string.Empty, mur, Color.white, 5);
+		Popup.comp.buycardstext1 = NuiText.Create("buycardstext1", Example.comp.trophyFontRenderer, new Vector2(0.0f, -72.0f), string.Empty, buycardstextsca, Color.white, 5);
 		Popup.comp.buycardstext1.parent = Popup.comp.buycardsbutton1;
 		
 		
@@ -1377,7 +1377,7 @@ public class Popup2 : MonoBehaviour {
 			Popup.comp.processPopupButtonPress1();
 		};
 		
-		Popup.comp.buycardstext2 = NuiText.Create("buycardstext2", Example.comp.trophyFontRenderer, new Vector2(0.0f, -72.0f),  string.Empty, mur, Color.white, 5);
+		Popup.comp.buycardstext2 = NuiText.Create("buycardstext2", Example.comp.trophyFontRenderer, new Vector2(0.0f, -72.0f),  string.Empty, buycardstextsca, Color.white, 5);
 		Popup.comp.buycardstext2.parent = Popup.comp.buycardsbutton2;
 		
 		
@@ -1389,7 +1389,7 @@ public class Popup2 : MonoBehaviour {
 			processPopupButtonPress2();
 		};
 		
-		Popup.comp.buycardstext3 = NuiText.Create("buycardstext3", Example.comp.trophyFontRenderer, new Vector2(0.0f, -72.0f), string.Empty, mur, Color.white, 5);
+		Popup.comp.buycardstext3 = NuiText.Create("buycardstext3", Example.comp.trophyFontRenderer, new Vector2(0.0f, -72.0f), string.Empty, buycardstextsca, Color.white, 5);
 		Popup.comp.buycardstext3.parent = Popup.comp.buycardsbutton3;
 		
 		for(int i=0; i<3; i++)
@@ -1417,11 +1417,11 @@ public class Popup2 : MonoBehaviour {
 
 		textsca=0.65f;
 
-		float fave=textsca;
+		float volumetitlesca=textsca;
 
-		if(Example.GetLanguageEnum() == Example.lang.PORTUGUESE) fave=0.5f;
-		Popup.comp.volume[0].title = NuiText.Create("title", Example.comp.popupFontRenderer, new Vector2(200.0f, 341.6f), Supersonic.TextHandler.GetString("musicvolumeMess"), fave, volumetitlecol, layer);
-		Popup.comp.volume[1].title = NuiText.Create("title", Example.comp.popupFontRenderer, new Vector2(-200.0f, 341.6f), Supersonic.TextHandler.GetString("sfxvolumeMess"), fave, volumetitlecol, layer);
+		if(Example.GetLanguageEnum() == Example.lang.PORTUGUESE) volumetitlesca=0.5f;
+		Popup.comp.volume[0].title = NuiText.Create("title", Example.comp.popupFontRenderer, new Vector2(200.0f, 341.6f), Supersonic.TextHandler.GetString("musicvolumeMess"), volumetitlesca, volumetitlecol, layer);
+		Popup.comp.volume[1].title = NuiText.Create("title", Example.comp.popupFontRenderer, new Vector2(-200.0f, 341.6f), Supersonic.TextHandler.GetString("sfxvolumeMess"), volumetitlesca, volumetitlecol, layer);
 		
 		for(int i=0; i<2; i++)
 		{

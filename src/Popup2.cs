@@ -1590,8 +1590,8 @@ public class Popup2 : MonoBehaviour {
 		Sfx.instance.Play("select");
 		Popup.comp.buttonPress=9;
 		
-		Popup.popupid destin = Popup.comp.popupID;
-		switch(destin)
+		Popup.popupid currentpopupid = Popup.comp.popupID;
+		switch(currentpopupid)
 		{
 		case Popup.popupid.MAIN_GAME_PAUSE:
 			Popup.comp.popupMenuArrayIndex++;
@@ -1606,8 +1606,8 @@ public class Popup2 : MonoBehaviour {
 		Sfx.instance.Play("select");
 		Popup.comp.buttonPress=8;
 
-		Popup.popupid destin = Popup.comp.popupID;
-		switch(destin)
+		Popup.popupid currentpopupid = Popup.comp.popupID;
+		switch(currentpopupid)
 		{
 		case Popup.popupid.MAIN_GAME_PAUSE:
 			HelpShiftButtonPressed();
@@ -1692,8 +1692,8 @@ public class Popup2 : MonoBehaviour {
 		Sfx.instance.Play("select");
 		Popup.comp.buttonPress=6;
 		
-		Popup.popupid destin = Popup.comp.popupID;
-		switch(destin)
+		Popup.popupid currentpopupid = Popup.comp.popupID;
+		switch(currentpopupid)
 		{
 		case Popup.popupid.MAIN_GAME_PAUSE:
 			// A view-mode aim of 0 selects the deal-again path, which costs a token. Any other
@@ -1760,8 +1760,8 @@ public class Popup2 : MonoBehaviour {
 		Sfx.instance.Play("select");
 		Popup.comp.buttonPress=5;
 		
-		Popup.popupid destin = Popup.comp.popupID;
-		switch(destin)
+		Popup.popupid currentpopupid = Popup.comp.popupID;
+		switch(currentpopupid)
 		{
 		case Popup.popupid.MAIN_GAME_PAUSE:
 			Popup.comp.popupMenuArrayIndex++;
@@ -1835,8 +1835,8 @@ public class Popup2 : MonoBehaviour {
 		Sfx.instance.Play("select");
 		Popup.comp.buttonPress=4;
 
-		Popup.popupid destin = Popup.comp.popupID;
-		switch(destin)
+		Popup.popupid currentpopupid = Popup.comp.popupID;
+		switch(currentpopupid)
 		{
 		case Popup.popupid.STORE_COINS:
 			Popup.comp.purchasingCoins(4);
@@ -1850,8 +1850,8 @@ public class Popup2 : MonoBehaviour {
 		Sfx.instance.Play("select");
 		Popup.comp.buttonPress=3;
 		
-		Popup.popupid destin = Popup.comp.popupID;
-		switch(destin)
+		Popup.popupid currentpopupid = Popup.comp.popupID;
+		switch(currentpopupid)
 		{
 		case Popup.popupid.STORE_COINS:
 			Popup.comp.purchasingCoins(3);
@@ -1872,8 +1872,8 @@ public class Popup2 : MonoBehaviour {
 		Sfx.instance.Play("select");
 		Popup.comp.buttonPress=2;
 
-		Popup.popupid destin = Popup.comp.popupID;
-		switch(destin)
+		Popup.popupid currentpopupid = Popup.comp.popupID;
+		switch(currentpopupid)
 		{
 		case Popup.popupid.JOKER:
 			// Each power-up case has the same shape: check coins against the price of 10, grant

@@ -1223,7 +1223,7 @@ public class Popup2 : MonoBehaviour {
 
 		int xpos=-200;
 		ypos=180.0f;
-		string[] iconz={"Icon_TrophyLockedSmall_An.png","Icon_Trophy_01n.png","Icon_Trophy_01ns.png"};
+		string[] trophyiconpics={"Icon_TrophyLockedSmall_An.png","Icon_Trophy_01n.png","Icon_Trophy_01ns.png"};
 
 		for(int i=0; i<15; i++)
 		{
@@ -1257,24 +1257,24 @@ public class Popup2 : MonoBehaviour {
 			
 			// trophypics holds 45 normal images and then 45 alternate images, so index +45 gives
 			// the alternate of the same trophy.
-			iconz[1]=trophypics[i*3];
-			iconz[2]=trophypics[i*3+45];
+			trophyiconpics[1]=trophypics[i*3];
+			trophyiconpics[2]=trophypics[i*3+45];
 
-			Popup.comp.trophySet[i].trophy1 = NuiMultiPicture.Create("trophypicture", Example.comp.popupTrophyRenderer, new Vector2(-70.0f, -14.0f), iconz, layer);
+			Popup.comp.trophySet[i].trophy1 = NuiMultiPicture.Create("trophypicture", Example.comp.popupTrophyRenderer, new Vector2(-70.0f, -14.0f), trophyiconpics, layer);
 			Popup.comp.trophySet[i].trophy1.parent = Popup.comp.trophySet[i].button;
 			Popup.comp.trophySet[i].trophy1.scale = new Vector2(1.4f, 1.4f);
 
-			iconz[1]=trophypics[i*3+1];
-			iconz[2]=trophypics[i*3+1+45];
+			trophyiconpics[1]=trophypics[i*3+1];
+			trophyiconpics[2]=trophypics[i*3+1+45];
 			
-			Popup.comp.trophySet[i].trophy2 = NuiMultiPicture.Create("trophypicture", Example.comp.popupTrophyRenderer, new Vector2(0.0f, -14.0f), iconz, layer);
+			Popup.comp.trophySet[i].trophy2 = NuiMultiPicture.Create("trophypicture", Example.comp.popupTrophyRenderer, new Vector2(0.0f, -14.0f), trophyiconpics, layer);
 			Popup.comp.trophySet[i].trophy2.parent = Popup.comp.trophySet[i].button;
 			Popup.comp.trophySet[i].trophy2.scale = new Vector2(1.4f, 1.4f);
 
-			iconz[1]=trophypics[i*3+2];
-			iconz[2]=trophypics[i*3+2+45];
+			trophyiconpics[1]=trophypics[i*3+2];
+			trophyiconpics[2]=trophypics[i*3+2+45];
 			
-			Popup.comp.trophySet[i].trophy3 = NuiMultiPicture.Create("trophypicture", Example.comp.popupTrophyRenderer, new Vector2(70.0f, -14.0f), iconz, layer);
+			Popup.comp.trophySet[i].trophy3 = NuiMultiPicture.Create("trophypicture", Example.comp.popupTrophyRenderer, new Vector2(70.0f, -14.0f), trophyiconpics, layer);
 			Popup.comp.trophySet[i].trophy3.parent = Popup.comp.trophySet[i].button;
 			Popup.comp.trophySet[i].trophy3.scale = new Vector2(1.4f, 1.4f);
 

@@ -827,15 +827,15 @@ public class Popup2 : MonoBehaviour {
 		if(Example.GetLanguageEnum() == Example.lang.ITALIAN)
 			Popup.comp.watchadvertText.localPositionY=64.4f;
 
-		Color tokenstore2 = Color.white;
+		Color tokenstorebuttoncol = Color.white;
 		
-		tokenstore2.r=232.0f/255.0f;		tokenstore2.g=28.0f/255.0f;		tokenstore2.b=120.0f/255.0f;
-		Popup.comp.watchadvertButton.upColour = tokenstore2;
-		Popup.comp.freetokensButton.upColour = tokenstore2;
+		tokenstorebuttoncol.r=232.0f/255.0f;		tokenstorebuttoncol.g=28.0f/255.0f;		tokenstorebuttoncol.b=120.0f/255.0f;
+		Popup.comp.watchadvertButton.upColour = tokenstorebuttoncol;
+		Popup.comp.freetokensButton.upColour = tokenstorebuttoncol;
 
-		tokenstore2.r=232.0f/255.0f*0.8f;		tokenstore2.g=28.0f/255.0f*0.8f;		tokenstore2.b=120.0f/255.0f*0.8f;
-		Popup.comp.watchadvertButton.downColour = tokenstore2;
-		Popup.comp.freetokensButton.downColour = tokenstore2;
+		tokenstorebuttoncol.r=232.0f/255.0f*0.8f;		tokenstorebuttoncol.g=28.0f/255.0f*0.8f;		tokenstorebuttoncol.b=120.0f/255.0f*0.8f;
+		Popup.comp.watchadvertButton.downColour = tokenstorebuttoncol;
+		Popup.comp.freetokensButton.downColour = tokenstorebuttoncol;
 		
 		Popup.comp.noadvertsPicture = NuiPicture.Create("noadvertsPicture", Example.comp.popupBlendRenderer, new Vector2(0.0f,336.0f), "RemoveAdsMessage.png", 5);
 		Popup.comp.noadvertsPicture.scale = new Vector2(1.4f, 1.4f);

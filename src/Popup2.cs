@@ -40,7 +40,7 @@ public class Popup2 : MonoBehaviour {
 		const float z = 0.0f;
 		Color textcol=Popup.comp.textCol;
 		Color textcol2 = Grid.popuptextcol2;
-		float imperative=1.4f;
+		float textsca=1.4f;
 
 		Popup.comp.popupContainer = NuiContainer.Create("popupContainer", new Vector2(0.0f, -20.0f));
 		Popup.comp.popupContainer.parent = root;
@@ -71,35 +71,35 @@ public class Popup2 : MonoBehaviour {
 		layer=5;
 		
 		Popup.comp.popuptext1 = NuiFlowingText.Create("popuptext1", Example.comp.popupFontRenderer, new Vector2(0.0f, 364.0f), 861.0f, string.Empty,
-		                                             0.5f*imperative,textcol,layer);
+		                                             0.5f*textsca,textcol,layer);
 		Popup.comp.popuptext1.parent=Popup.comp.popupContainer ;
 		
 		Popup.comp.popuptext2 = NuiFlowingText.Create("popuptext2", Example.comp.popupFontRenderer, new Vector2(0.0f, 112.0f), 861.0f, string.Empty,
-		                                             0.5f*imperative,textcol,layer);
+		                                             0.5f*textsca,textcol,layer);
 		Popup.comp.popuptext2.parent=Popup.comp.popupContainer ;
 		
 		Popup.comp.popuptext3 = NuiFlowingText.Create("popuptext3", Example.comp.popupFontRenderer, new Vector2(0.0f, 56.0f), 861.0f, string.Empty,
-		                                             0.5f*imperative,textcol,layer);
+		                                             0.5f*textsca,textcol,layer);
 		Popup.comp.popuptext3.parent=Popup.comp.popupContainer ;
 		
 		Popup.comp.popuptext4 = NuiFlowingText.Create("popuptext4", Example.comp.popupFontRenderer, new Vector2(0.0f, 0.0f), 861.0f, string.Empty,
-		                                             0.5f*imperative,textcol,layer);
+		                                             0.5f*textsca,textcol,layer);
 		Popup.comp.popuptext4.parent=Popup.comp.popupContainer ;
 		
 		Popup.comp.popuptext5 = NuiFlowingText.Create("popuptext5", Example.comp.popupFontRenderer, new Vector2(0.0f, -60.0f*1.4f), 861.0f, string.Empty,
-		                                             0.5f*imperative,textcol,layer);
+		                                             0.5f*textsca,textcol,layer);
 		Popup.comp.popuptext5.parent=Popup.comp.popupContainer ;
 		
 		Popup.comp.popuptext6 = NuiFlowingText.Create("popuptext6", Example.comp.popupFontRenderer, new Vector2(0.0f, -100.0f*1.4f), 861.0f, string.Empty,
-		                                             0.5f*imperative,textcol,layer);
+		                                             0.5f*textsca,textcol,layer);
 		Popup.comp.popuptext6.parent=Popup.comp.popupContainer ;
 		
 		Popup.comp.popuptext7 = NuiFlowingText.Create("popuptext7", Example.comp.popupFontRenderer, new Vector2(0.0f, -140.0f*1.4f), 861.0f, string.Empty,
-		                                             0.5f*imperative,textcol,layer);
+		                                             0.5f*textsca,textcol,layer);
 		Popup.comp.popuptext7.parent=Popup.comp.popupContainer ;
 		
 		Popup.comp.popuptext8 = NuiFlowingText.Create("popuptext8", Example.comp.popupFontRenderer, new Vector2(0.0f, -180.0f*1.4f), 861.0f, string.Empty,
-		                                             0.5f*imperative,textcol,layer);
+		                                             0.5f*textsca,textcol,layer);
 		Popup.comp.popuptext8.parent=Popup.comp.popupContainer ;
 
 
@@ -414,30 +414,30 @@ public class Popup2 : MonoBehaviour {
 			
 		// One colour value is reused and mutated. Each button takes a copy, because Color is a
 		// struct, so later edits don't change buttons already set.
-		Color cook = Color.white;
-		cook.r=0.0f;
-		cook.g = 0.470f;
-		cook.b = 0.83f;
-		Popup.comp.popupButton[0].upColour=cook;
+		Color buttonupcol = Color.white;
+		buttonupcol.r=0.0f;
+		buttonupcol.g = 0.470f;
+		buttonupcol.b = 0.83f;
+		Popup.comp.popupButton[0].upColour=buttonupcol;
 
-		cook.g = 0.59f;
-		cook.b = 0.79f;
-		Popup.comp.popupButton[1].upColour=cook;
-		cook.g = 0.73f;
-		cook.b = 0.78f;
-		Popup.comp.popupButton[2].upColour=cook;
-		cook.g = 0.79f;
-		cook.b = 0.67f;
-		Popup.comp.popupButton[3].upColour=cook;
-		Popup.comp.popupButton[7].upColour=cook;
+		buttonupcol.g = 0.59f;
+		buttonupcol.b = 0.79f;
+		Popup.comp.popupButton[1].upColour=buttonupcol;
+		buttonupcol.g = 0.73f;
+		buttonupcol.b = 0.78f;
+		Popup.comp.popupButton[2].upColour=buttonupcol;
+		buttonupcol.g = 0.79f;
+		buttonupcol.b = 0.67f;
+		Popup.comp.popupButton[3].upColour=buttonupcol;
+		Popup.comp.popupButton[7].upColour=buttonupcol;
 
-		Popup.comp.popupButton[8].upColour=cook;
-		Popup.comp.popupButton[9].upColour=cook;
-		cook.g = 0.76f;
-		cook.b = 0.55f;
-		Popup.comp.popupButton[4].upColour=cook;
-		Popup.comp.popupButton[5].upColour=cook;
-		Popup.comp.popupButton[6].upColour=cook;
+		Popup.comp.popupButton[8].upColour=buttonupcol;
+		Popup.comp.popupButton[9].upColour=buttonupcol;
+		buttonupcol.g = 0.76f;
+		buttonupcol.b = 0.55f;
+		Popup.comp.popupButton[4].upColour=buttonupcol;
+		Popup.comp.popupButton[5].upColour=buttonupcol;
+		Popup.comp.popupButton[6].upColour=buttonupcol;
 		
 		Popup.comp.PauseIconStore = NuiPicture.Create("PauseIconStore", Example.comp.popupBlendRenderer, new Vector2(315.0f, 150.0f), "Icon_MenuStore_An.png", 3);
 		Popup.comp.PauseIconStore.parent = Popup.comp.popupContainer;
@@ -590,7 +590,7 @@ public class Popup2 : MonoBehaviour {
 		boxdowncol.r=boxdowncol.g=boxdowncol.b=0.8f;
 
 		layer=5;
-		imperative=1.0f;
+		textsca=1.0f;
 
 		Popup.comp.storeboxbuttoncontainer[0] = NuiContainer.Create("storeboxbuttoncontainer0", new Vector2(-196.0f, -336.0f));
 		Popup.comp.storeboxbuttoncontainer[1] = NuiContainer.Create("storeboxbuttoncontainer1", new Vector2(-196.0f, -336.0f));
@@ -622,7 +622,7 @@ public class Popup2 : MonoBehaviour {
 			Popup.comp.coinstoreboxButton[i].lockedColour=Color.gray;
 
 			Popup.comp.storeboxtitleText[i] = NuiFlowingText.Create("storeboxtitleText" + i, Example.comp.popupFontRenderer, new Vector2(0.0f, 147.0f), 392.0f, string.Empty,
-			                                                        imperative*0.35f*1.4f,Color.white,3);
+			                                                        textsca*0.35f*1.4f,Color.white,3);
 			 
 			Popup.comp.storeboxtitleText[i].parent=Popup.comp.storeboxbuttoncontainer[i];
 			Popup.comp.storeboxtitleText[i].lineSpacingScale=0.8f;
@@ -644,7 +644,7 @@ public class Popup2 : MonoBehaviour {
 			Popup.comp.strikethrough2[i].localRotation=6.0f;
 			Popup.comp.strikethrough2[i].parent = Popup.comp.storeboxbuttoncontainer[i];
 			
-			sca=0.3f*1.4f*imperative;
+			sca=0.3f*1.4f*textsca;
 			Popup.comp.storeboxline1Text[i] = NuiFlowingText.Create("storeboxline1Text" + i, Example.comp.popupFontRenderer, new Vector2(-92.4f, 106.4f), 420.0f, string.Empty,
 			                                                        sca,Color.white,3);
 			Popup.comp.storeboxline1Text[i].parent=Popup.comp.storeboxbuttoncontainer[i];
@@ -665,11 +665,11 @@ public class Popup2 : MonoBehaviour {
 		};
 
 		Popup.comp.bundlespriceText[0] = NuiFlowingText.Create("bundlespriceText0", Example.comp.popupFontRenderer, new Vector2(284.0f, -115.0f), 420.0f, "$0.79",
-		                                                       0.6f * imperative,Color.white,3);
+		                                                       0.6f * textsca,Color.white,3);
 		Popup.comp.bundlespriceText[0].parent=Popup.comp.bundlestoreboxButton[0];
 
 		Popup.comp.bundlesoldpriceText[0] = NuiFlowingText.Create("bundlesoldpriceText0", Example.comp.popupFontRenderer, new Vector2(100.0f, -120.0f), 420.0f, "$0.79",
-		                                                          0.5f * imperative,Color.red,3);
+		                                                          0.5f * textsca,Color.red,3);
 		Popup.comp.bundlesoldpriceText[0].parent=Popup.comp.bundlestoreboxButton[0];
 
 		Popup.comp.bundlestrikethrough[0] = NuiPicture.Create("bundlestrikethrough0", Example.comp.popupBlendRenderer, new Vector2(0.0f,-24.0f), "strikethrough.png", layer-3);
@@ -679,7 +679,7 @@ public class Popup2 : MonoBehaviour {
 		Popup.comp.bundlestrikethrough[0].parent = Popup.comp.bundlesoldpriceText[0];
 		
 		Popup.comp.bundlesdescriptionText[0] = NuiFlowingText.Create("bundlesdescriptionText0", Example.comp.popupFontRenderer, new Vector2(220.0f, 136.0f), 5600.0f, string.Empty,
-		                                                        imperative*0.395f,Color.magenta,3);
+		                                                        textsca*0.395f,Color.magenta,3);
 		Popup.comp.bundlesdescriptionText[0].lineSpacingScale=0.775f;
 		Popup.comp.bundlesdescriptionText[0].parent=Popup.comp.bundlestoreboxButton[0];
 
@@ -695,11 +695,11 @@ public class Popup2 : MonoBehaviour {
 		};
 		
 		Popup.comp.bundlespriceText[1] = NuiFlowingText.Create("bundlespriceText1", Example.comp.popupFontRenderer, new Vector2(284.0f, -115.0f), 420.0f, "$0.79",
-		                                                       0.6f * imperative,Color.white,3);
+		                                                       0.6f * textsca,Color.white,3);
 		Popup.comp.bundlespriceText[1].parent=Popup.comp.bundlestoreboxButton[1];
 		
 		Popup.comp.bundlesoldpriceText[1] = NuiFlowingText.Create("bundlesoldpriceText1", Example.comp.popupFontRenderer, new Vector2(100.0f, -120.0f), 420.0f, "$0.79",
-		                                                          0.5f * imperative,Color.white,3);
+		                                                          0.5f * textsca,Color.white,3);
 		Popup.comp.bundlesoldpriceText[1].parent=Popup.comp.bundlestoreboxButton[1];
 		
 		Popup.comp.bundlestrikethrough[1] = NuiPicture.Create("bundlestrikethrough1", Example.comp.popupBlendRenderer, new Vector2(0.0f,-24.0f), "strikethrough.png", layer-3);
@@ -709,7 +709,7 @@ public class Popup2 : MonoBehaviour {
 		Popup.comp.bundlestrikethrough[1].parent = Popup.comp.bundlesoldpriceText[1];
 		
 		Popup.comp.bundlesdescriptionText[1] = NuiFlowingText.Create("bundlesdescriptionText1", Example.comp.popupFontRenderer, new Vector2(220.0f, 136.0f), 5600.0f, string.Empty,
-		                                                             imperative*0.395f,Color.white,3);
+		                                                             textsca*0.395f,Color.white,3);
 		Popup.comp.bundlesdescriptionText[1].lineSpacingScale=0.775f;
 		Popup.comp.bundlesdescriptionText[1].parent=Popup.comp.bundlestoreboxButton[1];
 
@@ -774,7 +774,7 @@ public class Popup2 : MonoBehaviour {
 			Popup.comp.priceLabelText[i].parent=Popup.comp.priceLabelPicture[i];
 			Popup.comp.priceLabelText[i].lineSpacingScale=0.9f;
 
-			sca = 0.325f*1.4f*imperative;
+			sca = 0.325f*1.4f*textsca;
 			Popup.comp.saleLabelPicture[i] = NuiMultiPicture.Create("saleLabelPicture" + i, Example.comp.popupBlendRenderer, new Vector2(-336.0f,(200-122*i)*1.4f), labelpics, layer-1);
 			Popup.comp.saleLabelPicture[i].parent = Popup.comp.popupContainer;
 			Popup.comp.saleLabelPicture[i].scale = new Vector2(1.4f, 1.4f);
@@ -796,7 +796,7 @@ public class Popup2 : MonoBehaviour {
 			Popup.comp.storebuybuttonPicture[i].scale=new Vector2(2.52f, 1.4f);
 			
 			Popup.comp.storebuybuttonText[i] = NuiFlowingText.Create("storebuybuttonText" + i, Example.comp.popupFontRenderer, new Vector2(0.0f, 28.0f), 420.0f, "$0.79",
-			                                                         0.35f*1.4f*imperative,Color.white,3);
+			                                                         0.35f*1.4f*textsca,Color.white,3);
 			Popup.comp.storebuybuttonText[i].parent=Popup.comp.storebuybuttonPicture[i];
 
 			
@@ -827,21 +827,21 @@ public class Popup2 : MonoBehaviour {
 		if(Example.GetLanguageEnum() == Example.lang.ITALIAN)
 			Popup.comp.watchadvertText.localPositionY=64.4f;
 
-		Color tokenstore2 = Color.white;
+		Color tokenstorebuttoncol = Color.white;
 		
-		tokenstore2.r=232.0f/255.0f;		tokenstore2.g=28.0f/255.0f;		tokenstore2.b=120.0f/255.0f;
-		Popup.comp.watchadvertButton.upColour = tokenstore2;
-		Popup.comp.freetokensButton.upColour = tokenstore2;
+		tokenstorebuttoncol.r=232.0f/255.0f;		tokenstorebuttoncol.g=28.0f/255.0f;		tokenstorebuttoncol.b=120.0f/255.0f;
+		Popup.comp.watchadvertButton.upColour = tokenstorebuttoncol;
+		Popup.comp.freetokensButton.upColour = tokenstorebuttoncol;
 
-		tokenstore2.r=232.0f/255.0f*0.8f;		tokenstore2.g=28.0f/255.0f*0.8f;		tokenstore2.b=120.0f/255.0f*0.8f;
-		Popup.comp.watchadvertButton.downColour = tokenstore2;
-		Popup.comp.freetokensButton.downColour = tokenstore2;
+		tokenstorebuttoncol.r=232.0f/255.0f*0.8f;		tokenstorebuttoncol.g=28.0f/255.0f*0.8f;		tokenstorebuttoncol.b=120.0f/255.0f*0.8f;
+		Popup.comp.watchadvertButton.downColour = tokenstorebuttoncol;
+		Popup.comp.freetokensButton.downColour = tokenstorebuttoncol;
 		
 		Popup.comp.noadvertsPicture = NuiPicture.Create("noadvertsPicture", Example.comp.popupBlendRenderer, new Vector2(0.0f,336.0f), "RemoveAdsMessage.png", 5);
 		Popup.comp.noadvertsPicture.scale = new Vector2(1.4f, 1.4f);
 		Popup.comp.noadvertsPicture.parent = Popup.comp.popupContainer;
 		
-		Popup.comp.noadvertsText = NuiText.Create("noadvertsText", Example.comp.popupFontRenderer, new Vector2(0.0f, 28.0f), Supersonic.TextHandler.GetString("noadswithpurchaseMess"), 0.35f*1.4f*imperative, Color.white, 5);
+		Popup.comp.noadvertsText = NuiText.Create("noadvertsText", Example.comp.popupFontRenderer, new Vector2(0.0f, 28.0f), Supersonic.TextHandler.GetString("noadswithpurchaseMess"), 0.35f*1.4f*textsca, Color.white, 5);
 		Popup.comp.noadvertsText.parent=Popup.comp.noadvertsPicture;
 
 		Popup.comp.circleButton[0] = NuiButton.Create("circleButton0", Example.comp.popupTrophyRenderer, new Vector2(-238.0f, 105.0f),"Box_Trophy_Al.png", "Box_Trophy_Al.png", "Box_Trophy_Al.png", 5);
@@ -908,7 +908,7 @@ public class Popup2 : MonoBehaviour {
 		
 		
 		layer=5;
-		sca=0.64f*0.7f*imperative;
+		sca=0.64f*0.7f*textsca;
 		Popup.comp.quest1Label = NuiFlowingText.Create("quest1Label", Example.comp.popupFontRenderer, new Vector2(0.0f,70.0f), 784.0f, string.Empty, sca, textcol, layer);
 		Popup.comp.quest1Label.parent=Popup.comp.quest1background ;
 
@@ -1014,7 +1014,7 @@ public class Popup2 : MonoBehaviour {
 		//achievements menu
 
 		layer=5;
-		imperative=1.0f;
+		textsca=1.0f;
 
 		Popup.comp.achievementsMenuItemContainer = NuiContainer.Create("achievementsmenuitemContainer", new Vector2(0f, 0f));
 		Popup.comp.achievementsMenuItemContainer.parent = Popup.comp.popupContainer;
@@ -1031,7 +1031,7 @@ public class Popup2 : MonoBehaviour {
 
 			sca=0.35f*1.4f;
 			Popup.comp.achievements[i].textTitle = NuiText.Create("achievementtitle", Example.comp.popupFontRenderer, new Vector2(0.0f, 58.8f), string.Empty, sca, textcol, layer);
-			sca=0.32f*1.4f*imperative;
+			sca=0.32f*1.4f*textsca;
 
 			Popup.comp.achievements[i].textTask = NuiText.Create("achievementtask", Example.comp.popupFontRenderer, new Vector2(0.0f, 2.8f), string.Empty, sca, textcol2, layer);
 		
@@ -1223,7 +1223,7 @@ public class Popup2 : MonoBehaviour {
 
 		int xpos=-200;
 		ypos=180.0f;
-		string[] iconz={"Icon_TrophyLockedSmall_An.png","Icon_Trophy_01n.png","Icon_Trophy_01ns.png"};
+		string[] trophyiconpics={"Icon_TrophyLockedSmall_An.png","Icon_Trophy_01n.png","Icon_Trophy_01ns.png"};
 
 		for(int i=0; i<15; i++)
 		{
@@ -1257,24 +1257,24 @@ public class Popup2 : MonoBehaviour {
 			
 			// trophypics holds 45 normal images and then 45 alternate images, so index +45 gives
 			// the alternate of the same trophy.
-			iconz[1]=trophypics[i*3];
-			iconz[2]=trophypics[i*3+45];
+			trophyiconpics[1]=trophypics[i*3];
+			trophyiconpics[2]=trophypics[i*3+45];
 
-			Popup.comp.trophySet[i].trophy1 = NuiMultiPicture.Create("trophypicture", Example.comp.popupTrophyRenderer, new Vector2(-70.0f, -14.0f), iconz, layer);
+			Popup.comp.trophySet[i].trophy1 = NuiMultiPicture.Create("trophypicture", Example.comp.popupTrophyRenderer, new Vector2(-70.0f, -14.0f), trophyiconpics, layer);
 			Popup.comp.trophySet[i].trophy1.parent = Popup.comp.trophySet[i].button;
 			Popup.comp.trophySet[i].trophy1.scale = new Vector2(1.4f, 1.4f);
 
-			iconz[1]=trophypics[i*3+1];
-			iconz[2]=trophypics[i*3+1+45];
+			trophyiconpics[1]=trophypics[i*3+1];
+			trophyiconpics[2]=trophypics[i*3+1+45];
 			
-			Popup.comp.trophySet[i].trophy2 = NuiMultiPicture.Create("trophypicture", Example.comp.popupTrophyRenderer, new Vector2(0.0f, -14.0f), iconz, layer);
+			Popup.comp.trophySet[i].trophy2 = NuiMultiPicture.Create("trophypicture", Example.comp.popupTrophyRenderer, new Vector2(0.0f, -14.0f), trophyiconpics, layer);
 			Popup.comp.trophySet[i].trophy2.parent = Popup.comp.trophySet[i].button;
 			Popup.comp.trophySet[i].trophy2.scale = new Vector2(1.4f, 1.4f);
 
-			iconz[1]=trophypics[i*3+2];
-			iconz[2]=trophypics[i*3+2+45];
+			trophyiconpics[1]=trophypics[i*3+2];
+			trophyiconpics[2]=trophypics[i*3+2+45];
 			
-			Popup.comp.trophySet[i].trophy3 = NuiMultiPicture.Create("trophypicture", Example.comp.popupTrophyRenderer, new Vector2(70.0f, -14.0f), iconz, layer);
+			Popup.comp.trophySet[i].trophy3 = NuiMultiPicture.Create("trophypicture", Example.comp.popupTrophyRenderer, new Vector2(70.0f, -14.0f), trophyiconpics, layer);
 			Popup.comp.trophySet[i].trophy3.parent = Popup.comp.trophySet[i].button;
 			Popup.comp.trophySet[i].trophy3.scale = new Vector2(1.4f, 1.4f);
 
@@ -1341,55 +1341,55 @@ public class Popup2 : MonoBehaviour {
 		
 
 
-		Color cardsbua = Color.white;
-		cardsbua.r=0f;
-		cardsbua.g=0.47f;
-		cardsbua.b=0.83f;
-		Color cardsbxa = Color.white;
-		cardsbxa.r=0f;
-		cardsbxa.g=0.57f;
-		cardsbxa.b=0.93f;
+		Color buycardsupcol = Color.white;
+		buycardsupcol.r=0f;
+		buycardsupcol.g=0.47f;
+		buycardsupcol.b=0.83f;
+		Color buycardsdowncol = Color.white;
+		buycardsdowncol.r=0f;
+		buycardsdowncol.g=0.57f;
+		buycardsdowncol.b=0.93f;
 		Popup.comp.buycardsbutton1 = NuiButton.Create("buycardsbutton1", Example.comp.popupTrophyRenderer, new Vector2(-260.0f, -138.0f),"CardButton.png", 5);
-		Popup.comp.buycardsbutton1.upColour=cardsbua;
-		Popup.comp.buycardsbutton1.downColour=cardsbxa;
+		Popup.comp.buycardsbutton1.upColour=buycardsupcol;
+		Popup.comp.buycardsbutton1.downColour=buycardsdowncol;
 		Popup.comp.buycardsbutton1.parent = Popup.comp.popupContainer;
 		Popup.comp.buycardsbutton1.onTouchEnded += delegate(NuiButton a, CustomTouch b){
 			Popup.comp.processPopupButtonPress0();
 		};
 
-		float mur=0.6f;
+		float buycardstextsca=0.6f;
 
-		if(Example.GetLanguageEnum() == Example.lang.GERMAN) mur=0.55f;
-		if(Example.GetLanguageEnum() == Example.lang.ITALIAN) mur=0.55f;
-		if(Example.GetLanguageEnum() == Example.lang.SPANISH) mur=0.515f;
-		if(Example.GetLanguageEnum() == Example.lang.PORTUGUESE) mur=0.55f;
-		if(Example.GetLanguageEnum() == Example.lang.RUSSIAN) mur=0.55f;
+		if(Example.GetLanguageEnum() == Example.lang.GERMAN) buycardstextsca=0.55f;
+		if(Example.GetLanguageEnum() == Example.lang.ITALIAN) buycardstextsca=0.55f;
+		if(Example.GetLanguageEnum() == Example.lang.SPANISH) buycardstextsca=0.515f;
+		if(Example.GetLanguageEnum() == Example.lang.PORTUGUESE) buycardstextsca=0.55f;
+		if(Example.GetLanguageEnum() == Example.lang.RUSSIAN) buycardstextsca=0.55f;
 		
-		Popup.comp.buycardstext1 = NuiText.Create("buycardstext1", Example.comp.trophyFontRenderer, new Vector2(0.0f, -72.0f), string.Empty, mur, Color.white, 5);
+		Popup.comp.buycardstext1 = NuiText.Create("buycardstext1", Example.comp.trophyFontRenderer, new Vector2(0.0f, -72.0f), string.Empty, buycardstextsca, Color.white, 5);
 		Popup.comp.buycardstext1.parent = Popup.comp.buycardsbutton1;
 		
 		
 		Popup.comp.buycardsbutton2 = NuiButton.Create("buycardsbutton2", Example.comp.popupTrophyRenderer, new Vector2(0.0f, -138.0f),"CardButton.png", 5);
-		Popup.comp.buycardsbutton2.upColour=cardsbua;
-		Popup.comp.buycardsbutton2.downColour=cardsbxa;
+		Popup.comp.buycardsbutton2.upColour=buycardsupcol;
+		Popup.comp.buycardsbutton2.downColour=buycardsdowncol;
 		Popup.comp.buycardsbutton2.parent = Popup.comp.popupContainer;
 		Popup.comp.buycardsbutton2.onTouchEnded += delegate(NuiButton a, CustomTouch b){
 			Popup.comp.processPopupButtonPress1();
 		};
 		
-		Popup.comp.buycardstext2 = NuiText.Create("buycardstext2", Example.comp.trophyFontRenderer, new Vector2(0.0f, -72.0f),  string.Empty, mur, Color.white, 5);
+		Popup.comp.buycardstext2 = NuiText.Create("buycardstext2", Example.comp.trophyFontRenderer, new Vector2(0.0f, -72.0f),  string.Empty, buycardstextsca, Color.white, 5);
 		Popup.comp.buycardstext2.parent = Popup.comp.buycardsbutton2;
 		
 		
 		Popup.comp.buycardsbutton3 = NuiButton.Create("buycardsbutton3", Example.comp.popupTrophyRenderer, new Vector2(260.0f, -138.0f),"CardButton.png", 5);
-		Popup.comp.buycardsbutton3.upColour=cardsbua;
-		Popup.comp.buycardsbutton3.downColour=cardsbxa;
+		Popup.comp.buycardsbutton3.upColour=buycardsupcol;
+		Popup.comp.buycardsbutton3.downColour=buycardsdowncol;
 		Popup.comp.buycardsbutton3.parent = Popup.comp.popupContainer;
 		Popup.comp.buycardsbutton3.onTouchEnded += delegate(NuiButton a, CustomTouch b){
 			processPopupButtonPress2();
 		};
 		
-		Popup.comp.buycardstext3 = NuiText.Create("buycardstext3", Example.comp.trophyFontRenderer, new Vector2(0.0f, -72.0f), string.Empty, mur, Color.white, 5);
+		Popup.comp.buycardstext3 = NuiText.Create("buycardstext3", Example.comp.trophyFontRenderer, new Vector2(0.0f, -72.0f), string.Empty, buycardstextsca, Color.white, 5);
 		Popup.comp.buycardstext3.parent = Popup.comp.buycardsbutton3;
 		
 		for(int i=0; i<3; i++)
@@ -1415,13 +1415,13 @@ public class Popup2 : MonoBehaviour {
 		Popup.comp.volumeContainer = NuiContainer.Create("volumeContainer", new Vector2(0f, 0f));
 		Popup.comp.volumeContainer.parent = Popup.comp.popupContainer;
 
-		imperative=0.65f;
+		textsca=0.65f;
 
-		float fave=imperative;
+		float volumetitlesca=textsca;
 
-		if(Example.GetLanguageEnum() == Example.lang.PORTUGUESE) fave=0.5f;
-		Popup.comp.volume[0].title = NuiText.Create("title", Example.comp.popupFontRenderer, new Vector2(200.0f, 341.6f), Supersonic.TextHandler.GetString("musicvolumeMess"), fave, volumetitlecol, layer);
-		Popup.comp.volume[1].title = NuiText.Create("title", Example.comp.popupFontRenderer, new Vector2(-200.0f, 341.6f), Supersonic.TextHandler.GetString("sfxvolumeMess"), fave, volumetitlecol, layer);
+		if(Example.GetLanguageEnum() == Example.lang.PORTUGUESE) volumetitlesca=0.5f;
+		Popup.comp.volume[0].title = NuiText.Create("title", Example.comp.popupFontRenderer, new Vector2(200.0f, 341.6f), Supersonic.TextHandler.GetString("musicvolumeMess"), volumetitlesca, volumetitlecol, layer);
+		Popup.comp.volume[1].title = NuiText.Create("title", Example.comp.popupFontRenderer, new Vector2(-200.0f, 341.6f), Supersonic.TextHandler.GetString("sfxvolumeMess"), volumetitlesca, volumetitlecol, layer);
 		
 		for(int i=0; i<2; i++)
 		{
@@ -1590,8 +1590,8 @@ public class Popup2 : MonoBehaviour {
 		Sfx.instance.Play("select");
 		Popup.comp.buttonPress=9;
 		
-		Popup.popupid destin = Popup.comp.popupID;
-		switch(destin)
+		Popup.popupid currentpopupid = Popup.comp.popupID;
+		switch(currentpopupid)
 		{
 		case Popup.popupid.MAIN_GAME_PAUSE:
 			Popup.comp.popupMenuArrayIndex++;
@@ -1606,8 +1606,8 @@ public class Popup2 : MonoBehaviour {
 		Sfx.instance.Play("select");
 		Popup.comp.buttonPress=8;
 
-		Popup.popupid destin = Popup.comp.popupID;
-		switch(destin)
+		Popup.popupid currentpopupid = Popup.comp.popupID;
+		switch(currentpopupid)
 		{
 		case Popup.popupid.MAIN_GAME_PAUSE:
 			HelpShiftButtonPressed();
@@ -1692,8 +1692,8 @@ public class Popup2 : MonoBehaviour {
 		Sfx.instance.Play("select");
 		Popup.comp.buttonPress=6;
 		
-		Popup.popupid destin = Popup.comp.popupID;
-		switch(destin)
+		Popup.popupid currentpopupid = Popup.comp.popupID;
+		switch(currentpopupid)
 		{
 		case Popup.popupid.MAIN_GAME_PAUSE:
 			// A view-mode aim of 0 selects the deal-again path, which costs a token. Any other
@@ -1760,8 +1760,8 @@ public class Popup2 : MonoBehaviour {
 		Sfx.instance.Play("select");
 		Popup.comp.buttonPress=5;
 		
-		Popup.popupid destin = Popup.comp.popupID;
-		switch(destin)
+		Popup.popupid currentpopupid = Popup.comp.popupID;
+		switch(currentpopupid)
 		{
 		case Popup.popupid.MAIN_GAME_PAUSE:
 			Popup.comp.popupMenuArrayIndex++;
@@ -1835,8 +1835,8 @@ public class Popup2 : MonoBehaviour {
 		Sfx.instance.Play("select");
 		Popup.comp.buttonPress=4;
 
-		Popup.popupid destin = Popup.comp.popupID;
-		switch(destin)
+		Popup.popupid currentpopupid = Popup.comp.popupID;
+		switch(currentpopupid)
 		{
 		case Popup.popupid.STORE_COINS:
 			Popup.comp.purchasingCoins(4);
@@ -1850,8 +1850,8 @@ public class Popup2 : MonoBehaviour {
 		Sfx.instance.Play("select");
 		Popup.comp.buttonPress=3;
 		
-		Popup.popupid destin = Popup.comp.popupID;
-		switch(destin)
+		Popup.popupid currentpopupid = Popup.comp.popupID;
+		switch(currentpopupid)
 		{
 		case Popup.popupid.STORE_COINS:
 			Popup.comp.purchasingCoins(3);
@@ -1872,8 +1872,8 @@ public class Popup2 : MonoBehaviour {
 		Sfx.instance.Play("select");
 		Popup.comp.buttonPress=2;
 
-		Popup.popupid destin = Popup.comp.popupID;
-		switch(destin)
+		Popup.popupid currentpopupid = Popup.comp.popupID;
+		switch(currentpopupid)
 		{
 		case Popup.popupid.JOKER:
 			// Each power-up case has the same shape: check coins against the price of 10, grant

@@ -2129,8 +2129,8 @@ public class FrontEnd : MonoBehaviour
     // This is selecting card t1 from the deck and moving it to the discard pile
     public void SetupDeckCardToDiscardPile(int t1, bool updatestatstext)
     {
-        // t1 is a deck slot, and deckplace is the card sprite that sits in that slot.
-        int deckplace = cardposindeck[t1];
+        // t1 is a deck slot, and deckcard is the card sprite that sits in that slot.
+        int deckcard = cardposindeck[t1];
         // The stats are packed into the current queue slot before queuepos advances. Each slot
         // therefore holds the state from before the move that is stored one slot later, and undo
         // restores from it.
@@ -2140,7 +2140,7 @@ public class FrontEnd : MonoBehaviour
         // UndoQueue, so they cannot be undone.
         if (queuepos < 103)
         {
-            UndoQueue[queuepos] = deckplace;
+            UndoQueue[queuepos] = deckcard;
         }
         numcardsindiscardpile++;
         numcardsindeck--;
@@ -2161,14 +2161,14 @@ public class FrontEnd : MonoBehaviour
                 }
             }
         }
-        cardsprites[deckplace].gameObject.SetActive(true);
-        cardmovementstatus[deckplace] = cardmovetype.DECKTODISCARD;
-        cardxadd[deckplace] = 80 - cardsprites[deckplace].transform.localPosition.x;
-        cardyadd[deckplace] = 0;
-        cardscaleadd[deckplace] = 0;
-        cardtakeofftimer[deckplace] = 1;
-        cardplaceindiscardpile[deckplace] = numcardsindiscardpile;
-        cardboardupordown[deckplace] = 1;
+        cardsprites[deckcard].gameObject.SetActive(true);
+        cardmovementstatus[deckcard] = cardmovetype.DECKTODISCARD;
+        cardxadd[deckcard] = 80 - cardsprites[deckcard].transform.localPosition.x;
+        cardyadd[deckcard] = 0;
+        cardscaleadd[deckcard] = 0;
+        cardtakeofftimer[deckcard] = 1;
+        cardplaceindiscardpile[deckcard] = numcardsindiscardpile;
+        cardboardupordown[deckcard] = 1;
 		FrontEnd.comp.SetNumCardsLeftText();
 
         if (updatestatstext)
@@ -2179,73 +2179,73 @@ public class FrontEnd : MonoBehaviour
 
     public void SetupDeckCardToUndoPile(int t1)
     {
-        int deckplace = cardposindeck[t1];
-        cardsprites[deckplace].gameObject.SetActive(true);
-        cardmovementstatus[deckplace] = cardmovetype.DECKTOUNDOPILE;
-        cardxadd[deckplace] = 510 - cardsprites[deckplace].transform.localPosition.x;
-        cardyadd[deckplace] = 0;
-        cardscaleadd[deckplace] = 0;
-        cardtakeofftimer[deckplace] = 1.1f;
+        int deckcard = cardposindeck[t1];
+        cardsprites[deckcard].gameObject.SetActive(true);
+        cardmovementstatus[deckcard] = cardmovetype.DECKTOUNDOPILE;
+        cardxadd[deckcard] = 510 - cardsprites[deckcard].transform.localPosition.x;
+        cardyadd[deckcard] = 0;
+        cardscaleadd[deckcard] = 0;
+        cardtakeofftimer[deckcard] = 1.1f;
         Sfx.instance.Play("fanfare3");
     }
 
     public void SetupDeckCardToShufflePile(int t1)
     {
-        int deckplace = cardposindeck[t1];
-        cardsprites[deckplace].gameObject.SetActive(true);
-        cardmovementstatus[deckplace] = cardmovetype.DECKTSHUFFLEPILE;
-        cardxadd[deckplace] = 370 - cardsprites[deckplace].transform.localPosition.x;
-        cardyadd[deckplace] = 0;
-        cardscaleadd[deckplace] = 0;
-        cardtakeofftimer[deckplace] = 1.1f;
+        int deckcard = cardposindeck[t1];
+        cardsprites[deckcard].gameObject.SetActive(true);
+        cardmovementstatus[deckcard] = cardmovetype.DECKTSHUFFLEPILE;
+        cardxadd[deckcard] = 370 - cardsprites[deckcard].transform.localPosition.x;
+        cardyadd[deckcard] = 0;
+        cardscaleadd[deckcard] = 0;
+        cardtakeofftimer[deckcard] = 1.1f;
         Sfx.instance.Play("fanfare3");
     }
 
     public void SetupDeckCardToFreeMovePile(int t1)
     {
-        int deckplace = cardposindeck[t1];
-        cardsprites[deckplace].gameObject.SetActive(true);
-        cardmovementstatus[deckplace] = cardmovetype.DECKTOFREEMOVEPILE;
-        cardxadd[deckplace] = 230 - cardsprites[deckplace].transform.localPosition.x;
-        cardyadd[deckplace] = 0;
-        cardscaleadd[deckplace] = 0;
-        cardtakeofftimer[deckplace] = 1.1f;
+        int deckcard = cardposindeck[t1];
+        cardsprites[deckcard].gameObject.SetActive(true);
+        cardmovementstatus[deckcard] = cardmovetype.DECKTOFREEMOVEPILE;
+        cardxadd[deckcard] = 230 - cardsprites[deckcard].transform.localPosition.x;
+        cardyadd[deckcard] = 0;
+        cardscaleadd[deckcard] = 0;
+        cardtakeofftimer[deckcard] = 1.1f;
         Sfx.instance.Play("fanfare3");
     }
 
     public void SetupDeckCardToSuitChangerPile(int t1)
     {
-        int deckplace = cardposindeck[t1];
-        cardsprites[deckplace].gameObject.SetActive(true);
-        cardmovementstatus[deckplace] = cardmovetype.DECKTOSUITCHANGERPILE;
-        cardxadd[deckplace] = -510 - cardsprites[deckplace].transform.localPosition.x;
-        cardyadd[deckplace] = 0;
-        cardscaleadd[deckplace] = 0;
-        cardtakeofftimer[deckplace] = 1.1f;
+        int deckcard = cardposindeck[t1];
+        cardsprites[deckcard].gameObject.SetActive(true);
+        cardmovementstatus[deckcard] = cardmovetype.DECKTOSUITCHANGERPILE;
+        cardxadd[deckcard] = -510 - cardsprites[deckcard].transform.localPosition.x;
+        cardyadd[deckcard] = 0;
+        cardscaleadd[deckcard] = 0;
+        cardtakeofftimer[deckcard] = 1.1f;
         Sfx.instance.Play("fanfare3");
     }
 
     public void SetupDeckCardToJokerPile(int t1)
     {
-        int deckplace = cardposindeck[t1];
-        cardsprites[deckplace].gameObject.SetActive(true);
-        cardmovementstatus[deckplace] = cardmovetype.DECKTOJOKERPILE;
-        cardxadd[deckplace] = -230 - cardsprites[deckplace].transform.localPosition.x;
-        cardyadd[deckplace] = 0;
-        cardscaleadd[deckplace] = 0;
-        cardtakeofftimer[deckplace] = 1.1f;
+        int deckcard = cardposindeck[t1];
+        cardsprites[deckcard].gameObject.SetActive(true);
+        cardmovementstatus[deckcard] = cardmovetype.DECKTOJOKERPILE;
+        cardxadd[deckcard] = -230 - cardsprites[deckcard].transform.localPosition.x;
+        cardyadd[deckcard] = 0;
+        cardscaleadd[deckcard] = 0;
+        cardtakeofftimer[deckcard] = 1.1f;
         Sfx.instance.Play("fanfare3");
     }
 
     public void SetupDeckCardToEvilJokerPile(int t1)
     {
-        int deckplace = cardposindeck[t1];
-        cardsprites[deckplace].gameObject.SetActive(true);
-        cardmovementstatus[deckplace] = cardmovetype.DECKTOEVILJOKERPILE;
-        cardxadd[deckplace] = -370 - cardsprites[deckplace].transform.localPosition.x;
-        cardyadd[deckplace] = 0;
-        cardscaleadd[deckplace] = 0;
-        cardtakeofftimer[deckplace] = 1.1f;
+        int deckcard = cardposindeck[t1];
+        cardsprites[deckcard].gameObject.SetActive(true);
+        cardmovementstatus[deckcard] = cardmovetype.DECKTOEVILJOKERPILE;
+        cardxadd[deckcard] = -370 - cardsprites[deckcard].transform.localPosition.x;
+        cardyadd[deckcard] = 0;
+        cardscaleadd[deckcard] = 0;
+        cardtakeofftimer[deckcard] = 1.1f;
         Sfx.instance.Play("fanfare3");
     }
 

@@ -2384,25 +2384,25 @@ public class FrontEnd : MonoBehaviour
 				
                 if (cardboardupordown[iii] == 1 && notfreetocheck)
                 {
-					int cardnosuit = comp.cardvisiblecard[iii];
-					if (cardnosuit < 13)
+					int cardvalue = comp.cardvisiblecard[iii];
+					if (cardvalue < 13)
 					{
-						cardnosuit += 13;
+						cardvalue += 13;
 					}
-					else if ((cardnosuit >= 13) && (cardnosuit < 26))
+					else if ((cardvalue >= 13) && (cardvalue < 26))
 					{
-						cardnosuit += 26;
+						cardvalue += 26;
 					}
-					else if ((cardnosuit >= 26) && (cardnosuit < 39))
+					else if ((cardvalue >= 26) && (cardvalue < 39))
 					{
-						cardnosuit -= 26;
+						cardvalue -= 26;
 					}
 					else
 					{
-						cardnosuit -= 13;
+						cardvalue -= 13;
 					}
 					
-					cardpotentialnewvisiblecard[iii] = cardnosuit;
+					cardpotentialnewvisiblecard[iii] = cardvalue;
 					
 					cardmovementstatus[iii] = cardmovetype.SUITCHANGERILLUSTRATION;
 					cardtakeofftimer[iii] = 1.25f + (TextDataCreator.GetIntRandomRange(0, 100) / 1000.0f);
@@ -2426,26 +2426,26 @@ public class FrontEnd : MonoBehaviour
 				
                 if (cardboardupordown[iii] == 1)
                 {
-					int cardnosuit = comp.cardvisiblecard[iii];
-					if (cardnosuit < 13)
+					int cardvalue = comp.cardvisiblecard[iii];
+					if (cardvalue < 13)
 					{
-						cardnosuit += 13;
+						cardvalue += 13;
 					}
-					else if ((cardnosuit >= 13) && (cardnosuit < 26))
+					else if ((cardvalue >= 13) && (cardvalue < 26))
 					{
-						cardnosuit += 26;
+						cardvalue += 26;
 					}
-					else if ((cardnosuit >= 26) && (cardnosuit < 39))
+					else if ((cardvalue >= 26) && (cardvalue < 39))
 					{
-						cardnosuit -= 26;
+						cardvalue -= 26;
 					}
 					else
 					{
-						cardnosuit -= 13;
+						cardvalue -= 13;
 					}
 					
-					comp.cardvisiblecard[iii] = cardnosuit;
-					comp.cardpotentialnewvisiblecard[iii] = cardnosuit;
+					comp.cardvisiblecard[iii] = cardvalue;
+					comp.cardpotentialnewvisiblecard[iii] = cardvalue;
 					
 					ShowCardsFront(iii);
 					

@@ -1935,8 +1935,8 @@ public class FrontEnd : MonoBehaviour
                     if (notfree == false)
                     {
                         // The rank is the face value mod 13, where face value = suit*13 + rank.
-                        int qq = cardvisiblecard[valthere] / 13;
-                        qq = cardvisiblecard[valthere] - (qq * 13);
+                        int boardrank = cardvisiblecard[valthere] / 13;
+                        boardrank = cardvisiblecard[valthere] - (boardrank * 13);
                         int newvalue = -1;
 
                         int p = numcardsindeck;
@@ -1948,25 +1948,25 @@ public class FrontEnd : MonoBehaviour
                         // A card index divided by 2 gives its dealt face value, because sprites 2v
                         // and 2v+1 are the two copies of value v. This ignores any later change
                         // made by the suit changer, joker or shuffle.
-                        int f = newvalue / 2 / 13;
-                        f = newvalue / 2 - (f * 13);
+                        int deckrank = newvalue / 2 / 13;
+                        deckrank = newvalue / 2 - (deckrank * 13);
 
                         notfree = false;
                         // Ranks that differ by 1 play onto each other. A difference of 12 lets ace
                         // and king wrap: for example, rank 0 against rank 12.
-                        if ((f - qq) == 1)
+                        if ((deckrank - boardrank) == 1)
                         {
                             notfree = true;
                         }
-                        if ((f - qq) == -1)
+                        if ((deckrank - boardrank) == -1)
                         {
                             notfree = true;
                         }
-                        if ((f - qq) == 12)
+                        if ((deckrank - boardrank) == 12)
                         {
                             notfree = true;
                         }
-                        if ((f - qq) == -12)
+                        if ((deckrank - boardrank) == -12)
                         {
                             notfree = true;
                         }
@@ -1994,8 +1994,8 @@ public class FrontEnd : MonoBehaviour
 
                     if (notfree == false)
                     {
-                        int qq = cardvisiblecard[valthere] / 13;
-                        qq = cardvisiblecard[valthere] - (qq * 13);
+                        int boardrank = cardvisiblecard[valthere] / 13;
+                        boardrank = cardvisiblecard[valthere] - (boardrank * 13);
                         int newvalue = -1;
                         // Second pass: search the remaining deck from its top downward. The first
                         // card that fits a free face-up board card is swapped into the top
@@ -2004,23 +2004,23 @@ public class FrontEnd : MonoBehaviour
                         {
                             newvalue = cardposindeck[104 - occ];
 
-                            int f = newvalue / 2 / 13;
-                            f = newvalue / 2 - (f * 13);
+                            int deckrank = newvalue / 2 / 13;
+                            deckrank = newvalue / 2 - (deckrank * 13);
 
                             notfree = false;
-                            if ((f - qq) == 1)
+                            if ((deckrank - boardrank) == 1)
                             {
                                 notfree = true;
                             }
-                            if ((f - qq) == -1)
+                            if ((deckrank - boardrank) == -1)
                             {
                                 notfree = true;
                             }
-                            if ((f - qq) == 12)
+                            if ((deckrank - boardrank) == 12)
                             {
                                 notfree = true;
                             }
-                            if ((f - qq) == -12)
+                            if ((deckrank - boardrank) == -12)
                             {
                                 notfree = true;
                             }

@@ -3493,9 +3493,9 @@ public class FrontEnd : MonoBehaviour
             // blocking test relies on.
             z1 = 100 - z1 * 4 - depth_modifier;
 
-            Vector3 aaa = new Vector3(x1 + xadd2, y1 + yadd2, z1);
+            Vector3 cardpos = new Vector3(x1 + xadd2, y1 + yadd2, z1);
             float rot = tilelayoutinfo[i].rot;
-            cardboardpos[tcp] = aaa;
+            cardboardpos[tcp] = cardpos;
             cardboardrot[tcp] = rot;
             cardboardupordown[tcp] = tilelayoutinfo[i].upordown;
             
@@ -3503,7 +3503,7 @@ public class FrontEnd : MonoBehaviour
             {
                 return;
             }
-            cardsprites[tcp].gameObject.transform.localPosition = aaa;
+            cardsprites[tcp].gameObject.transform.localPosition = cardpos;
             cardsprites[tcp].gameObject.transform.localRotation = Quaternion.identity;
             cardsprites[tcp].gameObject.transform.Rotate(0,0,rot);
 			
@@ -3531,8 +3531,8 @@ public class FrontEnd : MonoBehaviour
             float z1 = (104 - i) / 100.0f;
             z1 = 100.0f - z1;
 
-            Vector3 aaa = new Vector3(x1, y1, z1);
-            cardboardpos[tcp] = aaa;
+            Vector3 cardpos = new Vector3(x1, y1, z1);
+            cardboardpos[tcp] = cardpos;
             cardboardrot[tcp] = 4;
             if (returnwithoutsetting)
             {
@@ -3540,7 +3540,7 @@ public class FrontEnd : MonoBehaviour
             }
             cardsprites[tcp].gameObject.transform.localRotation = Quaternion.identity;
             cardsprites[tcp].gameObject.transform.Rotate(0, 0, cardboardrot[tcp]);
-            cardsprites[tcp].gameObject.transform.localPosition = aaa;
+            cardsprites[tcp].gameObject.transform.localPosition = cardpos;
 			Vector2 xx = cardsSpritesSize[0];
 			xx.x *= xscale;
 			xx.y *= xscale;

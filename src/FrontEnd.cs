@@ -4353,9 +4353,9 @@ public class FrontEnd : MonoBehaviour
             puzzleMapIconSprites[i].gameObject.SetActive(opposite);
             if (PlayerProgress.IsThisPuzzleLocked(i) == false)
             {
-                int imm = 1;
-                imm += PlayerProgress.GetStatusOfThisPuzzle(i);
-                if (imm == 3)
+                int animnum = 1;
+                animnum += PlayerProgress.GetStatusOfThisPuzzle(i);
+                if (animnum == 3)
                 {
                     puzzleMapIconSprites[i].gameObject.SetActive(false);
                 }

@@ -204,24 +204,24 @@ public class FrontEnd : MonoBehaviour
             {
                 promosocial = 0;
             }
-		    float regu1 = 150;
-            float promo2 = -1900;
+		    float socialypos = 150;
+            float promoypos = -1900;
             if (promosocial == 1)
             {
-                regu1 = -1900;
-                promo2 = 100;
+                socialypos = -1900;
+                promoypos = 100;
             }
             if (PlayerProgress.GetNumberOfSectionsCompleted() < 9)
             {
-                promo2 = -1900;
+                promoypos = -1900;
             }
             if (Common.MoreGames.IsLoaded() == false)
             {
-                promo2 = -1900;
+                promoypos = -1900;
             }
-		    Grid.comp.logoFacebook.localPositionY = regu1;
-            Grid.comp.logoTwitter.localPositionY = regu1 - 160;
-		    Grid.comp.likethistrythese.localPositionY = promo2 - 50;
+		    Grid.comp.logoFacebook.localPositionY = socialypos;
+            Grid.comp.logoTwitter.localPositionY = socialypos - 160;
+		    Grid.comp.likethistrythese.localPositionY = promoypos - 50;
 
             Info.comp.bottomhudonoffaim = 0;
 

@@ -2965,8 +2965,8 @@ public class FrontEnd : MonoBehaviour
             }
             else
             {
-                bool ff = false;
-                for (int i = 0; ((ff == false) && (i < 104)); ++i)
+                bool placed = false;
+                for (int i = 0; ((placed == false) && (i < 104)); ++i)
                 {
                     g++;
                     if (g > 103)
@@ -2976,7 +2976,7 @@ public class FrontEnd : MonoBehaviour
                     if (cardposindeck[g] == -1)
                     {
                         cardposindeck[g] = o;
-                        ff = true;
+                        placed = true;
                     }
                 }
             }

@@ -3249,7 +3249,7 @@ public class FrontEnd : MonoBehaviour
         }
         int numTilesInPuzzle = TextDataCreator.comp.getNumTilesInPuzzle(layoutnum);
 
-        int numm = 0;
+        int nummatches = 0;
         for (int i = 0; i < numTilesInPuzzle - 1; ++i)
         {
             if ((tilelayoutinfo[i].onoroff == 1) && (tilelayoutinfo[i].isfree == 1))
@@ -3260,13 +3260,13 @@ public class FrontEnd : MonoBehaviour
                 {
                     if ((tilelayoutinfo[i + k].onoroff == 1) && (tilelayoutinfo[i + k].isfree == 1))
                     {
-                        numm++;
+                        nummatches++;
                     }
                 }
             }
         }
 
-        return numm;
+        return nummatches;
     }
 
 

@@ -3409,15 +3409,15 @@ public class FrontEnd : MonoBehaviour
     public void TranslateandScaleBackground()
     {
         float realAspectRatio = Example.comp.realAspectRatio;
-        float scaleandtransfor = 1.775f;
+        float backgroundscale = 1.775f;
         if (realAspectRatio < 1.48f)
         {
-            scaleandtransfor = 1.6f;
+            backgroundscale = 1.6f;
         }
-        Grid.comp.background[0].scale = new Vector2(scaleandtransfor, scaleandtransfor);
-        Grid.comp.background[1].scale = new Vector2(scaleandtransfor, scaleandtransfor);
-        Grid.comp.background[2].scale = new Vector2(scaleandtransfor, scaleandtransfor);
-        Grid.comp.background[3].scale = new Vector2(scaleandtransfor, scaleandtransfor);
+        Grid.comp.background[0].scale = new Vector2(backgroundscale, backgroundscale);
+        Grid.comp.background[1].scale = new Vector2(backgroundscale, backgroundscale);
+        Grid.comp.background[2].scale = new Vector2(backgroundscale, backgroundscale);
+        Grid.comp.background[3].scale = new Vector2(backgroundscale, backgroundscale);
 
         Grid.comp.background[0].localPositionX = 0;
         Grid.comp.background[0].localPositionY = 0;

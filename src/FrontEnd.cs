@@ -204,24 +204,24 @@ public class FrontEnd : MonoBehaviour
             {
                 promosocial = 0;
             }
-		    float regu1 = 150;
-            float promo2 = -1900;
+		    float socialypos = 150;
+            float promoypos = -1900;
             if (promosocial == 1)
             {
-                regu1 = -1900;
-                promo2 = 100;
+                socialypos = -1900;
+                promoypos = 100;
             }
             if (PlayerProgress.GetNumberOfSectionsCompleted() < 9)
             {
-                promo2 = -1900;
+                promoypos = -1900;
             }
             if (Common.MoreGames.IsLoaded() == false)
             {
-                promo2 = -1900;
+                promoypos = -1900;
             }
-		    Grid.comp.logoFacebook.localPositionY = regu1;
-            Grid.comp.logoTwitter.localPositionY = regu1 - 160;
-		    Grid.comp.likethistrythese.localPositionY = promo2 - 50;
+		    Grid.comp.logoFacebook.localPositionY = socialypos;
+            Grid.comp.logoTwitter.localPositionY = socialypos - 160;
+		    Grid.comp.likethistrythese.localPositionY = promoypos - 50;
 
             Info.comp.bottomhudonoffaim = 0;
 
@@ -1935,8 +1935,8 @@ public class FrontEnd : MonoBehaviour
                     if (notfree == false)
                     {
                         // The rank is the face value mod 13, where face value = suit*13 + rank.
-                        int qq = cardvisiblecard[valthere] / 13;
-                        qq = cardvisiblecard[valthere] - (qq * 13);
+                        int boardrank = cardvisiblecard[valthere] / 13;
+                        boardrank = cardvisiblecard[valthere] - (boardrank * 13);
                         int newvalue = -1;
 
                         int p = numcardsindeck;
@@ -1948,25 +1948,25 @@ public class FrontEnd : MonoBehaviour
                         // A card index divided by 2 gives its dealt face value, because sprites 2v
                         // and 2v+1 are the two copies of value v. This ignores any later change
                         // made by the suit changer, joker or shuffle.
-                        int f = newvalue / 2 / 13;
-                        f = newvalue / 2 - (f * 13);
+                        int deckrank = newvalue / 2 / 13;
+                        deckrank = newvalue / 2 - (deckrank * 13);
 
                         notfree = false;
                         // Ranks that differ by 1 play onto each other. A difference of 12 lets ace
                         // and king wrap: for example, rank 0 against rank 12.
-                        if ((f - qq) == 1)
+                        if ((deckrank - boardrank) == 1)
                         {
                             notfree = true;
                         }
-                        if ((f - qq) == -1)
+                        if ((deckrank - boardrank) == -1)
                         {
                             notfree = true;
                         }
-                        if ((f - qq) == 12)
+                        if ((deckrank - boardrank) == 12)
                         {
                             notfree = true;
                         }
-                        if ((f - qq) == -12)
+                        if ((deckrank - boardrank) == -12)
                         {
                             notfree = true;
                         }
@@ -1994,8 +1994,8 @@ public class FrontEnd : MonoBehaviour
 
                     if (notfree == false)
                     {
-                        int qq = cardvisiblecard[valthere] / 13;
-                        qq = cardvisiblecard[valthere] - (qq * 13);
+                        int boardrank = cardvisiblecard[valthere] / 13;
+                        boardrank = cardvisiblecard[valthere] - (boardrank * 13);
                         int newvalue = -1;
                         // Second pass: search the remaining deck from its top downward. The first
                         // card that fits a free face-up board card is swapped into the top
@@ -2004,23 +2004,23 @@ public class FrontEnd : MonoBehaviour
                         {
                             newvalue = cardposindeck[104 - occ];
 
-                            int f = newvalue / 2 / 13;
-                            f = newvalue / 2 - (f * 13);
+                            int deckrank = newvalue / 2 / 13;
+                            deckrank = newvalue / 2 - (deckrank * 13);
 
                             notfree = false;
-                            if ((f - qq) == 1)
+                            if ((deckrank - boardrank) == 1)
                             {
                                 notfree = true;
                             }
-                            if ((f - qq) == -1)
+                            if ((deckrank - boardrank) == -1)
                             {
                                 notfree = true;
                             }
-                            if ((f - qq) == 12)
+                            if ((deckrank - boardrank) == 12)
                             {
                                 notfree = true;
                             }
-                            if ((f - qq) == -12)
+                            if ((deckrank - boardrank) == -12)
                             {
                                 notfree = true;
                             }
@@ -2129,8 +2129,8 @@ public class FrontEnd : MonoBehaviour
     // This is selecting card t1 from the deck and moving it to the discard pile
     public void SetupDeckCardToDiscardPile(int t1, bool updatestatstext)
     {
-        // t1 is a deck slot, and deckplace is the card sprite that sits in that slot.
-        int deckplace = cardposindeck[t1];
+        // t1 is a deck slot, and deckcard is the card sprite that sits in that slot.
+        int deckcard = cardposindeck[t1];
         // The stats are packed into the current queue slot before queuepos advances. Each slot
         // therefore holds the state from before the move that is stored one slot later, and undo
         // restores from it.
@@ -2140,7 +2140,7 @@ public class FrontEnd : MonoBehaviour
         // UndoQueue, so they cannot be undone.
         if (queuepos < 103)
         {
-            UndoQueue[queuepos] = deckplace;
+            UndoQueue[queuepos] = deckcard;
         }
         numcardsindiscardpile++;
         numcardsindeck--;
@@ -2161,14 +2161,14 @@ public class FrontEnd : MonoBehaviour
                 }
             }
         }
-        cardsprites[deckplace].gameObject.SetActive(true);
-        cardmovementstatus[deckplace] = cardmovetype.DECKTODISCARD;
-        cardxadd[deckplace] = 80 - cardsprites[deckplace].transform.localPosition.x;
-        cardyadd[deckplace] = 0;
-        cardscaleadd[deckplace] = 0;
-        cardtakeofftimer[deckplace] = 1;
-        cardplaceindiscardpile[deckplace] = numcardsindiscardpile;
-        cardboardupordown[deckplace] = 1;
+        cardsprites[deckcard].gameObject.SetActive(true);
+        cardmovementstatus[deckcard] = cardmovetype.DECKTODISCARD;
+        cardxadd[deckcard] = 80 - cardsprites[deckcard].transform.localPosition.x;
+        cardyadd[deckcard] = 0;
+        cardscaleadd[deckcard] = 0;
+        cardtakeofftimer[deckcard] = 1;
+        cardplaceindiscardpile[deckcard] = numcardsindiscardpile;
+        cardboardupordown[deckcard] = 1;
 		FrontEnd.comp.SetNumCardsLeftText();
 
         if (updatestatstext)
@@ -2179,73 +2179,73 @@ public class FrontEnd : MonoBehaviour
 
     public void SetupDeckCardToUndoPile(int t1)
     {
-        int deckplace = cardposindeck[t1];
-        cardsprites[deckplace].gameObject.SetActive(true);
-        cardmovementstatus[deckplace] = cardmovetype.DECKTOUNDOPILE;
-        cardxadd[deckplace] = 510 - cardsprites[deckplace].transform.localPosition.x;
-        cardyadd[deckplace] = 0;
-        cardscaleadd[deckplace] = 0;
-        cardtakeofftimer[deckplace] = 1.1f;
+        int deckcard = cardposindeck[t1];
+        cardsprites[deckcard].gameObject.SetActive(true);
+        cardmovementstatus[deckcard] = cardmovetype.DECKTOUNDOPILE;
+        cardxadd[deckcard] = 510 - cardsprites[deckcard].transform.localPosition.x;
+        cardyadd[deckcard] = 0;
+        cardscaleadd[deckcard] = 0;
+        cardtakeofftimer[deckcard] = 1.1f;
         Sfx.instance.Play("fanfare3");
     }
 
     public void SetupDeckCardToShufflePile(int t1)
     {
-        int deckplace = cardposindeck[t1];
-        cardsprites[deckplace].gameObject.SetActive(true);
-        cardmovementstatus[deckplace] = cardmovetype.DECKTSHUFFLEPILE;
-        cardxadd[deckplace] = 370 - cardsprites[deckplace].transform.localPosition.x;
-        cardyadd[deckplace] = 0;
-        cardscaleadd[deckplace] = 0;
-        cardtakeofftimer[deckplace] = 1.1f;
+        int deckcard = cardposindeck[t1];
+        cardsprites[deckcard].gameObject.SetActive(true);
+        cardmovementstatus[deckcard] = cardmovetype.DECKTSHUFFLEPILE;
+        cardxadd[deckcard] = 370 - cardsprites[deckcard].transform.localPosition.x;
+        cardyadd[deckcard] = 0;
+        cardscaleadd[deckcard] = 0;
+        cardtakeofftimer[deckcard] = 1.1f;
         Sfx.instance.Play("fanfare3");
     }
 
     public void SetupDeckCardToFreeMovePile(int t1)
     {
-        int deckplace = cardposindeck[t1];
-        cardsprites[deckplace].gameObject.SetActive(true);
-        cardmovementstatus[deckplace] = cardmovetype.DECKTOFREEMOVEPILE;
-        cardxadd[deckplace] = 230 - cardsprites[deckplace].transform.localPosition.x;
-        cardyadd[deckplace] = 0;
-        cardscaleadd[deckplace] = 0;
-        cardtakeofftimer[deckplace] = 1.1f;
+        int deckcard = cardposindeck[t1];
+        cardsprites[deckcard].gameObject.SetActive(true);
+        cardmovementstatus[deckcard] = cardmovetype.DECKTOFREEMOVEPILE;
+        cardxadd[deckcard] = 230 - cardsprites[deckcard].transform.localPosition.x;
+        cardyadd[deckcard] = 0;
+        cardscaleadd[deckcard] = 0;
+        cardtakeofftimer[deckcard] = 1.1f;
         Sfx.instance.Play("fanfare3");
     }
 
     public void SetupDeckCardToSuitChangerPile(int t1)
     {
-        int deckplace = cardposindeck[t1];
-        cardsprites[deckplace].gameObject.SetActive(true);
-        cardmovementstatus[deckplace] = cardmovetype.DECKTOSUITCHANGERPILE;
-        cardxadd[deckplace] = -510 - cardsprites[deckplace].transform.localPosition.x;
-        cardyadd[deckplace] = 0;
-        cardscaleadd[deckplace] = 0;
-        cardtakeofftimer[deckplace] = 1.1f;
+        int deckcard = cardposindeck[t1];
+        cardsprites[deckcard].gameObject.SetActive(true);
+        cardmovementstatus[deckcard] = cardmovetype.DECKTOSUITCHANGERPILE;
+        cardxadd[deckcard] = -510 - cardsprites[deckcard].transform.localPosition.x;
+        cardyadd[deckcard] = 0;
+        cardscaleadd[deckcard] = 0;
+        cardtakeofftimer[deckcard] = 1.1f;
         Sfx.instance.Play("fanfare3");
     }
 
     public void SetupDeckCardToJokerPile(int t1)
     {
-        int deckplace = cardposindeck[t1];
-        cardsprites[deckplace].gameObject.SetActive(true);
-        cardmovementstatus[deckplace] = cardmovetype.DECKTOJOKERPILE;
-        cardxadd[deckplace] = -230 - cardsprites[deckplace].transform.localPosition.x;
-        cardyadd[deckplace] = 0;
-        cardscaleadd[deckplace] = 0;
-        cardtakeofftimer[deckplace] = 1.1f;
+        int deckcard = cardposindeck[t1];
+        cardsprites[deckcard].gameObject.SetActive(true);
+        cardmovementstatus[deckcard] = cardmovetype.DECKTOJOKERPILE;
+        cardxadd[deckcard] = -230 - cardsprites[deckcard].transform.localPosition.x;
+        cardyadd[deckcard] = 0;
+        cardscaleadd[deckcard] = 0;
+        cardtakeofftimer[deckcard] = 1.1f;
         Sfx.instance.Play("fanfare3");
     }
 
     public void SetupDeckCardToEvilJokerPile(int t1)
     {
-        int deckplace = cardposindeck[t1];
-        cardsprites[deckplace].gameObject.SetActive(true);
-        cardmovementstatus[deckplace] = cardmovetype.DECKTOEVILJOKERPILE;
-        cardxadd[deckplace] = -370 - cardsprites[deckplace].transform.localPosition.x;
-        cardyadd[deckplace] = 0;
-        cardscaleadd[deckplace] = 0;
-        cardtakeofftimer[deckplace] = 1.1f;
+        int deckcard = cardposindeck[t1];
+        cardsprites[deckcard].gameObject.SetActive(true);
+        cardmovementstatus[deckcard] = cardmovetype.DECKTOEVILJOKERPILE;
+        cardxadd[deckcard] = -370 - cardsprites[deckcard].transform.localPosition.x;
+        cardyadd[deckcard] = 0;
+        cardscaleadd[deckcard] = 0;
+        cardtakeofftimer[deckcard] = 1.1f;
         Sfx.instance.Play("fanfare3");
     }
 
@@ -2384,25 +2384,25 @@ public class FrontEnd : MonoBehaviour
 				
                 if (cardboardupordown[iii] == 1 && notfreetocheck)
                 {
-					int cardnosuit = comp.cardvisiblecard[iii];
-					if (cardnosuit < 13)
+					int cardvalue = comp.cardvisiblecard[iii];
+					if (cardvalue < 13)
 					{
-						cardnosuit += 13;
+						cardvalue += 13;
 					}
-					else if ((cardnosuit >= 13) && (cardnosuit < 26))
+					else if ((cardvalue >= 13) && (cardvalue < 26))
 					{
-						cardnosuit += 26;
+						cardvalue += 26;
 					}
-					else if ((cardnosuit >= 26) && (cardnosuit < 39))
+					else if ((cardvalue >= 26) && (cardvalue < 39))
 					{
-						cardnosuit -= 26;
+						cardvalue -= 26;
 					}
 					else
 					{
-						cardnosuit -= 13;
+						cardvalue -= 13;
 					}
 					
-					cardpotentialnewvisiblecard[iii] = cardnosuit;
+					cardpotentialnewvisiblecard[iii] = cardvalue;
 					
 					cardmovementstatus[iii] = cardmovetype.SUITCHANGERILLUSTRATION;
 					cardtakeofftimer[iii] = 1.25f + (TextDataCreator.GetIntRandomRange(0, 100) / 1000.0f);
@@ -2426,26 +2426,26 @@ public class FrontEnd : MonoBehaviour
 				
                 if (cardboardupordown[iii] == 1)
                 {
-					int cardnosuit = comp.cardvisiblecard[iii];
-					if (cardnosuit < 13)
+					int cardvalue = comp.cardvisiblecard[iii];
+					if (cardvalue < 13)
 					{
-						cardnosuit += 13;
+						cardvalue += 13;
 					}
-					else if ((cardnosuit >= 13) && (cardnosuit < 26))
+					else if ((cardvalue >= 13) && (cardvalue < 26))
 					{
-						cardnosuit += 26;
+						cardvalue += 26;
 					}
-					else if ((cardnosuit >= 26) && (cardnosuit < 39))
+					else if ((cardvalue >= 26) && (cardvalue < 39))
 					{
-						cardnosuit -= 26;
+						cardvalue -= 26;
 					}
 					else
 					{
-						cardnosuit -= 13;
+						cardvalue -= 13;
 					}
 					
-					comp.cardvisiblecard[iii] = cardnosuit;
-					comp.cardpotentialnewvisiblecard[iii] = cardnosuit;
+					comp.cardvisiblecard[iii] = cardvalue;
+					comp.cardpotentialnewvisiblecard[iii] = cardvalue;
 					
 					ShowCardsFront(iii);
 					
@@ -2965,8 +2965,8 @@ public class FrontEnd : MonoBehaviour
             }
             else
             {
-                bool ff = false;
-                for (int i = 0; ((ff == false) && (i < 104)); ++i)
+                bool placed = false;
+                for (int i = 0; ((placed == false) && (i < 104)); ++i)
                 {
                     g++;
                     if (g > 103)
@@ -2976,7 +2976,7 @@ public class FrontEnd : MonoBehaviour
                     if (cardposindeck[g] == -1)
                     {
                         cardposindeck[g] = o;
-                        ff = true;
+                        placed = true;
                     }
                 }
             }
@@ -3249,7 +3249,7 @@ public class FrontEnd : MonoBehaviour
         }
         int numTilesInPuzzle = TextDataCreator.comp.getNumTilesInPuzzle(layoutnum);
 
-        int numm = 0;
+        int nummatches = 0;
         for (int i = 0; i < numTilesInPuzzle - 1; ++i)
         {
             if ((tilelayoutinfo[i].onoroff == 1) && (tilelayoutinfo[i].isfree == 1))
@@ -3260,13 +3260,13 @@ public class FrontEnd : MonoBehaviour
                 {
                     if ((tilelayoutinfo[i + k].onoroff == 1) && (tilelayoutinfo[i + k].isfree == 1))
                     {
-                        numm++;
+                        nummatches++;
                     }
                 }
             }
         }
 
-        return numm;
+        return nummatches;
     }
 
 
@@ -3409,15 +3409,15 @@ public class FrontEnd : MonoBehaviour
     public void TranslateandScaleBackground()
     {
         float realAspectRatio = Example.comp.realAspectRatio;
-        float scaleandtransfor = 1.775f;
+        float backgroundscale = 1.775f;
         if (realAspectRatio < 1.48f)
         {
-            scaleandtransfor = 1.6f;
+            backgroundscale = 1.6f;
         }
-        Grid.comp.background[0].scale = new Vector2(scaleandtransfor, scaleandtransfor);
-        Grid.comp.background[1].scale = new Vector2(scaleandtransfor, scaleandtransfor);
-        Grid.comp.background[2].scale = new Vector2(scaleandtransfor, scaleandtransfor);
-        Grid.comp.background[3].scale = new Vector2(scaleandtransfor, scaleandtransfor);
+        Grid.comp.background[0].scale = new Vector2(backgroundscale, backgroundscale);
+        Grid.comp.background[1].scale = new Vector2(backgroundscale, backgroundscale);
+        Grid.comp.background[2].scale = new Vector2(backgroundscale, backgroundscale);
+        Grid.comp.background[3].scale = new Vector2(backgroundscale, backgroundscale);
 
         Grid.comp.background[0].localPositionX = 0;
         Grid.comp.background[0].localPositionY = 0;
@@ -3493,9 +3493,9 @@ public class FrontEnd : MonoBehaviour
             // blocking test relies on.
             z1 = 100 - z1 * 4 - depth_modifier;
 
-            Vector3 aaa = new Vector3(x1 + xadd2, y1 + yadd2, z1);
+            Vector3 cardpos = new Vector3(x1 + xadd2, y1 + yadd2, z1);
             float rot = tilelayoutinfo[i].rot;
-            cardboardpos[tcp] = aaa;
+            cardboardpos[tcp] = cardpos;
             cardboardrot[tcp] = rot;
             cardboardupordown[tcp] = tilelayoutinfo[i].upordown;
             
@@ -3503,7 +3503,7 @@ public class FrontEnd : MonoBehaviour
             {
                 return;
             }
-            cardsprites[tcp].gameObject.transform.localPosition = aaa;
+            cardsprites[tcp].gameObject.transform.localPosition = cardpos;
             cardsprites[tcp].gameObject.transform.localRotation = Quaternion.identity;
             cardsprites[tcp].gameObject.transform.Rotate(0,0,rot);
 			
@@ -3531,8 +3531,8 @@ public class FrontEnd : MonoBehaviour
             float z1 = (104 - i) / 100.0f;
             z1 = 100.0f - z1;
 
-            Vector3 aaa = new Vector3(x1, y1, z1);
-            cardboardpos[tcp] = aaa;
+            Vector3 cardpos = new Vector3(x1, y1, z1);
+            cardboardpos[tcp] = cardpos;
             cardboardrot[tcp] = 4;
             if (returnwithoutsetting)
             {
@@ -3540,7 +3540,7 @@ public class FrontEnd : MonoBehaviour
             }
             cardsprites[tcp].gameObject.transform.localRotation = Quaternion.identity;
             cardsprites[tcp].gameObject.transform.Rotate(0, 0, cardboardrot[tcp]);
-            cardsprites[tcp].gameObject.transform.localPosition = aaa;
+            cardsprites[tcp].gameObject.transform.localPosition = cardpos;
 			Vector2 xx = cardsSpritesSize[0];
 			xx.x *= xscale;
 			xx.y *= xscale;
@@ -4353,9 +4353,9 @@ public class FrontEnd : MonoBehaviour
             puzzleMapIconSprites[i].gameObject.SetActive(opposite);
             if (PlayerProgress.IsThisPuzzleLocked(i) == false)
             {
-                int imm = 1;
-                imm += PlayerProgress.GetStatusOfThisPuzzle(i);
-                if (imm == 3)
+                int animnum = 1;
+                animnum += PlayerProgress.GetStatusOfThisPuzzle(i);
+                if (animnum == 3)
                 {
                     puzzleMapIconSprites[i].gameObject.SetActive(false);
                 }

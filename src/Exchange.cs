@@ -363,11 +363,11 @@ public class Exchange : MonoBehaviour
 	/// <summary>
 	/// Expects a tier string of the form "TIER" followed by digits, e.g. "TIER12" gives 12.
 	/// Anything else makes Substring or int.Parse throw. The loop keeps scanning after a match, but
-	/// the found name is not changed.
+	/// the found tier is not changed.
 	/// </summary>
 	public int GetIntegerPriceTierForCoinsPackNumber(int num)
 	{
-		string name = "TIER1";
+		string tier = "TIER1";
 
 		// Now go grab the price tier value...
 		int itemcount = 0;
@@ -377,16 +377,16 @@ public class Exchange : MonoBehaviour
 			{
 				if (itemcount == num)
 				{
-					name = exchangedata[i].pricetier;
+					tier = exchangedata[i].pricetier;
 				}
 				itemcount++;
 			}
 		}
 		
-		name = name.Substring(4,name.Length-4 );
+		tier = tier.Substring(4,tier.Length-4 );
 		
 		
-		return int.Parse(name);
+		return int.Parse(tier);
 	}
 
 	public int GetBaseAmountForCoinsPackNumber(int num)
@@ -546,7 +546,7 @@ public class Exchange : MonoBehaviour
 	
 	public int GetIntegerPriceTierForTokensPackNumber(int num)
 	{
-		string name = "TIER1";
+		string tier = "TIER1";
 		
 		// Now go grab the price tier value...
 		int itemcount = 0;
@@ -556,16 +556,16 @@ public class Exchange : MonoBehaviour
 			{
 				if (itemcount == num)
 				{
-					name = exchangedata[i].pricetier;
+					tier = exchangedata[i].pricetier;
 				}
 				itemcount++;
 			}
 		}
 		
-		name = name.Substring(4,name.Length-4 );
+		tier = tier.Substring(4,tier.Length-4 );
 		
 		
-		return int.Parse(name);
+		return int.Parse(tier);
 	}
 
 
@@ -650,7 +650,7 @@ public class Exchange : MonoBehaviour
 	
 	public int GetIntegerPriceTierForSpecialsPackNumber(int num)
 	{
-		string name = "TIER1";
+		string tier = "TIER1";
 		
 		// Now go grab the price tier value...
 		int itemcount = 0;
@@ -660,16 +660,16 @@ public class Exchange : MonoBehaviour
 			{
 				if (itemcount == num)
 				{
-					name = exchangedata[i].pricetier;
+					tier = exchangedata[i].pricetier;
 				}
 				itemcount++;
 			}
 		}
 		
-		name = name.Substring(4,name.Length-4 );
+		tier = tier.Substring(4,tier.Length-4 );
 		
 		
-		return int.Parse(name);
+		return int.Parse(tier);
 	}
 
 	public int GetBaseAmountForSpecialNumber(int num)
@@ -730,7 +730,7 @@ public class Exchange : MonoBehaviour
 	
 	public int GetIntegerPriceTierForBundlesPackNumber(int num)
 	{
-		string name = "TIER1";
+		string tier = "TIER1";
 		
 		// Now go grab the price tier value...
 		int itemcount = 0;
@@ -740,16 +740,16 @@ public class Exchange : MonoBehaviour
 			{
 				if (itemcount == num)
 				{
-					name = exchangedata[i].pricetier;
+					tier = exchangedata[i].pricetier;
 				}
 				itemcount++;
 			}
 		}
 		
-		name = name.Substring(4,name.Length-4 );
+		tier = tier.Substring(4,tier.Length-4 );
 		
 		
-		return int.Parse(name);
+		return int.Parse(tier);
 	}
 	
 	/// <summary>

@@ -437,9 +437,9 @@ public class Exchange : MonoBehaviour
 		finalamt += comp.GetBaseAmountForCoinsPackNumber(num);
 		finalamt += comp.GetExtraFreeForCoinsPackNumber(num);
 		
-		int tiers = comp.GetIntegerPriceTierForCoinsPackNumber(num);
+		int tier = comp.GetIntegerPriceTierForCoinsPackNumber(num);
 		
-		if (tiers != 1)	// If this is tier 1, you definitely won't get the buy one get one free offer...!
+		if (tier != 1)	// If this is tier 1, you definitely won't get the buy one get one free offer...!
 		{
 			if (AreCoinsOnSale() || AreCoinsOnSpecialOffer())
 			{
@@ -466,9 +466,9 @@ public class Exchange : MonoBehaviour
 		finalamt += comp.GetBaseAmountForTokensPackNumber(num);
 		finalamt += comp.GetExtraFreeForTokensPackNumber(num);
 		
-		int tiers = comp.GetIntegerPriceTierForTokensPackNumber(num);
+		int tier = comp.GetIntegerPriceTierForTokensPackNumber(num);
 		
-		if (tiers != 1)	// If this is tier 1, you definitely won't get the buy one get one free offer...!
+		if (tier != 1)	// If this is tier 1, you definitely won't get the buy one get one free offer...!
 		{
 			if (AreTokensOnSale() || AreTokensOnSpecialOffer())
 			{

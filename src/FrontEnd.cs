@@ -1851,7 +1851,7 @@ public class FrontEnd : MonoBehaviour
             }
             else
             {
-                // This turns the slot back on. deckplace is a slot index here, despite the name.
+                // This turns the slot back on. deckplace is a slot index here.
                 tilelayoutinfo[deckplace].onoroff = 1;
                 tilelayoutinfo[tileplace].col2 = Color.yellow;
                 tilelayoutinfo[tileplace].colorprogram = colprog.FADE2TOIDEAL;
